@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Called when a boost is used.
+/// </summary>
+public delegate void BoostUsedDelegate();

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// NoChange means leave the current form as it is.
+/// </summary>
+public enum CharacterForm {
+	Robot, Alt, NoChange
+}
+
+public interface ITransformable {
+	void TransformTo(CharacterForm form);
+	CharacterForm CurrentForm();
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Colours of collectible sparks.
+/// </summary>
+public enum CollectibleType {
+	SparkBlue,
+	SparkGreen,
+	SparkRed,
+}

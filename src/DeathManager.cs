@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Called on death.
+/// </summary>
+public delegate void DeathDelegate();

@@ -1,0 +1,15 @@
+using System;
+
+[Serializable]
+public enum EnemyAttackPattern
+{
+	Moving,
+	Lane,
+	Tracking,
+	Custom,
+	Stationary,
+	Charge,
+	ChargeFire,
+	MovingLR,
+	MovingRL,
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections;
+
+public class HoldParticlesForTransition : MonoBehaviour
+{
+	private ParticleSystem[] systems;
+
+	void OnPrepareTransitionIn()
+	{
+		StartCoroutine(HoldParticles());
+	}
+
+	private IEnumerator HoldParticles()
+	{
+		// Particle children are hidden from one frame after preparation until the transition
+		// begins.
+		yield return 0;
+		
+		systems = GetComponentsInChildren<ParticleSystem>();
+		foreach (var p in systems)
+		{
+			p.gameObject.SetActive(false);
+		}
+	}
+
+	void OnBeginTransitionIn()
+	{
+		// If the transition begins before the coroutine has run, there is nothing to re-enable.
+		if (systems == null)
+			return;
+
+		foreach (var p in systems)
+		{
+			p.gameObject.SetActive(true);
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback used to stop particles.
+/// </summary>
+public delegate void KillParticlesDelegate();
+
+/// <summary>
+/// Lets callers add and remove a kill-particles callback.
+/// </summary>
+public interface IKillParticles
+{
+	void KillParticlesRegister(KillParticlesDelegate func);
+	void KillParticlesUnregister(KillParticlesDelegate func);
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Lists owned characters by display name and returns the selected instance id with the entered
+/// level.
+/// </summary>
+public class LevelCharacterButtonController : MonoBehaviour
+{
+	public UIPopupList characterSelector;
+
+	public UIInput levelInput;
+
+	private Dictionary<string, string> displayNameToId;
+
+	private void Start()
+	{
+		Singleton<StartupManager>.Instance.Callback(AfterDataInitialized);
+	}
+
+	private void AfterDataInitialized()
+	{
+		displayNameToId = new Dictionary<string, string>();
+		ThriftProtocol.UserProfile userProfile = Singleton<UserProfileManager>.Instance.UserProfile;
+		ThriftDataModel.DataModel dataModel = Singleton<DataModelManager>.Instance.DataModel;
+		foreach (ThriftProtocol.Character value2 in userProfile.Inventory.CharacterMap.Values)
+		{
+			// Throws if an owned character has no definition in the data model.
+			ThriftDataModel.Character character = dataModel.Characters[value2.DefinitionId];
+			// Two owned characters with the same name collapse to one entry; the last wins.
+			displayNameToId[character.CharacterName] = value2.InstanceId;
+		}
+		characterSelector.items = LanguageExtensions.ToList<string, string>(displayNameToId.Keys);
+		characterSelector.value = dataModel.Characters[userProfile.CurrentCharacter.DefinitionId].CharacterName;
+	}
+
+	public string getCharacterId()
+	{
+		return displayNameToId[characterSelector.value];
+	}
+
+	public int getLevel()
+	{
+		// Throws on non-numeric or out-of-range text.
+		return Convert.ToInt32(levelInput.value);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// A missile is dropped first, then fired.
+/// </summary>
+public enum MissilePhase
+{
+	Drop,
+	Fire
+}

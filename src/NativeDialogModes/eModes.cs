@@ -1,0 +1,12 @@
+using Facebook;
+using Facebook.MiniJSON;
+using UnityEngine;
+namespace NativeDialogModes {
+    /// <summary>
+    /// WEBVIEW_DIALOG_MODE is zero and therefore the default dialog mode.
+    /// </summary>
+    public enum eModes {
+        WEBVIEW_DIALOG_MODE,
+        FAST_APP_SWITCH_SHARE_DIALOG
+    }
+}

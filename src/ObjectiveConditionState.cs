@@ -1,0 +1,4 @@
+/// <summary>
+/// Called when an objective is complete.
+/// </summary>
+public delegate void ObjectiveCompleteDelegate();

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Whether a check is for closer or farther than a distance.
+/// </summary>
+public enum PlayerProximity {
+	CloserThan,
+	FartherThan,
+}

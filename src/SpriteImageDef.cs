@@ -1,0 +1,8 @@
+using System;
+
+[System.Serializable]
+public class SpriteImageDef
+{
+    public UIAtlas atlas;
+    public string imageName;
+}

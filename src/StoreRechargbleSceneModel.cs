@@ -1,0 +1,11 @@
+/// <summary>
+/// Scene model for the rechargeable store with a default heading.
+/// </summary>
+public class StoreRechargbleSceneModel:SceneModel
+{
+	public string headingString = "STORE";
+
+	public StoreRechargbleSceneModel ()
+	{
+	}
+}

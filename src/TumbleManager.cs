@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Called on a tumble.
+/// </summary>
+public delegate void TumbleDelegate();
