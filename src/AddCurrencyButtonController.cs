@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Helpers;
 
 /// <summary>
 /// Fills a selector with the currency items (Id 0 excluded) and reads back the chosen internal name

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Renneren;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 

@@ -122,7 +122,7 @@ public class ArmorGearDetailSceneModel : GearDetailSceneModel
 
 	public override void SetGearInServer(string gearInstanceId, string characterId, Action cb)
 	{
-		Equipment.SetEquipmentRequest setEquipmentRequest = new Equipment.SetEquipmentRequest();
+		ThriftProtocol.Equipment.SetEquipmentRequest setEquipmentRequest = new ThriftProtocol.Equipment.SetEquipmentRequest();
 		setEquipmentRequest.CharacterInstanceId = characterId;
 		setEquipmentRequest.ItemInstanceId = gearInstanceId;
 		SessionManager.Inventory.SetArmor(setEquipmentRequest, delegate

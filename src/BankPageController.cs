@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Ixdalor;
-using S7.StarStock.Stat;
-using S7.StarStock;
 
 /// <summary>
 /// Bank popup that lists currency packs, shows the balance and reports purchase results. Its

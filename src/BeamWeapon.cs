@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// A continuous beam, parented to its weapon hook, that deals damage over time to the player it

@@ -4,7 +4,7 @@ using UnityEngine;
 /// NoChange means leave the current form as it is.
 /// </summary>
 public enum CharacterForm {
-	Robot, Alt, NoChange
+	Robot, Alt, NoChange, Standard = Robot
 }
 
 public interface ITransformable {

@@ -23,7 +23,7 @@ public class CharacterNameXpController : MonoBehaviour
 	// to show updated xp progress and any levels. It's a heavily math based
 	// function, taking into account for level up conditions for additional xp
 	////////////////////////////////////////////////////////////////////////
-	public void UpdateStats(Character currCharacter, int xpAdd = 0)
+	public void UpdateStats(ThriftProtocol.Character currCharacter, int xpAdd = 0)
 	{
 		DataModel dm = DataModelManager.Instance.DataModel;
 		// With xpAdd 0 the panel shows the current state. levelDelta counts the levels the added

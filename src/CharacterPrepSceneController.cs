@@ -96,21 +96,21 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
 	private void OnDestroy()
 	{
         UserProfileManager instance = Singleton<UserProfileManager>.Instance;
-        // This must match the Delegate.Combine in Start. Otherwise the destroyed controller stays
+        // This must match the += in Start. Otherwise the destroyed controller stays
         // subscribed and keeps getting profile updates.
-        instance.Updated = (UserProfileManager.UpdatedCallback)Delegate.Remove(instance.Updated, new UserProfileManager.UpdatedCallback(OnGearChangedInGearDetailScreenReturn));
+        instance.Updated -= new UserProfileManager.UpdatedCallback(OnGearChangedInGearDetailScreenReturn);
         IxdalorPurchaseManager instance2 = Singleton<IxdalorPurchaseManager>.Instance;
         // This must match the subscription in Start, so balance updates do not reach a destroyed
         // controller.
-        instance2.IxdalorBalanceUpdated = (IxdalorPurchaseManager.IxdalorBalanceUpdatedCallback)Delegate.Remove(instance2.IxdalorBalanceUpdated, new IxdalorPurchaseManager.IxdalorBalanceUpdatedCallback(OnIxdalorBalanceUpdated));
+        instance2.IxdalorBalanceUpdated -= new IxdalorPurchaseManager.IxdalorBalanceUpdatedCallback(OnIxdalorBalanceUpdated);
 	}
 
 	private void Start()
 	{
         UserProfileManager instance = Singleton<UserProfileManager>.Instance;
-        instance.Updated = (UserProfileManager.UpdatedCallback)Delegate.Combine(instance.Updated, new UserProfileManager.UpdatedCallback(OnGearChangedInGearDetailScreenReturn));
+        instance.Updated += new UserProfileManager.UpdatedCallback(OnGearChangedInGearDetailScreenReturn);
         IxdalorPurchaseManager instance2 = Singleton<IxdalorPurchaseManager>.Instance;
-        instance2.IxdalorBalanceUpdated = (IxdalorPurchaseManager.IxdalorBalanceUpdatedCallback)Delegate.Combine(instance2.IxdalorBalanceUpdated, new IxdalorPurchaseManager.IxdalorBalanceUpdatedCallback(OnIxdalorBalanceUpdated));
+        instance2.IxdalorBalanceUpdated += new IxdalorPurchaseManager.IxdalorBalanceUpdatedCallback(OnIxdalorBalanceUpdated);
         // The rest of the setup waits for startup to finish, because it reads the user profile and
         // the data model, and neither is ready when Start runs.
         Singleton<StartupManager>.Instance.Callback((Action)delegate{
@@ -793,7 +793,7 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
 
 	public void RequestCharacterEvolution()
 	{
-		Equipment.UnlockCharacterRequest request = new Equipment.UnlockCharacterRequest();
+		ThriftProtocol.Equipment.UnlockCharacterRequest request = new ThriftProtocol.Equipment.UnlockCharacterRequest();
 		// The character is read when the request is built. The success callback uses the id from
 		// the request, not whichever character is showing at that later time.
 		request.CharacterId = turntableController.CurrentVisibleCharacter.CharacterId;

@@ -4,6 +4,7 @@ using Thrift.Collections;
 using ThriftDataModel;
 using System;
 using Random = UnityEngine.Random;
+using Helpers;
 
 public class CharacterTurntableController : MonoBehaviour {
 

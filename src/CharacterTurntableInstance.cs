@@ -9,6 +9,7 @@ public enum TurntableCameraLocationId
 	GearDetail,
 	CharacterLevelup,
 	MissionResults,
+	Invalid,
 }
 
 [System.Serializable]

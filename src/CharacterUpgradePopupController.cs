@@ -238,11 +238,10 @@ public class CharacterUpgradePopupController : StandardPopupController
         evolveRequest.CharacterId = currCharacter.InstanceId;
         evolveRequest.EvolutionCount = currCharacterEvolution.EvolutionCount;
 
-        // On success the popup is found again through PopupManager.CurrentPopupDM, so it must
-        // still be the current popup when the reply arrives.
+        // On success the popup's own model is hidden, even if another popup is on top by then.
         SessionManager.Inventory.EvolveCharacter(evolveRequest, () =>
         {
-            CharacterUpgradePopupSceneModel model = PopupManager.CurrentPopupDM as CharacterUpgradePopupSceneModel;
+            CharacterUpgradePopupSceneModel model = sceneModel as CharacterUpgradePopupSceneModel;
             PopupManager.Hide(model);
             model.callbackCharacterEvolutionSuccess();
         });

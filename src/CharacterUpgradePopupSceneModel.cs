@@ -1,6 +1,5 @@
 using System;
 using Ixdalor;
-using ServerGameDefinition;
 using ThriftDataModel;
 
 /// <summary>

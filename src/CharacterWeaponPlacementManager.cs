@@ -24,11 +24,11 @@ public class CharacterWeaponPlacementManager : MonoBehaviour
 		}
 
 		this.meleeWeapon = meleeWeapon;
-		this.meleeWeapon.transform.MakeChild(meleeWeaponAttach.transform);
+		meleeWeaponAttach.MakeChild(this.meleeWeapon.transform);
 		meleeWeapon.SetActive(false);
 
 		this.rangedWeapon = rangedWeapon;
-		this.rangedWeapon.transform.MakeChild(rangedWeaponAttach.transform);
+		rangedWeaponAttach.MakeChild(this.rangedWeapon.transform);
 		rangedWeapon.SetActive(false);
 	}
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Linq;
+using Helpers;
 
 /// <summary>
 /// Revive offer after the player dies: pay the configured premium cost to resume, top up through
@@ -112,7 +113,7 @@ public class ContinueAfterDyingPopupController : StandardPopupController
 			{
 				// Only a successful bank purchase refreshes the balance; the buttons are unlocked
 				// separately when the page closes.
-				if (res == IxdalorPurchaseManager.Result.SUCCESS)
+				if (res == IxdalorPurchaseManager.Result.Success)
 				{
 					RefreshASCBalance();
 				}

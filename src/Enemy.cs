@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using RenmeVia;
 using ThriftDataModel;
 using ZenleVia;
 
@@ -14,7 +13,7 @@ public class Enemy : Actor, ICacheable
 {
 	private GameObject prefab;
 	public bool isLive = false;
-	public PathTraversalState traversalState = null;
+	public PathTraversalState traversalState;
 	private float speed = 0.0f;
 	protected Mover mover = null;
 	protected EnemyStateMachine stateMachine = null;

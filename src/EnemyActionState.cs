@@ -16,5 +16,15 @@ public enum EnemyActionState
 	Transforming = 1 << 7,
 	AttackShoot = 1 << 8,
 	AttackSwipe = 1 << 9,
+	// Second names that the state table and some callers use for the same states.
+	Alive = SlideLeft,
+	Grounded = SlideRight,
+	Jumping = Jump,
+	Dying = Dead,
+	Waiting = Transforming,
+	RapidFireAttack = AttackShoot,
+	ChargeAttack = AttackSwipe,
+	TransformingToRobot = RobotForm,
+	TransformingToAlt = AltForm,
 	All = 0xffff,
 }

@@ -12,4 +12,7 @@ public enum EnemyAttackPattern
 	ChargeFire,
 	MovingLR,
 	MovingRL,
+	Random,
+	LinearZ,
+	Circular,
 }

@@ -11,7 +11,7 @@ public class EnemyAudio : MonoBehaviour
 		/// <summary>
 		/// None means no sound and is never matched when firing.
 		/// </summary>
-		public enum AudioType {None, MachineGun, Beam, Plasma, Shotgun, Mine};
+		public enum AudioType {None, MachineGun, Beam, Plasma, Shotgun, Mine, Main, Normal};
 		public AudioType audioType;
 		public bool looping = false;
 		public AudioClip clip;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using ThriftDataModel;
 using ThriftProtocol;
+using Helpers;
 
 /// <summary>
 /// Popup shown when play energy runs out: it either spends an owned full-recharge item or leads to

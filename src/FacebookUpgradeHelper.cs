@@ -65,7 +65,7 @@ public class FacebookUpgradeHelper {
                         Ixdalor.Auth.executeUserUpgradeWithParams(upgradeParamKeys, upgradeParamValues, 
                             delegate(Ixdalor.CancelableAPIStatus status, Ixdalor.Error error) {
                             
-                            if (status == Ixdalor.CancelableAPIStatus.COMPLETE) {
+                            if (status == Ixdalor.CancelableAPIStatus.CancelableAPIStatusSuccess) {
 
                                 var request = new ThriftProtocol.FacebookConnectRequest();
                             

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Helpers;
 
 /// <summary>
 /// Options are the quality levels followed by two extra entries, so with 3 levels "Off" is index 3

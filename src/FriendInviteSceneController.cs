@@ -127,7 +127,7 @@ public class FriendInviteSceneController : SceneController<FriendInviteSceneMode
 		switch(itemType)
 		{
 			case ItemType.Armor :
-				Armor a = d.Armor[itemId];
+				ThriftDataModel.Armor a = d.Armor[itemId];
 				itemIcon.setIcon(a.ThumbnailAsset, d.GetArmorBundleId(a));
 				break;
 			case ItemType.MeleeWeapon :
@@ -144,7 +144,7 @@ public class FriendInviteSceneController : SceneController<FriendInviteSceneMode
                 itemIcon.setIcon(i.AssetName, d.GetItemBundleId(i));
                 break;
 			case ItemType.Character:
-				Character c = d.Characters[itemId];
+				ThriftDataModel.Character c = d.Characters[itemId];
 				itemIcon.setIcon (c.Portrait, d.GetPortraitBundleId(c));
 				break;
 			// Unknown item types keep the prefab's default icon.

@@ -31,7 +31,7 @@ public class GameRequest
 		request.Callback(res =>
 		{
 			// Handle error code (if it exists)
-			GameServer.ParseNetworkResponse(res, (error, response) =>
+			GameServer.ParseNetworkResponse<ResponseType>(res, (error, response) =>
 	   		{
 				// HANDLERESPONSE => APP:
 				//

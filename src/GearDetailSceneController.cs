@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ThriftProtocol.Equipment;
 using UnityEngine;
+using Helpers;
 
 /// <summary>
 /// Drives the gear list screen: builds one scroll button per listed gear, keeps the highlighted and

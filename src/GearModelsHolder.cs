@@ -195,7 +195,7 @@ public class GearModelsHolder : MonoBehaviour
 
         var dataModel = DataModelManager.Instance.DataModel;
         
-        revealObject.proxy.LoadAssetAsync(asset, bundleId, callback, unpack: false);
+        revealObject.proxy.LoadAssetAsync(asset, bundleId, callback);
         revealObject.rarity = rarity;
         revealObject.gearLevel = currentLevel;
         revealObject.gearMaxLevel = maxLevel;

@@ -1,11 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Callback used to stop particles.
-/// </summary>
-public delegate void KillParticlesDelegate();
-
-/// <summary>
 /// Lets callers add and remove a kill-particles callback.
 /// </summary>
 public interface IKillParticles

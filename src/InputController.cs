@@ -81,9 +81,11 @@ public class InputController : MonoBehaviour
 		{
 			// The exit action fires once, on the first unpaused frame after the transform hold is
 			// released.
+			// None, the default, has no table entry and means no exit action.
 			if(justExitedXform)
 			{
-				playerStateMachine.AttemptSetState(exitCarFormAction);
+				if(exitCarFormAction != PlayerActionState.None)
+					playerStateMachine.AttemptSetState(exitCarFormAction);
 				justExitedXform = false;
 			}
 

@@ -1,4 +1,3 @@
-using Common.Model;
 using ThriftDataModel;
 using UnityEngine;
 /// <summary>

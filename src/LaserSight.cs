@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Stretches its own z scale to reach the first hit within maxBeamLength.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Helpers;
 
 /// <summary>
 /// Lists owned characters by display name and returns the selected instance id with the entered

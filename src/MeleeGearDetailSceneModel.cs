@@ -119,7 +119,7 @@ public class MeleeGearDetailSceneModel : GearDetailSceneModel
 
 	public override void SetGearInServer(string gearInstanceId, string characterId, Action cb)
 	{
-		Equipment.SetEquipmentRequest setEquipmentRequest = new Equipment.SetEquipmentRequest();
+		ThriftProtocol.Equipment.SetEquipmentRequest setEquipmentRequest = new ThriftProtocol.Equipment.SetEquipmentRequest();
 		setEquipmentRequest.CharacterInstanceId = characterId;
 		setEquipmentRequest.ItemInstanceId = gearInstanceId;
 		SessionManager.Inventory.SetMeleeWeapon(setEquipmentRequest, delegate

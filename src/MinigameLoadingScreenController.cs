@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ThriftDataModel;
 using UnityEngine;
+using Helpers;
 
 public class MinigameLoadingScreenController : MonoBehaviour
 {

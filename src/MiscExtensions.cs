@@ -49,4 +49,21 @@ public static class MiscExtensions
             return false;
         return true;
     }
+
+    /// <summary>
+    /// Turns every object below this one on or off; this object keeps its own state.
+    /// </summary>
+    public static void SetChildrenActiveRecursively( this GameObject parent, bool state ) {
+        foreach ( Transform child in parent.transform ) {
+            child.gameObject.SetActive( state );
+            child.gameObject.SetChildrenActiveRecursively( state );
+        }
+    }
+
+    /// <summary>
+    /// The elements joined for a log line, e.g. "[a, 3]".
+    /// </summary>
+    public static string ToNiceString( this object[] items ) {
+        return "[" + string.Join( ", ", items ) + "]";
+    }
 }

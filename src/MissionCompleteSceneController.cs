@@ -1,4 +1,3 @@
-using com.milarel.tf2;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

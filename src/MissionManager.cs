@@ -18,7 +18,7 @@ public class MissionManager : Singleton<MissionManager>
 
 	bool enemyWavesLoading;
 	bool enemyWavesLoaded;
-	System.Collections.Generic.List<EnemyWave> enemyWaves;	
+	System.Collections.Generic.List<ThriftProtocol.Mission.EnemyWave> enemyWaves;	
 	
 	[HideInInspector]
 	public bool errorOnLoad = false;
@@ -129,7 +129,7 @@ public class MissionManager : Singleton<MissionManager>
 		this.onMissionComplete = onMissionComplete;
 	}
 	
-	public void GetEnemyWaves(Action<System.Collections.Generic.List<EnemyWave>> cb)
+	public void GetEnemyWaves(Action<System.Collections.Generic.List<ThriftProtocol.Mission.EnemyWave>> cb)
 	{
 		Debug.Log("MissionManager.GetEnemyWaves() called");
 		if (enemyWavesLoaded)
@@ -148,11 +148,11 @@ public class MissionManager : Singleton<MissionManager>
 		{
 			Log.Error("MissionManager.GetEnemyWaves() - ERROR - not loaded and not loading");
 			// With nothing loaded or loading, callers get an empty list instead of waiting.
-			cb(new System.Collections.Generic.List<EnemyWave>());
+			cb(new System.Collections.Generic.List<ThriftProtocol.Mission.EnemyWave>());
 		}
 	}
 	
-	private IEnumerator WaitForEnemyWavesToLoad(Action<System.Collections.Generic.List<EnemyWave>> cb)
+	private IEnumerator WaitForEnemyWavesToLoad(Action<System.Collections.Generic.List<ThriftProtocol.Mission.EnemyWave>> cb)
 	{
 		while (enemyWavesLoading && !enemyWavesLoaded)
 		{
@@ -246,7 +246,7 @@ public class MissionManager : Singleton<MissionManager>
 	{
 		float missionEndTime = Singleton<DataModelManager>.Instance.DataModel.TotalWaveSpawnTimeForMission(missionDef);
 		// last wave is the last enemy wave		
-		EnemyWave wave = enemyWaves[enemyWaves.Count-1];
+		ThriftProtocol.Mission.EnemyWave wave = enemyWaves[enemyWaves.Count-1];
 		for (int i = 0; i < wave.Enemies.Count; i++)
 		{
 		    // Adds the last wave's own enemy delays on top of the time the data model gives for

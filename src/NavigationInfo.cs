@@ -11,4 +11,11 @@ public enum NavigationInfo
 	ObstacleHeadLeft		= 1 << 3,
 	ObstacleHeadCenter		= 1 << 4,
 	ObstacleHeadRight		= 1 << 5,
+	// Enemy.Navigate's names: ResOne casts at ground height, ResTwo at head height.
+	IsBlockedResOneForward		= ObstacleGroundCenter,
+	IsBlockedResOneStepLeft		= ObstacleGroundLeft,
+	IsBlockedResOneStepRight	= ObstacleGroundRight,
+	IsBlockedResTwoForward		= ObstacleHeadCenter,
+	IsBlockedResTwoStepLeft		= ObstacleHeadLeft,
+	IsBlockedResTwoStepRight	= ObstacleHeadRight,
 }

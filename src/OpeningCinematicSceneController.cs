@@ -8,7 +8,7 @@ using FSM;
 /// </summary>
 public class OpeningCinematicSceneController : GameSceneController<OpeningCinematicSceneModel> 
 {
-    public StateMachine     stateMachine;
+    public FSM.StateMachine stateMachine;
     public State            startingState;
     public UILabel          downloadLabel;
 

@@ -27,6 +27,21 @@ public enum PlayerActionState {
 	Shooting = 1 << 18,
 	AltMelee = 1 << 19,
 	AltShooting= 1 << 20,
+	// Second names that the state table and some callers use for the same states.
+	Alive		= SlideLeft,
+	Grounded	= SlideRight,
+	Jumping		= Jump,
+	Dying		= Dead,
+	MeleeAttack	= AttackRam,
+	DamageLocked	= CrashThru,
+	DashAttack	= AttackDash,
+	Dashing		= AttackDash,
+	RapidShooting	= GotHit,
+	XFormingTo	= Transforming,
+	XFormingToCar	= DashDelay,
+	Firing		= MissionEnd,
+	DashAttackShootDelay = DashAtkShootDelay,
+	NightmareState = 1 << 21,
 	
 	All			= 0x7fffffff,
 }

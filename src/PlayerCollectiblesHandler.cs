@@ -26,7 +26,7 @@ public class PlayerCollectiblesHandler : MonoBehaviour
 	public void Collect(Collectible collectible)
 	{
 		// Notify the observer
-		if (collectible.type == CollectibleType.XP ||
+		if (collectible.type == CollectibleType.SparkBlue ||
 			collectible.type == CollectibleType.SparkGreen ||
 			collectible.type == CollectibleType.SparkRed)
 		{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ThriftDataModel;
 using ThriftProtocol;
 using UnityEngine;
+using Helpers;
 
 public class PlayerInventory
 {

@@ -6,4 +6,5 @@ using UnityEngine;
 public enum PlayerProximity {
 	CloserThan,
 	FartherThan,
+	Enter = CloserThan,
 }

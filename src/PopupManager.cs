@@ -38,11 +38,14 @@ public class PopupManager
 		get { return popups.Count > 0 ? popups[popups.Count - 1].m : null; }
 	}
 
+	/// <summary>
+	/// Hides each popup once; a popup that can't go yet (one is still loading) is queued for removal.
+	/// </summary>
 	public static void HideAllPopups()
 	{
-		while (PopupCount > 0)
+		foreach (PopupHolder ph in popups.ToArray())
 		{
-			Hide(CurrentPopupDM);
+			Hide(ph.m);
 		}
 	}
 

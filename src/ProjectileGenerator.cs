@@ -1,5 +1,4 @@
 using UnityEngine;
-using Constants;
 
 /// <summary>
 /// Pools projectiles, keeping inactive ones and live ones under separate parents.

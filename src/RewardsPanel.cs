@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DataModelManagement;
 using ThriftDataModel;
 using ThriftProtocol;
 using ThriftProtocol.Mission;

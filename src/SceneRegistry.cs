@@ -45,6 +45,7 @@ public static class SceneRegistry {
 		LoadWaitPopup,
 		RateUs,
 		GachaConfirmationPopupScene,
+		Invalid,
 		// WARNING! NEVER add new values to the middle of this list!  Only ADD TO THE BOTTOM!  otherwise the GTM won't work
     }
 	

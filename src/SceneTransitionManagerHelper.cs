@@ -23,7 +23,7 @@ public static class SceneTransitionManagerHelper {
         return SceneTransitionManager.PopScene();
     }
 
-    public static void LowCreditsPopup(string title, string message, string leftLabel, System.Action leftAction, string rightLabel, System.Action rightAction) {
+    public static void LowCreditsPopup(string title, string message, string leftLabel = null, System.Action leftAction = null, string rightLabel = "확인", System.Action rightAction = null) {
         PopupManager.Show(new LowCreditsSceneModel() {
             scene = SceneRegistry.Scene.LowCreditScene,
             title = title,
@@ -37,10 +37,7 @@ public static class SceneTransitionManagerHelper {
     /// Hides every open popup first so the store is not covered by one.
     /// </summary>
     public static void GotoStore() {
-        while (PopupManager.PopupCount > 0) {
-            PopupController.Model popup = PopupManager.CurrentPopupDM;
-            PopupManager.Hide(popup);
-        }
+        PopupManager.HideAllPopups();
 
         StoreGachaSceneModel sceneModel = new StoreGachaSceneModel();
         // Not kept on history.

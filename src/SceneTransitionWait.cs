@@ -66,10 +66,10 @@ public class SceneTransitionWait : SceneTransition {
 	{
         float startTime = Time.realtimeSinceStartup;
 
-        // Polls each frame until the manager supplies a non-empty list of wait objects.
+        // Polls each frame until the manager supplies a non-empty list of wait objects, or the time is up.
         while (SceneTransitionManager.GetTransitionWaitObjects() == null)
             yield return null;
-        while (SceneTransitionManager.GetTransitionWaitObjects().Count <= 0)
+        while (SceneTransitionManager.GetTransitionWaitObjects().Count <= 0 && Time.realtimeSinceStartup - startTime < MAX_WAIT_TIME)
             yield return null;
 
         waitObjects = SceneTransitionManager.GetTransitionWaitObjects();

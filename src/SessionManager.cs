@@ -143,7 +143,7 @@ public class SessionManager : Singleton<SessionManager> {
 		// continues to the Facebook check and, failing that, the login scene.
 		Ixdalor.SocialService.executeLoginWithParams(paramNames, paramValues, 
 		                            delegate (Ixdalor.CancelableAPIStatus status, Ixdalor.Error error) {
-			if (status == Ixdalor.CancelableAPIStatus.CancelableAPIStatusSucceeded)
+			if (status == Ixdalor.CancelableAPIStatus.CancelableAPIStatusSuccess)
 			{
 				IxdalorLoginSucceeded = true;
 			}
@@ -223,7 +223,7 @@ public class SessionManager : Singleton<SessionManager> {
 
 			Ixdalor.SocialService.executeLoginWithParams(paramNames, paramValues, 
                                         delegate (Ixdalor.CancelableAPIStatus status, Ixdalor.Error error) {
-				if (status == Ixdalor.CancelableAPIStatus.CancelableAPIStatusSucceeded)
+				if (status == Ixdalor.CancelableAPIStatus.CancelableAPIStatusSuccess)
 				{
 					done = true;
 					IxdalorLoginSucceeded = true;
@@ -290,7 +290,7 @@ public class SessionManager : Singleton<SessionManager> {
 		done = false;
 		// Authorize a temporary token and retrieve the verifier
 		Ixdalor.Auth.authorizeToken(tempRequestToken, delegate (SimpleAPIStatus status, Ixdalor.Error error, string verifier) {
-			if(status != SimpleAPIStatus.SimpleAPIStatusSucceeded)
+			if(status != SimpleAPIStatus.SimpleAPIStatusSuccess)
 			{
 				connectError = true;
 				done = true;

@@ -97,7 +97,7 @@ public class StartupManager : Singleton <StartupManager>
 		callbacks = null;
 		
 		//Set the fps count display.
-		var profiler = BasicProfiler.Instance;
+		var profiler = Singleton<BasicProfiler>.Instance;
 		profiler.SetAllParams(AppConfig.enableFPS);
 	}
 	

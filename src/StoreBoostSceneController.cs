@@ -2,7 +2,6 @@ using UnityEngine;
 using Ixdalor;
 using Quaternion = UnityEngine.Quaternion;
 using ThriftDataModel;
-using ServerGameDefinition;
 
 /// <summary>
 /// All behaviour comes from the generic base bound to StoreBoostSceneModel.

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using ThriftDataModel;
+using ThriftProtocol;
 using UnityEngine;
 using System.Collections.Generic;
 using LanguageExtensions = Helpers.LanguageExtensions;

@@ -219,12 +219,12 @@ public class TF2AssetBundlePreLoader : Singleton<TF2AssetBundlePreLoader>
 								{
 									// Only each wave's Group1 is scanned here. All enemy assets
 									// are queued below anyway.
-									List<SpawnGroup> groups = dataModel.SpawnGroups[wave.Group1];
+									List<ThriftDataModel.SpawnGroup> groups = dataModel.SpawnGroups[wave.Group1];
 									if(groups != null)
 									{
-										foreach(SpawnGroup group in groups)
+										foreach(ThriftDataModel.SpawnGroup group in groups)
 										{
-											Enemy enemy = dataModel.Enemies[group.EnemyId];
+											ThriftDataModel.Enemy enemy = dataModel.Enemies[group.EnemyId];
 											if(enemy != null)
 											{
 												AddToListIfNotPresent(dataModel.GetEnemyAssetBundleId(dataModel.EnemyAssets[enemy.EnemyAssetId]), tmpIds);

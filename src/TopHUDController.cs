@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
 using ThriftDataModel;
+using Helpers;
 
 /// <summary>
 /// Top bar: labels for stars, gold, premium currency, energon with a recharge countdown, gifts and

@@ -27,4 +27,17 @@ public static class  TransformExtensions {
 		
 	    return null;
 	}
+
+	/// <summary>
+	/// Puts child under this transform at the local origin, unrotated and at scale 1.
+	/// </summary>
+	public static void MakeChild( this Transform parent, Transform child )
+	{
+		Utilities.ReparentTransformWRT( parent, child );
+	}
+
+	public static void AddLocalPosition( this Transform transform, Vector3 delta )
+	{
+		transform.localPosition += delta;
+	}
 }

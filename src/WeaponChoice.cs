@@ -10,4 +10,5 @@ public enum WeaponChoice
 	Melee,
 	RangedCMS,
 	RangedOther,
+	None = NoFire,
 }

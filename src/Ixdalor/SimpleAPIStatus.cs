@@ -1,5 +1,4 @@
 using Facebook;
-using Facebook.MiniJSON;
 using Ixdalor;
 using UnityEngine;
 namespace Ixdalor {

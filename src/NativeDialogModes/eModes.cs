@@ -1,5 +1,4 @@
 using Facebook;
-using Facebook.MiniJSON;
 using UnityEngine;
 namespace NativeDialogModes {
     /// <summary>

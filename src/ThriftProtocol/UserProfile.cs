@@ -3,6 +3,8 @@ using System;
 namespace ThriftProtocol {
 
     using System.Collections.Generic;
+    using System.Linq;
+    using Helpers;
     using System.Text;
     using Thrift.Protocol;
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// What SampleDependencyInterfaceProvider offers through DependencyRegistry.
+/// </summary>
+public interface ISampleDependency
+{
+}
