@@ -20,8 +20,8 @@ public class LocalNotifier : Singleton<LocalNotifier>
 	{
 		DataModel dataModel = Singleton<DataModelManager>.Instance.DataModel;
 		
-		// With no data model loaded yet, nothing is scheduled or cancelled.
-		if (dataModel == null || dataModel.LocalNotifications == null)
+		// With no data model loaded yet, nothing is scheduled; cancelling needs none.
+		if (pauseStatus && (dataModel == null || dataModel.LocalNotifications == null))
 		{
 			return;
 		}

@@ -101,7 +101,7 @@ public class PlayerInventory
     {
         // RateOfFire from the data model is inverted into seconds between shots; e.g. 4 gives
         // 0.25. A zero RateOfFire yields infinity, so no shot would ever be spaced enough.
-        return 1 / dataModel.WeaponsRanged[rangedWeapon.DefinitionId].RateOfFire;
+        return 1f / dataModel.WeaponsRanged[rangedWeapon.DefinitionId].RateOfFire;
     }
 
     // Takes in a character and returns the character's pickup radius.

@@ -15,6 +15,7 @@ public static class Program
 		// The first scene holds one object with InitializationManager; its Awake creates StartupManager.
 		GameObject first = new GameObject("InitializationManager");
 		first.AddComponent<InitializationManager>();
+		Singleton<StartupManager>.Instance.Callback(() => Debug.Log("StartupManager finished: owned assets preloaded, start callbacks run"));
 
 		bool stopped = false;
 		Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stopped = true; };

@@ -192,6 +192,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
+			// Created before the components it requires, so two that require each other end.
+			Component component = CreateComponent(componentType);
 			foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
 				foreach (Type required in new Type[] { require.m_Type0, require.m_Type1, require.m_Type2 })
@@ -202,7 +204,6 @@ namespace UnityEngine
 					}
 				}
 			}
-			Component component = CreateComponent(componentType);
 			MonoBehaviour behaviour = component as MonoBehaviour;
 			if (behaviour != null && registered && activeInHierarchy)
 			{

@@ -13,48 +13,44 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
 
+		// A new parent keeps the world position, rotation and scale; the object wakes or sleeps with its new hierarchy.
 		public Transform parent
 		{
 			get { return parentValue; }
-			set { SetParent(value, true); }
-		}
-
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
-		public void SetParent(Transform parent, bool worldPositionStays)
-		{
-			if (parent == parentValue)
+			set
 			{
-				return;
-			}
-			Vector3 worldPosition = position;
-			Quaternion worldRotation = rotation;
-			Vector3 worldScale = lossyScale;
-			bool wasActive = gameObjectValue.registered && gameObjectValue.activeInHierarchy;
-			SetParentRaw(parent);
-			if (worldPositionStays)
-			{
+				if (value == parentValue)
+				{
+					return;
+				}
+				Vector3 worldPosition = position;
+				Quaternion worldRotation = rotation;
+				Vector3 worldScale = LossyScale();
+				bool wasActive = gameObjectValue.registered && gameObjectValue.activeInHierarchy;
+				SetParentRaw(value);
 				position = worldPosition;
 				rotation = worldRotation;
-				Vector3 parentScale = parent == null ? Vector3.one : parent.lossyScale;
+				Vector3 parentScale = value == null ? Vector3.one : value.LossyScale();
 				localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
+				if (value != null && value.gameObjectValue.registered)
+				{
+					gameObjectValue.Register();
+				}
+				bool isActive = gameObjectValue.registered && gameObjectValue.activeInHierarchy;
+				if (isActive && !wasActive)
+				{
+					gameObjectValue.Activate();
+				}
+				else if (wasActive && !isActive)
+				{
+					gameObjectValue.Deactivate();
+				}
 			}
-			if (parent != null && parent.gameObjectValue.registered)
-			{
-				gameObjectValue.Register();
-			}
-			bool isActive = gameObjectValue.registered && gameObjectValue.activeInHierarchy;
-			if (isActive && !wasActive)
-			{
-				gameObjectValue.Activate();
-			}
-			else if (wasActive && !isActive)
-			{
-				gameObjectValue.Deactivate();
-			}
+		}
+
+		Vector3 LossyScale()
+		{
+			return parentValue == null ? localScale : Vector3.Scale(parentValue.LossyScale(), localScale);
 		}
 
 		internal void SetParentRaw(Transform parent)

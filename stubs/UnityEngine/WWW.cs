@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 
@@ -17,7 +17,7 @@ namespace UnityEngine
 		Dictionary<string, string> headers = new Dictionary<string, string>();
 		Texture2D textureValue;
 
-		public string url { get; private set; }
+		string url;
 
 		// The GET runs in the background; isDone turns true when it has ended.
 		public WWW(string url)
