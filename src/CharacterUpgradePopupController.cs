@@ -238,10 +238,11 @@ public class CharacterUpgradePopupController : StandardPopupController
         evolveRequest.CharacterId = currCharacter.InstanceId;
         evolveRequest.EvolutionCount = currCharacterEvolution.EvolutionCount;
 
-        // On success the popup's own model is hidden, even if another popup is on top by then.
+        // On success the popup is found again through PopupManager.CurrentPopupDM, so it must
+        // still be the current popup when the reply arrives.
         SessionManager.Inventory.EvolveCharacter(evolveRequest, () =>
         {
-            CharacterUpgradePopupSceneModel model = sceneModel as CharacterUpgradePopupSceneModel;
+            CharacterUpgradePopupSceneModel model = PopupManager.CurrentPopupDM as CharacterUpgradePopupSceneModel;
             PopupManager.Hide(model);
             model.callbackCharacterEvolutionSuccess();
         });

@@ -23,10 +23,9 @@ public class ConfirmationPopupSceneController : PopupController
     {
         model = sceneModel as ConfirmationPopupDataModel;
 
-        // UpdateUI may overwrite TitleLabel, but the line below sets it back to model.Title, so
-        // the shortfall title never stays.
-        UpdateUI();
+        // UpdateUI puts the shortfall title over model.Title when the balance is short.
         TitleLabel.text = model.Title;
+        UpdateUI();
         NameLabel.text = model.CurrencyName;
         BalanceLabel.text = model.Balance.ToString();
         CostLabel.text = model.Cost.ToString();

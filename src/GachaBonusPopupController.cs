@@ -32,7 +32,7 @@ public class GachaBonusPopupController : StandardPopupController
 		// the spacing depends on the prefab's width.
 		int itemWidth = (int)(bgSprite.width * 0.3f);;
 		
-		GachaBonusPopupModel model = (sceneModel as GachaBonusPopupModel);
+		GachaBonusPopupModel model = (PopupManager.CurrentPopupDM as GachaBonusPopupModel);
 		foreach(var extraItem in model.bonusItems)
 		{
 			int itemId = extraItem.ItemId;

@@ -135,6 +135,7 @@ public class GameRequest
 						else
 						{
 							Log.Error("Non-Fatal error. Notifying.");
+							cb(error, response);
 
 							// All requests from the game take high-priority, ie. the game is useless if a request fails
 							// unless noted.

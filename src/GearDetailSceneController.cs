@@ -699,7 +699,7 @@ public class GearDetailSceneController : GameSceneController<GearDetailSceneMode
 		// confirm.
 		if(gearToSell.Count > 0)
 		{
-			StandardPopupDataModel pop = StandardPopupDataModel.Full("장비 판매?", "정말로 팝니까?\n이 동작은 취소할 수 없습니다.", "예팔게", null, "아니요", new System.Action(SellGearServerRequest));
+			StandardPopupDataModel pop = StandardPopupDataModel.Full("장비 판매?", "정말로 팝니까?\n이 동작은 취소할 수 없습니다.", "예팔게", new System.Action(SellGearServerRequest), "아니요", null);
 			PopupManager.Show(pop);
 		}
 		else

@@ -81,11 +81,9 @@ public class InputController : MonoBehaviour
 		{
 			// The exit action fires once, on the first unpaused frame after the transform hold is
 			// released.
-			// None, the default, has no table entry and means no exit action.
 			if(justExitedXform)
 			{
-				if(exitCarFormAction != PlayerActionState.None)
-					playerStateMachine.AttemptSetState(exitCarFormAction);
+				playerStateMachine.AttemptSetState(exitCarFormAction);
 				justExitedXform = false;
 			}
 

@@ -800,9 +800,8 @@ public class PlayerController : Actor
 			// This overrides the proportional impulse set above with a fixed full lean.
 			rotImpulse = -6;
 
-			// For negative input this gives a value below -0.2 / 0.8. An input of -1 gives -1.5,
-			// not -1, so the lean is not symmetric with the right side.
-			animController.SetHorizontalLean ((normalizedTargetVal - velocityDeadZone) / (1.0f - velocityDeadZone));
+			// Remaps -0.2 to -1 onto 0 to -1, mirroring the right side. An input of -0.6 gives -0.5.
+			animController.SetHorizontalLean ((normalizedTargetVal + velocityDeadZone) / (1.0f - velocityDeadZone));
 		} else if(normalizedTargetVal > velocityDeadZone) {
 			stateMachine.AttemptEndState(PlayerActionState.SlideLeft);
 			stateMachine.AttemptSetState(PlayerActionState.SlideRight);

@@ -402,13 +402,7 @@ public class SceneTransitionManager : MonoBehaviour {
 	static SceneRegistry.Scene[] interruptibleScenes = new SceneRegistry.Scene[] {
 	};
 	
-	// The opening scenes (and a scene started directly) are never kept, so Back on the main menu
-	// offers to quit rather than replaying the intro.
 	static SceneRegistry.Scene[] forgettableScenes = new SceneRegistry.Scene[] {
-		SceneRegistry.Scene.Default,
-		SceneRegistry.Scene.OpeningSplash,
-		SceneRegistry.Scene.OpeningPreLoad,
-		SceneRegistry.Scene.OpeningCinematic,
 	};
 
 	private static string GetNavigationHistory() {

@@ -372,10 +372,6 @@ public class SessionManager : Singleton<SessionManager> {
 		{
 			yield break;
 		}
-
-		// Restarts the queue after the login handshake, so requests queued by other callers in the
-		// meantime are sent.
-		requestQueue.ProcessNextRequest();
 	}
 	
 	/// <summary>

@@ -1,12 +1,10 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Boots the game as the start program does, once per run: the game server stand-in in-process on a free port,
+/// Boots the game as the start program does, once per run, against the game server stand-in that TestSetup starts:
 /// the first scene's InitializationManager, frames until StartupManager runs its start callbacks.
 /// </summary>
 public class GameFixture
@@ -17,18 +15,12 @@ public class GameFixture
 	{
 		if (Server != null)
 			return;
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		// The server stand-in's data file is copied beside the tests.
-		Server = new ServerStandIn.Server(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
-		Server.Start();
-		AppConfig.gameServer = Server.Url;
-
+		Server = TestSetup.Server;
 		GameObject first = new GameObject("InitializationManager");
 		first.AddComponent<InitializationManager>();
 		bool started = false;
+		// A test that ran before may have made StartupManager and held it back.
+		Singleton<StartupManager>.Instance.enabled = true;
 		Engine.RunFrames(1);
 		Singleton<StartupManager>.Instance.Callback(() => started = true);
 		Assert.True(Engine.RunUntil(() => started, 60f), "StartupManager did not finish");

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -8,13 +9,19 @@ using Xunit;
 
 static class TestSetup
 {
-	// Before any test touches PlayerPrefs or the cache: a fresh data folder for this run.
+	public static ServerStandIn.Server Server;
+
+	// Before any test touches PlayerPrefs, the cache or StartupManager: a fresh data folder for this run,
+	// and the game server stand-in in-process on a free port (its data file is copied beside the tests).
 	[ModuleInitializer]
 	internal static void Init()
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId);
+		string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 		if (Directory.Exists(folder))
 			Directory.Delete(folder, true);
 		Engine.DataFolder = folder;
+		Server = new ServerStandIn.Server(0, Path.Combine(AppContext.BaseDirectory, "data.json"));
+		Server.Start();
+		AppConfig.gameServer = Server.Url;
 	}
 }

@@ -181,12 +181,20 @@ namespace ServerStandIn
 		}
 
 		/// <summary>
-		/// Item 0 is the premium currency, which the bank keeps (the billing stand-in), so it is not
-		/// charged here.
+		/// Item 0 is the premium currency, which the bank keeps: it is debited from the billing
+		/// stand-in (the game's, when both run in one process), and a short balance is a bank error.
 		/// </summary>
 		void Spend(int itemId, int amount)
 		{
-			if (itemId != 0 && amount > 0)
+			if (itemId == 0 && amount > Ixdalor.SocialService.balance)
+			{
+				throw new ServerError(ErrorCode.BankError, "Not enough " + Ixdalor.SocialService.currencyName + ": " + Ixdalor.SocialService.balance + " < " + amount);
+			}
+			if (itemId == 0)
+			{
+				Ixdalor.SocialService.balance -= amount;
+			}
+			else if (amount > 0)
 			{
 				Spend(Definition(DataModel.Items, itemId).Name, amount);
 			}
@@ -521,12 +529,12 @@ namespace ServerStandIn
 
 		/// <summary>
 		/// Store items are priced in the premium currency, which the bank keeps (the billing
-		/// stand-in); the server gives what Rules.Store says the item buys, if anything (the continue
-		/// after dying buys nothing here).
+		/// stand-in) and is debited there; the server gives what Rules.Store says the item buys, if
+		/// anything (the continue after dying buys nothing here).
 		/// </summary>
 		TBase Purchase(PurchaseCurrencyRequest request)
 		{
-			Definition(DataModel.Store, request.OfferId);
+			Spend(0, Definition(DataModel.Store, request.OfferId).Price);
 			JsonData store = Rule("Store");
 			string key = request.OfferId.ToString();
 			if (store.ContainsKey(key))
