@@ -1,0 +1,464 @@
+// Job 20 of shared/GUIDE.md: mission play rules (player states and forms, damage, death and revive, sparks, stats and
+// objectives, combo, time scale and pause, HUD values, the mission's end and its finish request).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using DM = ThriftDataModel;
+using TP = ThriftProtocol;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// What the minigame scene and the character prefab hold: the player with its forms, probes and weapons, the game
+/// camera with its modes, the HUD and its objective panel, input, stat tracker, minigame manager and spark generator.
+/// </summary>
+class PlayRig : IDisposable
+{
+	public PlayerController player;
+	public PlayerStateMachine states;
+	public PlayerTransformer forms;
+	public Animator robotAnimator;
+	public CameraManager cameras;
+	public UIController hud;
+	public UIObjectiveManager objectives;
+	public PlayerStatTracker stats;
+	public MiniGameManager game;
+	public CollectibleGenerator sparks;
+	public EnemySpawner spawner;
+	readonly List<GameObject> roots = new List<GameObject>();
+
+	GameObject Root(string name)
+	{
+		GameObject go = new GameObject(name);
+		roots.Add(go);
+		return go;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	static T Widget<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = Child(parent, name);
+		go.AddComponent<TweenScale>();
+		return go.AddComponent<T>();
+	}
+
+	static AssetBundle prefabs;
+
+	/// <summary>A prefab: an asset outside the scene, as a bundle gives it.</summary>
+	public static GameObject Prefab(string name)
+	{
+		if (prefabs == null)
+		{
+			string path = System.IO.Path.Combine(Engine.DataFolder, "test-prefabs");
+			System.IO.File.WriteAllText(path, "");
+			prefabs = AssetBundle.CreateFromFile(path);
+		}
+		return (GameObject)prefabs.Load(name, typeof(GameObject));
+	}
+
+	static UISprite Button(GameObject parent, string name)
+	{
+		GameObject go = Child(parent, name);
+		go.AddComponent<SpriteSwapper>();
+		return go.AddComponent<UISprite>();
+	}
+
+	public PlayRig()
+	{
+		GameObject misc = Root("Minigame");
+		misc.AddComponent<InputController>().enabled = false;
+		new GameObject("DamageUI").transform.parent = misc.transform;
+		DamageUI damage = misc.transform.GetChild(0).gameObject.AddComponent<DamageUI>();
+		damage.damageUIElement = Child(misc, "Overlay");
+		DamageUI.instance = damage;
+		PlayerStateAudioController audio = misc.AddComponent<PlayerStateAudioController>();
+
+		GameObject hudGo = Root("HUD");
+		hud = hudGo.AddComponent<UIController>();
+		// The HUD's own frame updates need the loading screen and widgets of the scene: only its calls are used.
+		hud.enabled = false;
+		objectives = Child(hudGo, "Objective").AddComponent<UIObjectiveManager>();
+		objectives.star = Widget<UISprite>(hudGo, "Star");
+		objectives.objectiveIntroText = Widget<UILabel>(hudGo, "Intro");
+		objectives.objectiveText = Widget<UILabel>(hudGo, "Text");
+		objectives.objectiveProgress = Widget<UILabel>(hudGo, "Progress");
+		objectives.objectiveTotal = Widget<UILabel>(hudGo, "Total");
+		objectives.objectiveSlashText = Widget<UILabel>(hudGo, "Slash");
+		hud.objectiveManager = objectives;
+		UIActionButtonManager buttons = Child(hudGo, "Buttons").AddComponent<UIActionButtonManager>();
+		buttons.jump = Button(hudGo, "Jump");
+		buttons.xform = Button(hudGo, "XForm");
+		buttons.shoot = Button(hudGo, "Shoot");
+		buttons.dash = Button(hudGo, "Dash");
+		hud.buttonManager = buttons;
+
+		// The character prefab: built inactive so Awake sees its fields filled, as a loaded prefab's would.
+		GameObject playerGo = Root("Player");
+		playerGo.SetActive(false);
+		player = playerGo.AddComponent<PlayerController>();
+		player.ramDamageData = new AttackInfo();
+		player.dashDamageData = new AttackInfo();
+		player.critDashDamageData = new AttackInfo();
+		player.DashOffsetNode = Child(playerGo, "DashOffset").transform;
+		player.uiController = hud;
+		player.audioController = audio;
+		player.heavyDamageRatio = 0.25f;
+		PlayerAnimationController anim = player.GetComponent<PlayerAnimationController>();
+		anim.generalAudio = playerGo.AddComponent<AudioSource>();
+		anim.movementAudio = playerGo.AddComponent<AudioSource>();
+		anim.runStepsClips = new AudioClip[0];
+		anim.damageClips = new AudioClip[0];
+		GameObject formsGo = Child(playerGo, "Forms");
+		forms = formsGo.AddComponent<PlayerTransformer>();
+		forms.CarNode = Child(formsGo, "Car");
+		forms.RobotNode = Child(formsGo, "Robot");
+		foreach (GameObject node in new[] { forms.CarNode, forms.RobotNode })
+		{
+			node.AddComponent<PlayerAnimEvents>().damageTransform = node.transform;
+			robotAnimator = Child(node, "Mesh").AddComponent<Animator>();
+		}
+		CharacterWeaponPlacementManager weapons = forms.RobotNode.AddComponent<CharacterWeaponPlacementManager>();
+		weapons.meleeWeaponAttach = Child(forms.RobotNode, "MeleeHook").transform;
+		weapons.rangedWeaponAttach = Child(forms.RobotNode, "RangedHook").transform;
+		forms.carCollectorCollider = forms.CarNode.AddComponent<CapsuleCollider>();
+		forms.robotCollectorCollider = forms.RobotNode.AddComponent<CapsuleCollider>();
+		forms.ForwardProbe = Child(formsGo, "ForwardProbe").transform;
+		forms.RamProbe = Child(formsGo, "RamProbe").transform;
+		forms.ForwardProbe.gameObject.AddComponent<MeshRenderer>();
+		forms.RamProbe.gameObject.AddComponent<MeshRenderer>();
+		playerGo.SetActive(true);
+
+		GameObject camGo = Root("GameCamera");
+		cameras = camGo.AddComponent<CameraManager>();
+		cameras.playerController = player;
+		foreach (Type mode in new[] { typeof(CameraFollow), typeof(CameraDeathblow), typeof(CameraHighlight), typeof(CameraCarForm), typeof(CameraDash), typeof(CameraRoadRage), typeof(CameraDying), typeof(CameraVictory), typeof(CameraJumpUp), typeof(CameraJumpDown), typeof(CameraJumpHover) })
+		{
+			((CameraModeInterface)camGo.AddComponent(mode)).targetOffset = new Vector3(0, 5, -10);
+		}
+		camGo.AddComponent<CameraShake>();
+
+		GameObject statsGo = Root("Stats");
+		statsGo.SetActive(false);
+		stats = statsGo.AddComponent<PlayerStatTracker>();
+		stats.hudController = hud;
+		stats.audioController = audio;
+		game = statsGo.AddComponent<MiniGameManager>();
+		game.playerStats = stats;
+		game.playerSM = player.GetComponent<PlayerStateMachine>();
+		game.motor = player.GetComponent<PlayerMotor>();
+		statsGo.SetActive(true);
+		hud.playerStats = stats;
+
+		GameObject sparkGo = Root("Sparks");
+		sparks = sparkGo.AddComponent<CollectibleGenerator>();
+		sparks.player = player;
+		sparks.collectiblePrefabs = new List<Transform>();
+		foreach (CollectibleType type in new[] { CollectibleType.SparkBlue, CollectibleType.SparkGreen, CollectibleType.SparkRed })
+		{
+			GameObject prefab = Prefab("Spark" + type);
+			if (prefab.GetComponent<Collectible>() == null)
+			{
+				prefab.AddComponent<Rigidbody>();
+				prefab.AddComponent<Collectible>().type = type;
+			}
+			sparks.collectiblePrefabs.Add(prefab.transform);
+		}
+		spawner = Root("EnemySpawner").AddComponent<EnemySpawner>();
+		spawner.playerController = player;
+		spawner.collectiblesHandler = player.GetComponent<PlayerCollectiblesHandler>();
+		Engine.RunFrames(1);
+
+		// MinigameSceneController's part: the player from the current character and its gear, then the camera.
+		DM.DataModel dm = DataModelManager.Instance.DataModel;
+		TP.UserProfile profile = UserProfileManager.Instance.UserProfile;
+		TP.Character character = profile.CurrentCharacter;
+		TP.EquippedGear gear = profile.EquipmentByCharacterId[character.InstanceId];
+		GameObject ranged = Root("Gun");
+		ranged.AddComponent<GunController>();
+		player.Initialize(forms, Root("Sword"), ranged, dm, character,
+			PlayerInventory.GetMeleeWeaponForId(gear.EquippedMeleeWeapon, character.DefinitionId),
+			PlayerInventory.GetRangedWeaponForId(gear.EquippedRangedWeapon, character.DefinitionId),
+			PlayerInventory.GetArmorForId(gear.EquippedArmor, character.DefinitionId));
+		cameras.Init(forms);
+		states = player.GetComponent<PlayerStateMachine>();
+		// The run starts in car form (Reset), alive and grounded.
+		states.AttemptSetState(PlayerActionState.Alive);
+		states.AttemptSetState(PlayerActionState.Grounded);
+	}
+
+	/// <summary>
+	/// An enemy prefab as its bundle holds it (body, forms' animator, mover, death behaviour), taken from the spawner's
+	/// pool and set up from the served definition, as SpawnEnemyGroup does.
+	/// </summary>
+	public Enemy SpawnEnemy(int id, int blue, int green, int red)
+	{
+		GameObject prefab = Prefab("Enemy" + id);
+		if (prefab.GetComponent<Enemy>() == null)
+		{
+			GameObject bot = Prefab("Enemy" + id + "Bot");
+			bot.transform.parent = prefab.transform;
+			prefab.AddComponent<Rigidbody>();
+			prefab.AddComponent<Motor>();
+			prefab.AddComponent<EnemyStateMachine>();
+			EnemyAnimationController anim = prefab.AddComponent<EnemyAnimationController>();
+			anim.botAnimator = bot.AddComponent<Animator>();
+			anim.altAnimator = anim.botAnimator;
+			anim.generalAudio = prefab.AddComponent<AudioSource>();
+			prefab.AddComponent<Mover>().moveSequences = new List<MoveSequence>();
+			prefab.AddComponent<DeathBehavior>();
+			prefab.AddComponent<Enemy>().characterForms = new List<CharacterFormInfo>();
+		}
+		GameObject go = spawner.enemyCache.RetrieveOrCreate<Enemy>(prefab);
+		go.transform.parent = spawner.transform;
+		Enemy enemy = go.GetComponent<Enemy>();
+		enemy.Initialize(prefab, id, DataModelManager.Instance.DataModel.Enemies[id], spawner.GetComponent<EnemyAudio>(), blue, green, red);
+		return enemy;
+	}
+
+	/// <summary>What was set on the robot's animator (the stand-in keeps it, Unity 4's Animator can't be read back).</summary>
+	public object Parameter(string name)
+	{
+		var values = (Dictionary<string, object>)typeof(Animator).GetField("parameters", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(robotAnimator);
+		return values[name];
+	}
+
+	public void Dispose()
+	{
+		ContinueAfterDyingPopupModel.Instance = null;
+		Singleton<TimeScaler>.Instance.Unpause();
+		foreach (GameObject go in roots)
+		{
+			Object.DestroyImmediate(go);
+		}
+		Engine.RunFrames(2);
+	}
+}
+
+[Collection("Game")]
+public class MissionPlayTests
+{
+	// The job: MissionManager starts mission 1001 on the server stand-in, the run collects an enemy's drops, the mission
+	// ends and the results transition scene sends /Mission/Finish with the stats, credited by colour.
+	[Fact]
+	public void MissionStartsCollectsSparksAndEndsWithItsFinishRequest()
+	{
+		MissionManager missions = Singleton<MissionManager>.Instance;
+		missions.InitMission(1001);
+		Assert.True(Engine.RunUntil(() => missions.EnemyWavesReady() || missions.errorOnLoad, 20f));
+		Assert.False(missions.errorOnLoad);
+		// Wave set 1: the first wave's 10 s, plus the last wave's enemy delays (0-2 s each), plus the 5 s buffer.
+		Assert.InRange(missions.lastEnemySpawnTime, 10f, 14f);
+		Assert.Equal(missions.lastEnemySpawnTime + 5f, missions.totalMissionTime);
+
+		using (PlayRig rig = new PlayRig())
+		{
+			missions.minigameMgr = rig.game;
+			DM.Objective objective = DataModelManager.Instance.DataModel.Objectives[3];
+			rig.game.Init(objective);
+			rig.hud.SetupUIForObjectiveType(objective);
+			ThriftProtocol.Mission.MissionFinishResponse finished = null;
+			missions.StartMission(r => finished = r);
+			rig.stats.tracking = true;
+
+			// An enemy's drops, one of each colour, picked up by the player.
+			DropData drops = new DropData();
+			drops.SetDropCount(CollectibleType.SparkBlue, 2);
+			drops.SetDropCount(CollectibleType.SparkGreen, 1);
+			drops.SetDropCount(CollectibleType.SparkRed, 1);
+			rig.sparks.GenerateCollectiblesFromData(drops, new Vector3(0, 0, 30));
+			Assert.Equal(4, rig.sparks.NumLiveInstances());
+			PlayerCollectiblesHandler handler = rig.player.GetComponent<PlayerCollectiblesHandler>();
+			foreach (Collectible spark in rig.sparks.GetComponentsInChildren<Collectible>())
+			{
+				handler.Collect(spark);
+			}
+			Assert.Equal(0, rig.sparks.NumLiveInstances());
+			Assert.Equal(2, handler.GetCountForType(CollectibleType.SparkBlue));
+			Assert.Equal("4", rig.objectives.objectiveProgress.text);
+			Assert.Equal("20", rig.objectives.objectiveTotal.text);
+
+			missions.EndMission();
+			MissionResultsTransitionSceneController results = SceneTestHelpers.Root<MissionResultsTransitionSceneController>("MissionResultsTransition");
+			Assert.False(missions.inProgress);
+			Assert.True(rig.states.InState(PlayerActionState.MissionEnd));
+			Assert.Equal(CameraMode.VictoryFollow, rig.cameras.mode);
+			Assert.Equal(SceneRegistry.Scene.MissionResultsTransition, SceneTransitionManager.GetCurrentScene());
+			try
+			{
+				Assert.True(Engine.RunUntil(() => finished != null, 20f));
+				// Blue 2 x 1 + green 1 x 5 + red 1 x 10.
+				Assert.Equal(17, finished.SoftCurrencyGained);
+				Assert.True(finished.MissionSuccess);
+			}
+			finally
+			{
+				SceneTestHelpers.Destroy(results);
+			}
+		}
+	}
+
+	[Theory]
+	[InlineData(-1f, -1f, PlayerActionState.SlideLeft)]
+	[InlineData(-0.6f, -0.5f, PlayerActionState.SlideLeft)]
+	[InlineData(1f, 1f, PlayerActionState.SlideRight)]
+	[InlineData(0.1f, 0f, PlayerActionState.None)]
+	public void SteeringLeansAndSlidesByTheTiltBeyondTheDeadZone(float tilt, float lean, PlayerActionState slide)
+	{
+		using (PlayRig rig = new PlayRig())
+		{
+			rig.player.SetHorizontalSpeed(tilt);
+			Assert.Equal(lean, (float)rig.Parameter("direction"), 3);
+			Assert.Equal(slide == PlayerActionState.SlideLeft, rig.states.InState(PlayerActionState.SlideLeft));
+			Assert.Equal(slide == PlayerActionState.SlideRight, rig.states.InState(PlayerActionState.SlideRight));
+		}
+	}
+
+	// The transform button's rules: no form change while transforming, car form blocked for 0.7 s after leaving it, the
+	// car camera in car form, no jump in car form.
+	[Fact]
+	public void FormsSwitchWithTheirCameraAndTheCarIsBlockedJustAfterLeavingIt()
+	{
+		using (PlayRig rig = new PlayRig())
+		{
+			Assert.True(rig.states.AttemptXform(PlayerActionState.RobotForm));
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			Assert.False(rig.states.InState(PlayerActionState.CarForm));
+			Assert.True(rig.states.InState(PlayerActionState.Transforming));
+			Assert.False(rig.states.AttemptXform(PlayerActionState.CarForm));
+			Assert.True(Engine.RunUntil(() => !rig.states.InState(PlayerActionState.Transforming), 2f));
+			Assert.False(rig.states.AttemptXform(PlayerActionState.CarForm));
+			bool car = false;
+			Engine.RunUntil(() => car = car || rig.states.AttemptXform(PlayerActionState.CarForm), 2f);
+			Assert.True(car);
+			Assert.InRange(watch.Elapsed.TotalSeconds, 0.6, 1.5);
+			Assert.True(rig.states.InState(PlayerActionState.CarForm));
+			Assert.Equal(CameraMode.CarFollow, rig.cameras.mode);
+			Assert.False(rig.states.AttemptSetState(PlayerActionState.Jumping));
+		}
+	}
+
+	// Damage lands unless dashing; a lethal hit pauses the game for the revive popup; reviving refills HP and unpauses;
+	// cancelling kills the player and ends the mission.
+	[Fact]
+	public void DamageDeathAndReviveFollowThePopup()
+	{
+		using (PlayRig rig = new PlayRig())
+		{
+			float max = rig.player.maxHP;
+			rig.player.TakeDamage(new AttackInfo { damageAmount = 10f }, rig.player.gameObject);
+			Assert.Equal(max - 10f, rig.player.GetCurrentHP());
+			rig.states.AttemptSetState(PlayerActionState.Dashing);
+			rig.player.TakeDamage(new AttackInfo { damageAmount = 10f }, rig.player.gameObject);
+			Assert.Equal(max - 10f, rig.player.GetCurrentHP());
+			rig.states.AttemptEndState(PlayerActionState.Dashing);
+
+			rig.player.TakeDamage(new AttackInfo { damageAmount = max }, rig.player.gameObject);
+			ContinueAfterDyingPopupModel popup = ContinueAfterDyingPopupModel.Instance;
+			Assert.NotNull(popup);
+			Assert.True(Singleton<TimeScaler>.Instance.Paused());
+			popup.resumeAction();
+			Assert.Equal(max, rig.player.GetCurrentHP());
+			Assert.False(Singleton<TimeScaler>.Instance.Paused());
+
+			MissionManager missions = Singleton<MissionManager>.Instance;
+			missions.minigameMgr = rig.game;
+			missions.StartMission(r => { });
+			Singleton<EventObserver>.Instance.PlayerDied(popup.damage, popup.sourceObject, popup.collision);
+			popup.cancelAction();
+			Assert.True(rig.states.InState(PlayerActionState.Dead));
+			Assert.False(missions.inProgress);
+			Assert.Equal(CameraMode.DyingFollow, rig.cameras.mode);
+			Assert.True(rig.stats.GetMissionStats().PlayerDied);
+		}
+	}
+
+	// A killed enemy counts for the objective and the score, drops its sparks after its death delay and goes back to
+	// the spawner's pool.
+	[Fact]
+	public void EnemiesDieWithTheirDropsAndCountForTheObjective()
+	{
+		using (PlayRig rig = new PlayRig())
+		{
+			rig.game.Init(new DM.Objective { Type = TP.ObjectiveType.TotalKills, Count = 1, Description = "Defeat 1" });
+			rig.hud.SetupUIForObjectiveType(rig.stats.currentObjective);
+			Enemy enemy = rig.SpawnEnemy(1, 1, 0, 2);
+			Assert.True(enemy.isLive);
+			enemy.TakeDamage(new AttackInfo { damageAmount = 10f, damageType = DamageSourceType.Melee }, rig.player.gameObject);
+			Assert.True(enemy.isLive);
+			// Not tracking yet: the kill is not counted.
+			enemy.TakeDamage(new AttackInfo { damageAmount = 100f }, rig.player.gameObject);
+			Assert.False(enemy.isLive);
+			Assert.False(rig.stats.IsObjectiveComplete);
+			Assert.True(Engine.RunUntil(() => !enemy.gameObject.activeSelf, 3f));
+			Assert.Equal(3, rig.sparks.NumLiveInstances());
+
+			rig.stats.tracking = true;
+			Enemy second = rig.SpawnEnemy(1, 0, 0, 0);
+			Assert.Same(enemy, second);
+			second.TakeDamage(new AttackInfo { damageAmount = 100f }, rig.player.gameObject);
+			Assert.True(rig.stats.IsObjectiveComplete);
+			Assert.Equal("Complete!", rig.objectives.objectiveText.text);
+			// EnemyLevelScorePoints of the served enemy 1, twice.
+			Assert.Equal(200, rig.stats.levelScore);
+			TP.Mission.PlayerMissionStats stats = rig.stats.GetMissionStats();
+			Assert.Equal(new List<int> { 1, 1 }, stats.EnemiesKilled);
+			Assert.True(stats.ObjectiveComplete);
+		}
+	}
+
+	// Combo: 1 + min(kills, streak) * (max - 1) / streak, falling by one kill per quiet degradeTime.
+	[Fact]
+	public void ComboRisesWithKillsAndDecaysWhenQuiet()
+	{
+		GameObject go = new GameObject("Combo");
+		ComboController combo = go.AddComponent<ComboController>();
+		combo.maxCombo = 5;
+		combo.maxKillStreak = 10;
+		combo.degradeTime = 0.3f;
+		Engine.RunFrames(1);
+		combo.IncreaseKillCount(6);
+		Assert.Equal(3, combo.currCombo);
+		Assert.True(combo.crossedComboThreshhold);
+		combo.IncreaseKillCount(20);
+		Assert.Equal(5, combo.currCombo);
+		Assert.True(Engine.RunUntil(() => combo.currKillCount < 26, 2f));
+		combo.ResetComboCount();
+		Assert.Equal(1, combo.currCombo);
+		Object.DestroyImmediate(go);
+	}
+
+	// Time scale: the smallest active item wins, timed items expire, pause overrides all and unpause restores.
+	[Fact]
+	public void TimeScaleTakesTheSmallestItemAndPauseOverridesIt()
+	{
+		TimeScaler scaler = Singleton<TimeScaler>.Instance;
+		try
+		{
+			scaler.AddTimeScale("slow", 0.5f, 60f);
+			scaler.AddTimeScale("melee", 0.3f, 0.2f);
+			Engine.RunFrames(2);
+			Assert.Equal(0.3f, Time.timeScale);
+			Assert.True(Engine.RunUntil(() => Time.timeScale == 0.5f, 3f));
+			scaler.Pause();
+			Engine.RunFrames(2);
+			Assert.Equal(scaler.pauseScale, Time.timeScale);
+			scaler.TogglePause();
+			Engine.RunFrames(2);
+			Assert.False(scaler.Paused());
+			Assert.Equal(0.5f, Time.timeScale);
+		}
+		finally
+		{
+			scaler.RemoveTimeScale("slow");
+			scaler.Unpause();
+			Engine.RunFrames(2);
+		}
+		Assert.Equal(1f, Time.timeScale);
+	}
+}
