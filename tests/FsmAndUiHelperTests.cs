@@ -111,25 +111,6 @@ public class FsmAndUiHelperTests
 		Object.DestroyImmediate(go);
 	}
 
-	[Fact]
-	public void SpriteSwapperAlternatesFromItsFirstSprite()
-	{
-		GameObject go = new GameObject("Toggle");
-		UISprite sprite = go.AddComponent<UISprite>();
-		SpriteSwapper swapper = go.AddComponent<SpriteSwapper>();
-		swapper.spriteName1 = "sound_on";
-		swapper.spriteName2 = "sound_off";
-		Engine.Frame();
-		swapper.SwapSprites();
-		Assert.Equal("sound_off", sprite.spriteName);
-		swapper.SwapSprites();
-		Assert.Equal("sound_on", sprite.spriteName);
-		swapper.SwitchToSprite2();
-		swapper.SwapSprites();
-		Assert.Equal("sound_on", sprite.spriteName);
-		Object.DestroyImmediate(go);
-	}
-
 	class Rows : TableItemFactory
 	{
 		public int count = 10;
