@@ -99,29 +99,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Destroys every object and starts the clock again (for tests).
-		public static void Reset()
-		{
-			foreach (GameObject go in objects.ToArray())
-			{
-				if (go.transform.parent == null)
-				{
-					go.DestroyNow();
-				}
-			}
-			objects.Clear();
-			coroutines.Clear();
-			invokes.Clear();
-			marked.Clear();
-			PlayerPrefs.Forget();
-			Time.time = 0f;
-			Time.timeSinceLevelLoad = 0f;
-			Time.fixedTime = 0f;
-			Time.frameCount = 0;
-			Time.timeScale = 1f;
-			lastFrame = Time.realtimeSinceStartup;
-		}
-
 		static List<MonoBehaviour> Behaviours()
 		{
 			List<MonoBehaviour> behaviours = new List<MonoBehaviour>();

@@ -30,11 +30,6 @@ namespace UnityEngine
 			get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); }
 		}
 
-		internal static void Forget()
-		{
-			prefs = null;
-		}
-
 		static void Set(string key, string kind, string value)
 		{
 			Prefs[key] = new string[] { kind, value };
@@ -102,12 +97,6 @@ namespace UnityEngine
 		public static void DeleteKey(string key)
 		{
 			Prefs.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Prefs.Clear();
 			Save();
 		}
 
