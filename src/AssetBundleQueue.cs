@@ -2,20 +2,16 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Net.Http;
-using System.Threading.Tasks;
 using UnityEngine;
 
 /// <summary>
 /// Downloads asset bundle files into the cache folder (Application.persistentDataPath), one at a
 /// time, prioritized requests before background ones. Enqueue, Contains and Cancel may be called
-/// from any thread; the download itself runs on a pool thread and request.callback is called on
-/// the main thread. Instantiate it on the main thread before use.
+/// from any thread; the download itself runs in the background (WWW) and request.callback is
+/// called on the main thread. Instantiate it on the main thread before use.
 /// </summary>
 public class AssetBundleQueue : Singleton<AssetBundleQueue>
 {
-	private static readonly HttpClient client = new HttpClient();
-
 	public class Request
 	{
 		public int assetId;
@@ -137,47 +133,33 @@ public class AssetBundleQueue : Singleton<AssetBundleQueue>
 		}
 	}
 
-	private IEnumerator Download(Request request)
-	{
-		string folder = Application.persistentDataPath;
-		Task<Response> task = Task.Run(() => Fetch(request.assetURL, folder, request.assetName));
-		while (!task.IsCompleted)
-		{
-			yield return null;
-		}
-		downloading = false;
-		if (request.callback != null)
-		{
-			request.callback(task.Result);
-		}
-	}
-
 	/// <summary>
 	/// Writes to a temporary file with an extension first, so a partial file is never taken for a
 	/// cached bundle.
 	/// </summary>
-	private static Response Fetch(string url, string folder, string assetName)
+	private IEnumerator Download(Request request)
 	{
+		WWW download = new WWW(request.assetURL);
+		while (!download.isDone)
+		{
+			yield return null;
+		}
+		downloading = false;
 		Response response = new Response();
-		try
+		if (download.error != null)
 		{
-			using (HttpResponseMessage answer = client.GetAsync(url).Result)
-			{
-				if (!answer.IsSuccessStatusCode)
-				{
-					response.error = "Download of " + url + " failed: " + (int)answer.StatusCode + " " + answer.ReasonPhrase;
-					return response;
-				}
-				string path = Path.Combine(folder, assetName);
-				File.WriteAllBytes(path + ".download", answer.Content.ReadAsByteArrayAsync().Result);
-				File.Move(path + ".download", path, true);
-				response.assetBundlePath = assetName;
-			}
+			response.error = "Download of " + request.assetURL + " failed: " + download.error;
 		}
-		catch (Exception e)
+		else
 		{
-			response.error = "Download of " + url + " failed: " + e.Message;
+			string path = Path.Combine(Application.persistentDataPath, request.assetName);
+			File.WriteAllBytes(path + ".download", download.bytes);
+			File.Move(path + ".download", path, true);
+			response.assetBundlePath = request.assetName;
 		}
-		return response;
+		if (request.callback != null)
+		{
+			request.callback(response);
+		}
 	}
 }

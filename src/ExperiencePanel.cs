@@ -14,7 +14,7 @@ public class ExperiencePanel : ResultsPanel
 
 	public override IEnumerator DoPostScrollAnimations()
 	{
-		int xpGained = (serverResponse != null) ? serverResponse.XpGained : 0;
+		int xpGained = serverResponse.XpGained;
 
 		// For example, 300 XP over 1 second shows +150 XP half way.
 		for (float t = 0; t < countTime; t += Time.deltaTime)
@@ -26,9 +26,6 @@ public class ExperiencePanel : ResultsPanel
 
 		characterStats.UpdateStats(Singleton<UserProfileManager>.Instance.UserProfile.CurrentCharacter);
 
-		if (levelUpObject != null)
-		{
-			levelUpObject.SetActive(serverResponse != null && serverResponse.LevelUp);
-		}
+		levelUpObject.SetActive(serverResponse.LevelUp);
 	}
 }

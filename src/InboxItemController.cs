@@ -39,7 +39,7 @@ public class InboxItemController : MonoBehaviour
 
 	public void OnClaim()
 	{
-		if (claiming || giftId == null)
+		if (claiming)
 		{
 			return;
 		}

@@ -13,10 +13,7 @@ public class PromoButtonController : MonoBehaviour
 	public void Setup(string title, int index, string displayName, string linkUrl)
 	{
 		this.linkUrl = linkUrl;
-		if (label != null)
-		{
-			label.text = displayName;
-		}
+		label.text = displayName;
 	}
 
 	void OnClick()

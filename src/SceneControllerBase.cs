@@ -12,9 +12,6 @@ public class SceneControllerBase : MonoBehaviour
 {
 	private static List<SceneControllerBase> roots = new List<SceneControllerBase>();
 
-	protected SceneModel originalModel;
-	protected SceneModel currentModel;
-
 	private List<SceneTransition> transitions = new List<SceneTransition>();
 	private bool transitioningIn;
 	private bool transitioningOut;
@@ -29,13 +26,11 @@ public class SceneControllerBase : MonoBehaviour
 
 	protected virtual void SetOriginalModel(SceneModel sceneModel)
 	{
-		originalModel = sceneModel;
 		SetModel(sceneModel);
 	}
 
 	protected virtual void SetModel(SceneModel sceneModel)
 	{
-		currentModel = sceneModel;
 	}
 
 	/// <summary>

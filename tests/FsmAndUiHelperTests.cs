@@ -36,7 +36,7 @@ public class FsmAndUiHelperTests
 		SetGameObjectsActiveState show = State<SetGameObjectsActiveState>(root, "Show");
 		EmptyState done = State<EmptyState>(root, "Done");
 		FSM.StateMachine machine = root.AddComponent<FSM.StateMachine>();
-		Leave<TimedTransition>(wait, send).waitTime = 0.2f;
+		Leave<TimedTransition>(wait, send).waitTime = 1f;
 		send.target = machine;
 		send.messageName = "go";
 		Leave<MessageReceivedTransition>(send, show).messageName = "go";

@@ -2,6 +2,7 @@
 // objectives, combo, time scale and pause, HUD values, the mission's end and its finish request).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using DM = ThriftDataModel;
@@ -114,6 +115,8 @@ class PlayRig : IDisposable
 		anim.movementAudio = playerGo.AddComponent<AudioSource>();
 		anim.runStepsClips = new AudioClip[0];
 		anim.damageClips = new AudioClip[0];
+		anim.characterAudioClips = new PlayerAnimationController.CharacterAudioClip[0];
+		anim.meleeAudioClips = new PlayerAnimationController.MeleeAudioClip[0];
 		GameObject formsGo = Child(playerGo, "Forms");
 		forms = formsGo.AddComponent<PlayerTransformer>();
 		forms.CarNode = Child(formsGo, "Car");
@@ -198,10 +201,20 @@ class PlayRig : IDisposable
 	/// </summary>
 	public Enemy SpawnEnemy(int id, int blue, int green, int red)
 	{
-		GameObject prefab = Prefab("Enemy" + id);
+		GameObject prefab = EnemyPrefab(Prefab("Enemy" + id));
+		GameObject go = spawner.enemyCache.RetrieveOrCreate<Enemy>(prefab);
+		go.transform.parent = spawner.transform;
+		Enemy enemy = go.GetComponent<Enemy>();
+		enemy.Initialize(prefab, id, DataModelManager.Instance.DataModel.Enemies[id], spawner.GetComponent<EnemyAudio>(), blue, green, red);
+		return enemy;
+	}
+
+	/// <summary>The parts of an enemy prefab, added to the bundle's blank asset once.</summary>
+	public static GameObject EnemyPrefab(GameObject prefab)
+	{
 		if (prefab.GetComponent<Enemy>() == null)
 		{
-			GameObject bot = Prefab("Enemy" + id + "Bot");
+			GameObject bot = Prefab(prefab.name + "Bot");
 			bot.transform.parent = prefab.transform;
 			prefab.AddComponent<Rigidbody>();
 			prefab.AddComponent<Motor>();
@@ -209,16 +222,12 @@ class PlayRig : IDisposable
 			EnemyAnimationController anim = prefab.AddComponent<EnemyAnimationController>();
 			anim.botAnimator = bot.AddComponent<Animator>();
 			anim.altAnimator = anim.botAnimator;
-			anim.generalAudio = prefab.AddComponent<AudioSource>();
+			anim.generalAudio = anim.loopingRangedAudio = anim.movementAudio = prefab.AddComponent<AudioSource>();
 			prefab.AddComponent<Mover>().moveSequences = new List<MoveSequence>();
 			prefab.AddComponent<DeathBehavior>();
 			prefab.AddComponent<Enemy>().characterForms = new List<CharacterFormInfo>();
 		}
-		GameObject go = spawner.enemyCache.RetrieveOrCreate<Enemy>(prefab);
-		go.transform.parent = spawner.transform;
-		Enemy enemy = go.GetComponent<Enemy>();
-		enemy.Initialize(prefab, id, DataModelManager.Instance.DataModel.Enemies[id], spawner.GetComponent<EnemyAudio>(), blue, green, red);
-		return enemy;
+		return prefab;
 	}
 
 	/// <summary>What was set on the robot's animator (the stand-in keeps it, Unity 4's Animator can't be read back).</summary>
@@ -252,8 +261,8 @@ public class MissionPlayTests
 		missions.InitMission(1001);
 		Assert.True(Engine.RunUntil(() => missions.EnemyWavesReady() || missions.errorOnLoad, 20f));
 		Assert.False(missions.errorOnLoad);
-		// Wave set 1: the first wave's 10 s, plus the last wave's enemy delays (0-2 s each), plus the 5 s buffer.
-		Assert.InRange(missions.lastEnemySpawnTime, 10f, 14f);
+		// Wave set 1: the first wave's 10 s, plus the last wave's three enemy delays (0-2 s each), plus the 5 s buffer.
+		Assert.InRange(missions.lastEnemySpawnTime, 10f, 16f);
 		Assert.Equal(missions.lastEnemySpawnTime + 5f, missions.totalMissionTime);
 
 		using (PlayRig rig = new PlayRig())
@@ -460,5 +469,139 @@ public class MissionPlayTests
 			Engine.RunFrames(2);
 		}
 		Assert.Equal(1f, Time.timeScale);
+	}
+	static MoveSequence Hold(MoveSequence sequence)
+	{
+		// Two actions that keep the enemy where it is (the spawner's set-up edits the first two).
+		sequence.moveActions = new List<MoveAction>();
+		while (sequence.moveActions.Count < 2)
+		{
+			sequence.moveActions.Add(new MoveAction { minDuration = 100f, maxDuration = 200f, weapon = WeaponChoice.NoFire, xPosition = new TranslationAction(), yPosition = new TranslationAction(), zPosition = new TranslationAction(), rotation = new RotationAction() });
+		}
+		return sequence;
+	}
+
+	// The job's waves: EnemySpawner loads the served waves of mission 1001 and, as the mission runs, brings each wave out
+	// at its start (the earlier waves' SpawnTimes), its enemies one after another by their TimeDelays.
+	[Fact]
+	public void EnemyWavesComeOutOnTime()
+	{
+		MissionManager missions = Singleton<MissionManager>.Instance;
+		missions.InitMission(1001);
+		Assert.True(Engine.RunUntil(() => missions.EnemyWavesReady() || missions.errorOnLoad, 20f));
+		List<TP.Mission.EnemyWave> waves = null;
+		missions.GetEnemyWaves(w => waves = w);
+		GameObject path = new GameObject("Path");
+		using (PlayRig rig = new PlayRig())
+		{
+			// The scene's spawner set-up: a segment with a free spawn point per enemy, the entrance, move patterns and events.
+			PathManager.instance = path.AddComponent<PathManager>();
+			PathManager.instance.activeSegment = path.AddComponent<ZenleVia.Segment>();
+			PathManager.instance.activeSegment.exit = path.AddComponent<ZenleVia.SegmentExit>();
+			for (int i = 0; i < 10; i++)
+			{
+				GameObject point = new GameObject("SpawnPoint");
+				point.transform.parent = path.transform;
+				point.AddComponent<EnemySpawnPoint>().moveSequence = "Front_Robot";
+			}
+			rig.spawner.moveEntrances = new List<EntranceMoveSequence> { (EntranceMoveSequence)Hold(new EntranceMoveSequence { name = "Front_Robot", maxDistanceToSpawn = float.PositiveInfinity }) };
+			rig.spawner.movePatterns = new List<MoveSequence>();
+			foreach (string name in new[] { "GetInPosition_Front_Ground", "Moving_Robot", "Escape_Robot", "Melee", "KeepDistance1", "KeepDistance2", "ChargeEscape", "GotHit" })
+			{
+				rig.spawner.movePatterns.Add(Hold(new MoveSequence { name = name }));
+			}
+			rig.spawner.moveEventsPrefab = new GameObject("MoveEvents");
+			rig.spawner.moveEventsPrefab.transform.parent = path.transform;
+			foreach (string name in new[] { "ChargeEscape", "GetInPosition_Front_Done", "GotHit", "HitOtherEnemy" })
+			{
+				MoveEvent move = name == "ChargeEscape" ? rig.spawner.moveEventsPrefab.AddComponent<MoveEventTimer>() : rig.spawner.moveEventsPrefab.AddComponent<MoveEvent>();
+				move.eventName = name;
+				move.sourceMoveSequences = new List<string>();
+			}
+			// MinigameSceneController runs the spawner's Initialize: it loads the waves and their enemies' bundles.
+			System.Collections.IEnumerator loading = rig.spawner.Initialize();
+			Assert.True(Engine.RunUntil(() => !loading.MoveNext(), 20f));
+			DM.DataModel dm = DataModelManager.Instance.DataModel;
+			foreach (DM.EnemyAsset asset in dm.EnemyAssets.Values)
+			{
+				AssetBundleManager.Instance.GetAssetBundle(dm.GetEnemyAssetBundleId(asset), (err, ab, m) => PlayRig.EnemyPrefab((GameObject)ab.Load(asset.Asset, typeof(GameObject))));
+			}
+
+			missions.minigameMgr = rig.game;
+			missions.StartMission(r => { });
+			rig.spawner.started = true;
+			float start = Time.time;
+			Dictionary<Enemy, float> outAt = new Dictionary<Enemy, float>();
+			Time.timeScale = 5f;
+			try
+			{
+				Engine.RunUntil(() =>
+				{
+					foreach (Enemy enemy in rig.spawner.GetComponentsInChildren<Enemy>())
+					{
+						outAt.TryAdd(enemy, Time.time - start);
+					}
+					return Time.time - start > 17f;
+				}, 20f);
+			}
+			finally
+			{
+				Time.timeScale = 1f;
+				missions.inProgress = false;
+				Object.DestroyImmediate(path);
+			}
+			// Wave k starts when the waves before it have had their SpawnTime; its enemies follow within their delays.
+			List<float> times = new List<float>(outAt.Values);
+			times.Sort();
+			float waveStart = 0f;
+			int first = 0;
+			foreach (TP.Mission.EnemyWave wave in waves)
+			{
+				float delays = 0f;
+				wave.Enemies.ForEach(e => delays += e.TimeDelay);
+				Assert.InRange(times[first], waveStart, waveStart + 0.2f);
+				Assert.InRange(times[first + wave.Enemies.Count - 1], waveStart, waveStart + delays + 0.2f);
+				first += wave.Enemies.Count;
+				waveStart += (float)wave.SpawnTime;
+			}
+			Assert.Equal(first, times.Count);
+		}
+	}
+
+	// Issue 11: every state the code sets (SetHorizontalSpeed, the input buttons, dash, crash, death, mission end, forms,
+	// InputController.exitCarFormAction's road rage and alt-to-melee; the enemy's forms, transforms and jumps) has its
+	// entry in the machine's table, as PlayerController and Enemy initialise it.
+	public static IEnumerable<object[]> StatesTheCodeSets()
+	{
+		object[] states =
+		{
+			PlayerActionState.SlideLeft, PlayerActionState.SlideRight, PlayerActionState.Jump, PlayerActionState.Dead, PlayerActionState.AttackRam,
+			PlayerActionState.CarForm, PlayerActionState.RobotForm, PlayerActionState.CrashThru, PlayerActionState.Dash, PlayerActionState.AttackDash,
+			PlayerActionState.RoadRage, PlayerActionState.AltToMelee, PlayerActionState.Transforming, PlayerActionState.DashDelay, PlayerActionState.MissionEnd,
+			PlayerActionState.DashAtkShootDelay, PlayerActionState.DashShootDelay, PlayerActionState.Shooting, PlayerActionState.AltMelee, PlayerActionState.AltShooting,
+			EnemyActionState.Jump, EnemyActionState.AltForm, EnemyActionState.RobotForm, EnemyActionState.Transforming,
+			EnemyActionState.TransformingToRobot, EnemyActionState.TransformingToAlt,
+		};
+		return states.Distinct().Select(state => new[] { state });
+	}
+
+	[Theory]
+	[MemberData(nameof(StatesTheCodeSets))]
+	public void StateMachinesHaveAnEntryForEveryStateTheCodeSets(object state)
+	{
+		using (PlayRig rig = new PlayRig())
+		{
+			if (state is PlayerActionState)
+			{
+				rig.states.AttemptSetState((PlayerActionState)state);
+				rig.states.AttemptEndState((PlayerActionState)state);
+			}
+			else
+			{
+				EnemyStateMachine enemy = rig.SpawnEnemy(1, 0, 0, 0).GetComponent<EnemyStateMachine>();
+				enemy.AttemptSetState((EnemyActionState)state);
+				enemy.AttemptEndState((EnemyActionState)state);
+			}
+		}
 	}
 }

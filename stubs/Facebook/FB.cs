@@ -37,7 +37,7 @@ public static class FB
 	/// <summary>
 	/// The local test user that Login signs in; API("/me") answers from these fields.
 	/// </summary>
-	public static readonly Dictionary<string, string> TestUser = new Dictionary<string, string>
+	private static readonly Dictionary<string, string> TestUser = new Dictionary<string, string>
 	{
 		{ "id", "100000000000001" },
 		{ "first_name", "Test" },

@@ -24,7 +24,7 @@ namespace ServerStandIn
 			On<LoginRequest>("/Login", Login);
 			On<LoginAuthorizeRequest>("/Login/Authorize", delegate(LoginAuthorizeRequest request)
 			{
-				Profile.UserStats.LastLogin = Now;
+				Profile.UserStats.LastLogin = TimeUtility.DeviceTs;
 				LoginAuthorizeResponse response = new LoginAuthorizeResponse();
 				response.UserProfile = Profile;
 				return response;
@@ -142,7 +142,7 @@ namespace ServerStandIn
 				balance = new CurrencyBalance();
 				balance.CurrencyName = name;
 				balance.Balance = 0;
-				balance.LastRechargeTimestamp = Now;
+				balance.LastRechargeTimestamp = TimeUtility.DeviceTs;
 				Profile.Wallet.Add(balance);
 			}
 			// A recharging currency (RechargeRate ms per unit, up to MaxValue) is brought up to date
@@ -150,7 +150,7 @@ namespace ServerStandIn
 			Item item = DataModel.ItemForName(name);
 			if (item != null && item.RechargeRate > 0)
 			{
-				long now = Now;
+				long now = TimeUtility.DeviceTs;
 				if (balance.Balance >= item.MaxValue)
 				{
 					balance.LastRechargeTimestamp = now;
@@ -520,7 +520,7 @@ namespace ServerStandIn
 				string refilled = (string)refills[request.CurrencyName];
 				CurrencyBalance balance = Balance(refilled);
 				balance.Balance = Math.Max(balance.Balance, DataModel.ItemForName(refilled).MaxValue);
-				balance.LastRechargeTimestamp = Now;
+				balance.LastRechargeTimestamp = TimeUtility.DeviceTs;
 			}
 			ConsumeCurrencyResponse response = new ConsumeCurrencyResponse();
 			response.UserProfile = Profile;
@@ -564,8 +564,7 @@ namespace ServerStandIn
 				state = new GachaOfferState();
 				Profile.GachaOffers[offer.GachaOfferId] = state;
 			}
-			DateTime time;
-			if ((DateTime.TryParse(offer.StartAt, out time) && DateTime.UtcNow < time) || (DateTime.TryParse(offer.EndAt, out time) && DateTime.UtcNow > time))
+			if (!GachaHelper.IsTimeRangeValid(offer.StartAt, offer.EndAt))
 			{
 				throw new ServerError(ErrorCode.API, "Offer " + offer.GachaOfferId + " is not on sale now");
 			}

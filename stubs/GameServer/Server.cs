@@ -42,7 +42,6 @@ namespace ServerStandIn
 
 		/// <summary>Base URL, e.g. http://127.0.0.1:8080 (what AppConfig.gameServer is set to).</summary>
 		public string Url;
-		public int Port;
 		/// <summary>The one player's profile; every endpoint changes it in place.</summary>
 		public ThriftProtocol.UserProfile Profile;
 		public ThriftDataModel.DataModel DataModel;
@@ -69,7 +68,6 @@ namespace ServerStandIn
 				port = ((IPEndPoint)probe.LocalEndpoint).Port;
 				probe.Stop();
 			}
-			Port = port;
 			Url = "http://127.0.0.1:" + port;
 			data = JsonMapper.ToObject(File.ReadAllText(dataFile));
 			DataModel = (ThriftDataModel.DataModel)FromJson(data["DataModel"], typeof(ThriftDataModel.DataModel));
@@ -108,7 +106,7 @@ namespace ServerStandIn
 			DataModelHash = HashUtility.MD5(DataModelBytes);
 		}
 
-		public string DataModelUrl
+		string DataModelUrl
 		{
 			get { return Url + "/DataModel/" + DataModel.Version; }
 		}
@@ -116,22 +114,17 @@ namespace ServerStandIn
 		/// <summary>
 		/// A new player: the starting profile of the data file.
 		/// </summary>
-		public void ResetAccount()
+		void ResetAccount()
 		{
 			Profile = (ThriftProtocol.UserProfile)FromJson(data["Profile"], typeof(ThriftProtocol.UserProfile));
 			FacebookToken = null;
 			Invited.Clear();
-			Profile.UserStats.CreatedAt = Now;
-			Profile.UserStats.LastLogin = Now;
+			Profile.UserStats.CreatedAt = TimeUtility.DeviceTs;
+			Profile.UserStats.LastLogin = TimeUtility.DeviceTs;
 			foreach (CurrencyBalance balance in Profile.Wallet)
 			{
-				balance.LastRechargeTimestamp = Now;
+				balance.LastRechargeTimestamp = TimeUtility.DeviceTs;
 			}
-		}
-
-		static long Now
-		{
-			get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
 		}
 
 		void Listen()
@@ -199,7 +192,7 @@ namespace ServerStandIn
 				{
 					response.Headers["Set-Cookie"] = responseCookie;
 				}
-				response.Headers["server-ts"] = Now.ToString();
+				response.Headers["server-ts"] = TimeUtility.DeviceTs.ToString();
 				body = ThriftUtility.SerializeBinary(message);
 			}
 			else
@@ -278,7 +271,7 @@ namespace ServerStandIn
 		/// Maps JSON onto the game's structs by reflection: a key is a property name (keys starting
 		/// with "_" are comments), an object is a struct or a map (keys converted), an array a list.
 		/// </summary>
-		public static object FromJson(JsonData json, Type type)
+		static object FromJson(JsonData json, Type type)
 		{
 			if (type == typeof(string))
 			{

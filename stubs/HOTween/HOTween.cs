@@ -347,14 +347,13 @@ namespace Holoville.HOTween
 		}
 
 		/// <summary>
-		/// Runs the tween from the next frame on, through a hidden object that outlives scene loads.
+		/// Runs the tween from the next frame on, through an object that outlives scene loads.
 		/// </summary>
 		internal static void Add(ABSTweenComponent tween)
 		{
 			if (driver == null)
 			{
 				driver = new GameObject("HOTween");
-				driver.hideFlags = HideFlags.HideInHierarchy;
 				UnityEngine.Object.DontDestroyOnLoad(driver);
 				driver.AddComponent<HOTweenDriver>();
 			}

@@ -57,7 +57,7 @@ namespace Ixdalor
 		/// <summary>
 		/// The local test user while signed in through SocialService, else null.
 		/// </summary>
-		public static User currentUser;
+		internal static User currentUser;
 
 		public static void getCurrentUser(Action<SimpleAPIStatus, Error, User> callback)
 		{

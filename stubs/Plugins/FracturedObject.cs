@@ -1,16 +1,9 @@
-// Stand-in for the fractured-mesh plugin's FracturedObject: keeps where and how hard it was exploded.
+// Stand-in for the fractured-mesh plugin's FracturedObject: nothing renders, so Explode throws no pieces.
 using UnityEngine;
 
 public class FracturedObject : MonoBehaviour
 {
-	public bool exploded;
-	public Vector3 explosionPosition;
-	public float explosionForce;
-
 	public void Explode(Vector3 position, float force)
 	{
-		exploded = true;
-		explosionPosition = position;
-		explosionForce = force;
 	}
 }

@@ -6,25 +6,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSave = 4,
-		NotEditable = 8,
-		HideAndDontSave = 13
-	}
-
 	public class Object
 	{
 		static int nextInstanceId = 1;
 		int instanceId = nextInstanceId++;
 		string objectName = "";
 		internal bool destroyed;
-		internal bool destroyPending;
-
-		public HideFlags hideFlags;
 
 		public virtual string name
 		{

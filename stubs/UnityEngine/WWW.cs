@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): WWW, a download over real HTTP that a coroutine can yield.
 using System;
-using System.Collections.Generic;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -14,7 +12,6 @@ namespace UnityEngine
 		volatile bool done;
 		byte[] data = new byte[0];
 		string errorText;
-		Dictionary<string, string> headers = new Dictionary<string, string>();
 		Texture2D textureValue;
 
 		string url;
@@ -33,15 +30,6 @@ namespace UnityEngine
 				using (HttpResponseMessage response = await client.GetAsync(url))
 				{
 					data = await response.Content.ReadAsByteArrayAsync();
-					headers["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-					foreach (KeyValuePair<string, IEnumerable<string>> header in response.Headers)
-					{
-						headers[header.Key.ToUpperInvariant()] = string.Join(", ", header.Value);
-					}
-					foreach (KeyValuePair<string, IEnumerable<string>> header in response.Content.Headers)
-					{
-						headers[header.Key.ToUpperInvariant()] = string.Join(", ", header.Value);
-					}
 					if (!response.IsSuccessStatusCode)
 					{
 						errorText = (int)response.StatusCode + " " + response.ReasonPhrase;

@@ -5,17 +5,9 @@ namespace Thrift.Transport
 {
 	public abstract class TTransport
 	{
-		public abstract bool IsOpen { get; }
-
-		public abstract void Open();
-
-		public abstract void Close();
-
 		public abstract int Read(byte[] buf, int off, int len);
 
 		public abstract void Write(byte[] buf, int off, int len);
-
-		public abstract void Flush();
 
 		/// <summary>
 		/// Reads exactly len bytes; running out of input throws EndOfStreamException.
@@ -50,29 +42,6 @@ namespace Thrift.Transport
 			this.outputStream = outputStream;
 		}
 
-		public override bool IsOpen
-		{
-			get { return true; }
-		}
-
-		public override void Open()
-		{
-		}
-
-		public override void Close()
-		{
-			if (inputStream != null)
-			{
-				inputStream.Close();
-				inputStream = null;
-			}
-			if (outputStream != null)
-			{
-				outputStream.Close();
-				outputStream = null;
-			}
-		}
-
 		public override int Read(byte[] buf, int off, int len)
 		{
 			return inputStream.Read(buf, off, len);
@@ -81,11 +50,6 @@ namespace Thrift.Transport
 		public override void Write(byte[] buf, int off, int len)
 		{
 			outputStream.Write(buf, off, len);
-		}
-
-		public override void Flush()
-		{
-			outputStream.Flush();
 		}
 	}
 }
