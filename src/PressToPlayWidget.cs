@@ -35,10 +35,10 @@ public class PressToPlayWidget : MonoBehaviour {
 		// Depth handling - set base depth to the widget depth and then shift the depth of any sub objects
 		int depthShift = widget.depth - newSideWidget.depth;
 		UIWidget[] subWidgets = newSideWidget.GetComponentsInChildren< UIWidget >();
-		newSideWidget.depth = widget.depth;
 
 		foreach( UIWidget subWidget in subWidgets ) {
 			subWidget.depth += depthShift;
 		}
+		newSideWidget.depth = widget.depth;
 	}
 }

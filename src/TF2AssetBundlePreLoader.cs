@@ -117,7 +117,7 @@ public class TF2AssetBundlePreLoader : Singleton<TF2AssetBundlePreLoader>
 		{
 			// This phase covers armor, and finishing it sets DoneTech.
 			string loadSubtaskInstaceId = TF2Analytics.Instance.LoadSubtaskStarted(analyticsLoadTaskInstanceId, 
-																					TF2Analytics.LoadSubtype.RangedWeapons);
+																					TF2Analytics.LoadSubtype.Tech);
 			{
 				List<int> tmpIds = new List<int>();
 				

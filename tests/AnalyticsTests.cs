@@ -110,6 +110,18 @@ public class AnalyticsTests
 		});
 	}
 
+	// The boot's preload reports each of its phases under its own subtype, in order, within its load task.
+	[Fact]
+	public void ThePreloadReportsEachPhaseUnderItsOwnSubtype()
+	{
+		new GameFixture();
+		Func<string, List<JsonData>> sent = name => Ixdalor.Analytics.gameEvents.FindAll(e => e[0] == name).ConvertAll(e => JsonMapper.ToObject(e[1]));
+		string task = (string)sent("LOAD_START").Find(p => (string)p["type"] == "LoadingScreen")["task_id"];
+		Assert.True(UnityEngine.Engine.RunUntil(() => sent("LOAD_END").Exists(p => (string)p["task_id"] == task), 60f));
+		List<string> subtypes = sent("LOAD_SUBTASK_START").FindAll(p => (string)p["task_id"] == task).ConvertAll(p => (string)p["subtype"]);
+		Assert.Equal(new[] { "Characters", "MeleeWeapons", "RangedWeapons", "Tech", "DefaultGear", "MissionMap", "QueueBackground" }, subtypes);
+	}
+
 	[Fact]
 	public void ReporterPayloadAndStateForms()
 	{

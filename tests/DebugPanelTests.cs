@@ -112,4 +112,18 @@ public class DebugPanelTests
 		Assert.True(response.Value.succeeded);
 		ServerTest.AssertUsable();
 	}
+
+	// The check itself: an echo with one value changed on the way fails it.
+	[Fact]
+	public void TheThriftCheckFailsOnAChangedValue()
+	{
+		ThriftTestRequest request = ThriftTest.MakeThriftTestRequest();
+		request.Aggregated.I32PosHuge--;
+		System.IO.MemoryStream stream = new System.IO.MemoryStream();
+		request.Write(new Thrift.Protocol.TBinaryProtocol(new Thrift.Transport.TStreamTransport(null, stream)));
+		stream.Position = 0;
+		ThriftTestResponse echo = new ThriftTestResponse();
+		echo.Read(new Thrift.Protocol.TBinaryProtocol(new Thrift.Transport.TStreamTransport(stream, null)));
+		Assert.ThrowsAny<System.Exception>(() => ThriftTest.VerifyThriftTestResponse(echo));
+	}
 }

@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 using static SceneTestHelpers;
 
-// Job 9: connecting the account sends the token (/FB/Connect); inviting sends the chosen friends (/FB/Invite).
+// Job 9: connecting the account sends the token (/FB/Connect) and brings the reward to the inbox; inviting sends the
+// chosen friends (/FB/Invite).
 [Collection("Game")]
 public class FacebookTests
 {
@@ -13,11 +14,12 @@ public class FacebookTests
 	}
 
 	[Fact]
-	public void ConnectingSendsTheTokenAndThanksThePlayer()
+	public void ConnectingSendsTheTokenAndThanksThePlayerWithAGift()
 	{
 		Settle();
 		ServerStandIn.Server server = GameFixture.Server;
 		int connects = server.Requests.Count(r => r == "/FB/Connect");
+		int gifts = UserProfileManager.Instance.UserProfile.GiftInbox.Count, credits = UserProfileManager.Instance.UserProfile.GetCurrencyCount("credits");
 		Runner runner = new GameObject("FacebookUpgrade").AddComponent<Runner>();
 		bool done = false;
 		runner.StartCoroutine(Run(FacebookUpgradeHelper.AttemptFacebookUpgrade(), () => done = true));
@@ -26,6 +28,11 @@ public class FacebookTests
 		Assert.Equal(connects + 1, server.Requests.Count(r => r == "/FB/Connect"));
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal(FB.AccessToken, server.FacebookToken);
+		// The "fbLogin" reward waits in the inbox, to be claimed like any gift.
+		ThriftProtocol.UserProfile profile = UserProfileManager.Instance.UserProfile;
+		Assert.Equal(gifts + 1, profile.GiftInbox.Count);
+		Assert.Contains(profile.GiftInbox.Values, g => g.ItemId == 103 && g.Quantity == 1000);
+		Assert.Equal(credits, profile.GetCurrencyCount("credits"));
 		StandardPopupDataModel thanks = PopupManager.CurrentPopupDM as StandardPopupDataModel;
 		Assert.NotNull(thanks);
 		Assert.Equal("Thank you!", thanks.title);
@@ -58,20 +65,14 @@ public class FacebookTests
 		int events = Sent();
 		// The button takes no press in the first second (its last press counts from 0).
 		Engine.RunUntil(() => Time.realtimeSinceStartup > 1.1f, 5f);
-		float start = Time.realtimeSinceStartup;
+		button.OnFacebookInvite();
+		// A second press within a second sends nothing.
 		button.OnFacebookInvite();
 		// Each friend is reported once the server has answered.
 		Assert.True(Engine.RunUntil(() => Sent() == events + FB.TestFriends.Length, 20f));
-		Assert.Equal(invites + 1, server.Requests.Count(r => r == "/FB/Invite"));
 		Assert.Superset(FB.TestFriends.ToHashSet(), server.Invited.ToHashSet());
-
-		// A second press within a second sends nothing.
-		if (Time.realtimeSinceStartup - start < 0.9f)
-		{
-			button.OnFacebookInvite();
-			Engine.RunFrames(5);
-			Assert.Equal(invites + 1, server.Requests.Count(r => r == "/FB/Invite"));
-		}
+		Assert.False(Engine.RunUntil(() => server.Requests.Count(r => r == "/FB/Invite") > invites + 1, 1f));
+		Assert.Equal(invites + 1, server.Requests.Count(r => r == "/FB/Invite"));
 		Destroy(button);
 	}
 }

@@ -142,6 +142,26 @@ public class FsmAndUiHelperTests
 		}
 	}
 
+	// The chosen side takes the target widget's depth; the widgets under it keep their offsets above it.
+	[Fact]
+	public void PressToPlaySideTakesTheTargetDepthAndKeepsItsChildrenAbove()
+	{
+		GameObject go = new GameObject("PressToPlay");
+		PressToPlayWidget press = go.AddComponent<PressToPlayWidget>();
+		press.leftSided = Child(go, "Left");
+		press.rightSided = Child(go, "Right");
+		press.rightSided.AddComponent<UIWidget>();
+		UIWidget side = press.leftSided.AddComponent<UIWidget>();
+		side.depth = 1;
+		UIWidget arrow = Child(press.leftSided, "Arrow").AddComponent<UIWidget>();
+		arrow.depth = 3;
+		UIWidget target = new GameObject("Play").AddComponent<UIWidget>();
+		target.depth = 10;
+		press.AttachToWidget(target, true);
+		Assert.Equal(new[] { 10, 12 }, new[] { side.depth, arrow.depth });
+		Object.DestroyImmediate(target.gameObject);
+	}
+
 	[Fact]
 	public void PoolTableHoldsItemsOnlyInTheVisibleRows()
 	{

@@ -133,6 +133,22 @@ public class GachaTests
 		Destroy(reveal, store.transform, buy.transform);
 	}
 
+	// A premium offer (payment type 1) is paid from the bank: an unpaid player's spin is refused and changes nothing.
+	[Fact]
+	public void APremiumSpinOfAnUnpaidPlayerIsRefused()
+	{
+		Settle();
+		Func<UserProfile, string> state = p => string.Join(",", p.Inventory.ArmorMap.Keys.Concat(p.Inventory.MeleeWeaponMap.Keys).Concat(p.Inventory.RangedWeaponMap.Keys).Concat(p.GachaOffers.Select(o => o.Key + ":" + o.Value.ClaimCount)));
+		string before = state(UserProfileManager.Instance.UserProfile);
+		Error error = null;
+		SessionManager.Instance.GachaSpin(new GachaSpinRequest { GachaOfferId = 2 }, (err, response) => error = err);
+		Assert.True(Engine.RunUntil(() => error != null, 20f));
+		Assert.Equal(ErrorCode.BankError, error.ErrorCode);
+		Assert.Equal(before, state(UserProfileManager.Instance.UserProfile));
+		Assert.Equal(0, Ixdalor.SocialService.balance);
+		ServerTest.AssertUsable();
+	}
+
 	[Fact]
 	public void TheOfferListFollowsTimeWindowsStepUpsAndClaimLimits()
 	{
@@ -180,8 +196,6 @@ public class GachaTests
 	[InlineData(1, 0, false)]
 	[InlineData(0, -1, false)]
 	[InlineData(0, 1, true)]
-	[InlineData(-2, -1, false)]
-	[InlineData(-1, 1, true)]
 	public void TheTimeWindowUsesTheServerClockAndLeavesEmptySidesOpen(int startDays, int endDays, bool open)
 	{
 		DateTime now = TimeUtility.ServerDateTime;

@@ -147,16 +147,15 @@ public class MissionTests
 		UserProfile after = UserProfileManager.Instance.UserProfile;
 		ThriftProtocol.Character now = after.CharacterForId(character.InstanceId);
 		Assert.Equal(xp + 50, now.Xp);
-		Assert.Equal(now.Level > level, result.LevelUp);
+		int expected = DataModelManager.Instance.DataModel.GetLevelForXp(xp + 50);
+		Assert.Equal(expected, now.Level);
+		Assert.Equal(expected > level, result.LevelUp);
 		Assert.Equal(MissionId, PlayerPrefs.GetInt(Constants.PlayerPrefKeys.MissionComplete));
 		int objectiveReward = result.ObjectiveReward != null && result.ObjectiveReward.ItemId == 103 ? result.ObjectiveReward.Amount : 0;
 		int mapReward = result.MapReward != null && result.MapReward.ItemId == 103 ? result.MapReward.Amount : 0;
 		Assert.Equal(credits + result.SoftCurrencyGained + objectiveReward + mapReward, after.GetCurrencyCount("credits"));
-		if (stars < 3)
-		{
-			Assert.Equal(stars + 1, after.StarsEarnedForMission(MissionId));
-			Assert.NotNull(result.ObjectiveReward);
-		}
+		Assert.Equal(stars + 1, after.StarsEarnedForMission(MissionId));
+		Assert.NotNull(result.ObjectiveReward);
 		// The next mission is unlocked once this one has a star.
 		Assert.True(after.MissionProgress.ContainsKey(1002));
 		Settle();

@@ -125,6 +125,31 @@ public class OpeningMenuTests
 		Assert.True(cinematic == null);
 	}
 
+	// A cinematic panel that fades out without a cross fade fades its widgets over the last part of its time.
+	[Fact]
+	public void ACinematicPanelFadesOutOverItsFadeWindow()
+	{
+		GameObject go = new GameObject("Panel");
+		go.SetActive(false);
+		UI.Cinematic.CinematicPanel panel = go.AddComponent<UI.Cinematic.CinematicPanel>();
+		UIWidget widget = Child(go, "Widget").AddComponent<UIWidget>();
+		object[] values = { "_duration", 1f, "_fadeOut", true, "_relativeFadeDuration", 0.5f, "_widgets", new[] { widget }, "_behaviours", new MonoBehaviour[0] };
+		for (int i = 0; i < values.Length; i += 2)
+		{
+			typeof(UI.Cinematic.CinematicPanel).GetField((string)values[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, values[i + 1]);
+		}
+		go.SetActive(true);
+		panel.Play();
+		float lowest = 1f;
+		Assert.True(Engine.RunUntil(() =>
+		{
+			lowest = panel.IsPlaying ? Mathf.Min(lowest, widget.alpha) : lowest;
+			return !panel.IsPlaying;
+		}, 3f));
+		Assert.InRange(lowest, 0f, 0.3f);
+		UnityEngine.Object.DestroyImmediate(go);
+	}
+
 	/// <summary>The main menu's root with its persistent HUD and loading screen, entered by a push.</summary>
 	class Menu
 	{
@@ -239,6 +264,7 @@ public class OpeningMenuTests
 			PlayerPrefs.SetInt(Constants.PlayerPrefKeys.ViewedCinematic + each.MapId + each.CinematicId, 1);
 		}
 		PlayerPrefs.SetInt(Constants.PlayerPrefKeys.NewsVersion, dm.News[0].Version);
+		PlayerPrefs.SetInt(Constants.PlayerPrefKeys.RateUsPopupShown, 1);
 		PlayerPrefs.SetInt(Constants.PlayerPrefKeys.LastMapVisited, 1);
 		progress[1001] = new MissionState { Stars = 1 };
 

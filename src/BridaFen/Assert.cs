@@ -1,3 +1,5 @@
+#define ASSERT
+
 using System;
 using System.Diagnostics;
 

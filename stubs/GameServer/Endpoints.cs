@@ -551,7 +551,7 @@ namespace ServerStandIn
 		#region Gacha
 
 		/// <summary>
-		/// Only in the offer's time window and under its claim limit. Charges the offer's price (payment type 2: the item CurrencyId; type 1 is the bank's), then
+		/// Only in the offer's time window and under its claim limit. Charges the offer's price (payment type 2: the item CurrencyId; type 1: the bank's premium currency), then
 		/// picks one prize: a row of the offer's GachaWeight list, then a product of that row's
 		/// GachaBucket, each at random; extras of GachaExtra[offer] come with their Probability (%).
 		/// </summary>
@@ -575,6 +575,10 @@ namespace ServerStandIn
 			if (offer.PaymentType == 2)
 			{
 				Spend(offer.CurrencyId, offer.Price);
+			}
+			else if (offer.PaymentType == 1)
+			{
+				Spend(0, offer.Price);
 			}
 			GachaSpinResponse response = new GachaSpinResponse();
 			response.MeleeWeaponList = new List<string>();
@@ -765,7 +769,7 @@ namespace ServerStandIn
 		#region Facebook
 
 		/// <summary>
-		/// Keeps the token; the first connect gives the "fbLogin" campaign gift.
+		/// Keeps the token; the first connect puts the "fbLogin" campaign gift in the inbox.
 		/// </summary>
 		TBase FacebookConnect(FacebookConnectRequest request)
 		{
@@ -774,7 +778,13 @@ namespace ServerStandIn
 			List<CampaignGift> gifts;
 			if (first && DataModel.CampaignGifts.TryGetValue("fbLogin", out gifts))
 			{
-				Grant(gifts[0].ProductType, gifts[0].ProductId, gifts[0].Quantity);
+				Gift gift = new Gift();
+				gift.DescriptionText = "Facebook reward";
+				gift.MessageText = "Thank you for connecting!";
+				gift.ItemType = gifts[0].ProductType;
+				gift.ItemId = gifts[0].ProductId;
+				gift.Quantity = gifts[0].Quantity;
+				Profile.GiftInbox[NewId("g")] = gift;
 			}
 			FacebookConnectResponse response = new FacebookConnectResponse();
 			response.UserProfile = Profile;

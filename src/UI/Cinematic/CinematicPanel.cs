@@ -189,7 +189,8 @@ public class CinematicPanel : MonoBehaviour
 		PlayTime += Time.deltaTime;
 
 		// With _duration 4 and _relativeFadeDuration 0.25, the fade window opens after 3 seconds.
-		// With cross fade allowed, completion fires at 3 seconds and Stop runs the fade-out.
+		// With cross fade allowed, completion fires at 3 seconds and Stop runs the fade-out;
+		// otherwise the fade-out starts once, on the frame that enters the window.
 		if (PlayTime > _duration)
 		{
 			OnComplete();
@@ -201,7 +202,7 @@ public class CinematicPanel : MonoBehaviour
 			{
 				OnComplete();
 			}
-			else
+			else if (PlayTime - Time.deltaTime <= (_duration - (_duration * _relativeFadeDuration)))
 			{
 				FadeOut();
 			}
