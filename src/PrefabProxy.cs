@@ -56,6 +56,7 @@ public class PrefabProxy : BaseProxy<GameObject>
 			instance.SetChildrenActiveRecursively(false);
 		}
 		prefab = instance;
-		yield break;
+		// The instance's Start runs in the next frame, before the caller goes on.
+		yield return null;
 	}
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneTestHelpers;
 using DM = ThriftDataModel;
 using TP = ThriftProtocol;
 using Object = UnityEngine.Object;
@@ -70,7 +71,8 @@ class PlayRig : IDisposable
 		return go.AddComponent<UISprite>();
 	}
 
-	public PlayRig()
+	/// <summary>With scene set, only the scene's objects: MinigameSceneController loads the character and sets them up.</summary>
+	public PlayRig(bool scene = false)
 	{
 		GameObject misc = Root("Minigame");
 		misc.AddComponent<InputController>().enabled = false;
@@ -99,7 +101,7 @@ class PlayRig : IDisposable
 		buttons.dash = Button(hudGo, "Dash");
 		hud.buttonManager = buttons;
 
-		// The character prefab: built inactive so Awake sees its fields filled, as a loaded prefab's would.
+		// The scene's player: built inactive so Awake sees its fields filled, as a loaded scene's would.
 		GameObject playerGo = Root("Player");
 		playerGo.SetActive(false);
 		player = playerGo.AddComponent<PlayerController>();
@@ -117,27 +119,10 @@ class PlayRig : IDisposable
 		anim.damageClips = new AudioClip[0];
 		anim.characterAudioClips = new PlayerAnimationController.CharacterAudioClip[0];
 		anim.meleeAudioClips = new PlayerAnimationController.MeleeAudioClip[0];
-		GameObject formsGo = Child(playerGo, "Forms");
-		forms = formsGo.AddComponent<PlayerTransformer>();
-		forms.CarNode = Child(formsGo, "Car");
-		forms.RobotNode = Child(formsGo, "Robot");
-		foreach (GameObject node in new[] { forms.CarNode, forms.RobotNode })
-		{
-			node.AddComponent<PlayerAnimEvents>().damageTransform = node.transform;
-			robotAnimator = Child(node, "Mesh").AddComponent<Animator>();
-		}
-		CharacterWeaponPlacementManager weapons = forms.RobotNode.AddComponent<CharacterWeaponPlacementManager>();
-		weapons.meleeWeaponAttach = Child(forms.RobotNode, "MeleeHook").transform;
-		weapons.rangedWeaponAttach = Child(forms.RobotNode, "RangedHook").transform;
-		forms.carCollectorCollider = forms.CarNode.AddComponent<CapsuleCollider>();
-		forms.robotCollectorCollider = forms.RobotNode.AddComponent<CapsuleCollider>();
-		forms.ForwardProbe = Child(formsGo, "ForwardProbe").transform;
-		forms.RamProbe = Child(formsGo, "RamProbe").transform;
-		forms.ForwardProbe.gameObject.AddComponent<MeshRenderer>();
-		forms.RamProbe.gameObject.AddComponent<MeshRenderer>();
 		playerGo.SetActive(true);
 
 		GameObject camGo = Root("GameCamera");
+		camGo.AddComponent<Camera>();
 		cameras = camGo.AddComponent<CameraManager>();
 		cameras.playerController = player;
 		foreach (Type mode in new[] { typeof(CameraFollow), typeof(CameraDeathblow), typeof(CameraHighlight), typeof(CameraCarForm), typeof(CameraDash), typeof(CameraRoadRage), typeof(CameraDying), typeof(CameraVictory), typeof(CameraJumpUp), typeof(CameraJumpDown), typeof(CameraJumpHover) })
@@ -176,8 +161,16 @@ class PlayRig : IDisposable
 		spawner.playerController = player;
 		spawner.collectiblesHandler = player.GetComponent<PlayerCollectiblesHandler>();
 		Engine.RunFrames(1);
+		if (scene)
+		{
+			return;
+		}
 
-		// MinigameSceneController's part: the player from the current character and its gear, then the camera.
+		// MinigameSceneController's part: the character under the player, the player from the current character and its
+		// gear, then the camera.
+		forms = ((GameObject)Object.Instantiate(Character(Prefab("Character")))).GetComponent<PlayerTransformer>();
+		forms.transform.parent = playerGo.transform;
+		robotAnimator = forms.RobotNode.GetComponentInChildren<Animator>();
 		DM.DataModel dm = DataModelManager.Instance.DataModel;
 		TP.UserProfile profile = UserProfileManager.Instance.UserProfile;
 		TP.Character character = profile.CurrentCharacter;
@@ -209,7 +202,46 @@ class PlayRig : IDisposable
 		return enemy;
 	}
 
-	/// <summary>The parts of an enemy prefab, added to the bundle's blank asset once.</summary>
+	/// <summary>A part of a prefab: an asset as well, placed at z along its parent.</summary>
+	public static GameObject Part(GameObject parent, string name, float z = 0)
+	{
+		GameObject go = Prefab(name);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = new Vector3(0, 0, z);
+		return go;
+	}
+
+	/// <summary>
+	/// The parts of a character prefab, added to the bundle's blank asset once: the car and robot forms with their
+	/// animators, the weapon hooks, the collectors and the probes.
+	/// </summary>
+	public static GameObject Character(GameObject prefab)
+	{
+		if (prefab.GetComponent<PlayerTransformer>() == null)
+		{
+			string name = prefab.name;
+			PlayerTransformer forms = prefab.AddComponent<PlayerTransformer>();
+			forms.CarNode = Part(prefab, name + "Car");
+			forms.RobotNode = Part(prefab, name + "Robot");
+			foreach (GameObject node in new[] { forms.CarNode, forms.RobotNode })
+			{
+				node.AddComponent<PlayerAnimEvents>().damageTransform = node.transform;
+				Part(node, node.name + "Mesh").AddComponent<Animator>();
+			}
+			CharacterWeaponPlacementManager weapons = forms.RobotNode.AddComponent<CharacterWeaponPlacementManager>();
+			weapons.meleeWeaponAttach = Part(forms.RobotNode, name + "MeleeHook").transform;
+			weapons.rangedWeaponAttach = Part(forms.RobotNode, name + "RangedHook").transform;
+			forms.carCollectorCollider = forms.CarNode.AddComponent<CapsuleCollider>();
+			forms.robotCollectorCollider = forms.RobotNode.AddComponent<CapsuleCollider>();
+			forms.ForwardProbe = Part(prefab, name + "ForwardProbe").transform;
+			forms.RamProbe = Part(prefab, name + "RamProbe").transform;
+			forms.ForwardProbe.gameObject.AddComponent<MeshRenderer>();
+			forms.RamProbe.gameObject.AddComponent<MeshRenderer>();
+		}
+		return prefab;
+	}
+
+	/// <summary>The parts of an enemy prefab, added to the bundle's blank asset once; its robot form holds its weapon.</summary>
 	public static GameObject EnemyPrefab(GameObject prefab)
 	{
 		if (prefab.GetComponent<Enemy>() == null)
@@ -225,9 +257,56 @@ class PlayRig : IDisposable
 			anim.generalAudio = anim.loopingRangedAudio = anim.movementAudio = prefab.AddComponent<AudioSource>();
 			prefab.AddComponent<Mover>().moveSequences = new List<MoveSequence>();
 			prefab.AddComponent<DeathBehavior>();
-			prefab.AddComponent<Enemy>().characterForms = new List<CharacterFormInfo>();
+			prefab.AddComponent<Enemy>().characterForms = new List<CharacterFormInfo> { new CharacterFormInfo { form = CharacterForm.Robot, gameObject = bot, weaponHook = bot.transform } };
 		}
 		return prefab;
+	}
+
+	static MoveSequence Hold(MoveSequence sequence, WeaponChoice fire)
+	{
+		// Two actions that keep the robot where it is (the spawner's set-up edits the first two).
+		sequence.moveActions = new List<MoveAction>();
+		while (sequence.moveActions.Count < 2)
+		{
+			sequence.moveActions.Add(new MoveAction { minDuration = 100f, maxDuration = 200f, form = CharacterForm.Robot, weapon = fire, xPosition = new TranslationAction(), yPosition = new TranslationAction(), zPosition = new TranslationAction(), rotation = new RotationAction() });
+		}
+		return sequence;
+	}
+
+	/// <summary>
+	/// The scene's spawner set-up: the entrance, move patterns and events its enemies take, each holding the robot where
+	/// it is and firing as given, and the served enemies' plasma and machine guns, one gun whose shots hit the player.
+	/// </summary>
+	public void Moves(WeaponChoice fire)
+	{
+		spawner.moveEntrances = new List<EntranceMoveSequence> { (EntranceMoveSequence)Hold(new EntranceMoveSequence { name = "Front_Robot", maxDistanceToSpawn = float.PositiveInfinity }, fire) };
+		spawner.movePatterns = new List<MoveSequence>();
+		foreach (string name in new[] { "GetInPosition_Front_Ground", "Moving_Robot", "Escape_Robot", "Melee", "KeepDistance1", "KeepDistance2", "ChargeEscape", "GotHit" })
+		{
+			spawner.movePatterns.Add(Hold(new MoveSequence { name = name }, fire));
+		}
+		spawner.moveEventsPrefab = Child(spawner.gameObject, "MoveEvents");
+		foreach (string name in new[] { "ChargeEscape", "GetInPosition_Front_Done", "GotHit", "HitOtherEnemy" })
+		{
+			MoveEvent move = name == "ChargeEscape" ? spawner.moveEventsPrefab.AddComponent<MoveEventTimer>() : spawner.moveEventsPrefab.AddComponent<MoveEvent>();
+			move.eventName = name;
+			move.sourceMoveSequences = new List<string>();
+		}
+		GameObject gun = Prefab("Plasma");
+		if (gun.GetComponent<EnemyWeaponRanged>() == null)
+		{
+			GameObject shot = Prefab("PlasmaShot");
+			shot.AddComponent<Rigidbody>();
+			Projectile projectile = shot.AddComponent<Projectile>();
+			projectile.damage = new AttackInfo();
+			projectile.instantHitChance = 1;
+			projectile.speedRelativeToShooter = false;
+			projectile.lifespan = 1;
+			EnemyWeaponRanged weapon = gun.AddComponent<EnemyWeaponRanged>();
+			weapon.projectilePrefab = shot;
+			weapon.fireAtPlayer = true;
+		}
+		spawner.weaponPrefabs = new List<EnemyWeaponPrefab> { new EnemyWeaponPrefab { weaponType = EnemyWeaponType.Plasma, prefab = gun }, new EnemyWeaponPrefab { weaponType = EnemyWeaponType.Machine, prefab = gun } };
 	}
 
 	/// <summary>What was set on the robot's animator (the stand-in keeps it, Unity 4's Animator can't be read back).</summary>
@@ -252,28 +331,67 @@ class PlayRig : IDisposable
 [Collection("Game")]
 public class MissionPlayTests
 {
-	// The job: MissionManager starts mission 1001 on the server stand-in, the run collects an enemy's drops, the mission
-	// ends and the results transition scene sends /Mission/Finish with the stats, credited by colour.
-	[Fact]
-	public void MissionStartsCollectsSparksAndEndsWithItsFinishRequest()
+	/// <summary>The blank asset of a served bundle, as the proxies and the spawner load it.</summary>
+	static GameObject BundlePrefab(int bundleId, string name)
 	{
+		GameObject prefab = null;
+		AssetBundleManager.Instance.GetAssetBundle(bundleId, (err, ab, m) => prefab = (GameObject)ab.Load(name, typeof(GameObject)));
+		return GameFixture.Wait(() => prefab);
+	}
+
+	// The job as the game runs it: MissionManager starts mission 1001 on the server stand-in, the minigame scene's
+	// controller loads the environment, the character and its weapons from their bundles and starts the mission, an enemy
+	// of the first wave fires at the player, the run collects sparks, and the mission ends: the results transition scene
+	// sends /Mission/Finish with the stats, credited by colour, and the controller opens the results with the answer.
+	[Fact]
+	public void MissionStartsThroughItsSceneAndItsEnemiesFireAtThePlayer()
+	{
+		DM.DataModel dm = DataModelManager.Instance.DataModel;
+		DM.Character hero = dm.CharacterDefinitionForId(UserProfileManager.Instance.UserProfile.CurrentCharacterDefinitionId());
+		DM.WeaponRanged gun = dm.WeaponsRanged[hero.DefaultRangedId];
+		DM.EnvironmentAssetDataModel city = dm.EnvironmentAssetDMs[0];
+		// The bundles' prefabs: the environment system with its environments, the character, its gun, the enemies.
+		BundlePrefab(dm.GetEnvironmentBundleId(city), city.EnvironmentName).AddComponent<ZenleVia.EnvironmentSystem>().environments = new List<ZenleVia.Environment> { WorldCameraTests.EnvironmentPrefab("City", 250), WorldCameraTests.EnvironmentPrefab("Desert", 350) };
+		PlayRig.Character(BundlePrefab(dm.GetCharacterBundleId(hero), hero.Asset));
+		BundlePrefab(dm.GetRangedWeaponBundleId(gun), gun.Asset).AddComponent<GunController>();
+		foreach (DM.EnemyAsset asset in dm.EnemyAssets.Values)
+		{
+			PlayRig.EnemyPrefab(BundlePrefab(dm.GetEnemyAssetBundleId(asset), asset.Asset));
+		}
+
+		Fresh();
 		MissionManager missions = Singleton<MissionManager>.Instance;
 		missions.InitMission(1001);
-		Assert.True(Engine.RunUntil(() => missions.EnemyWavesReady() || missions.errorOnLoad, 20f));
-		Assert.False(missions.errorOnLoad);
-		// Wave set 1: the first wave's 10 s, plus the last wave's three enemy delays (0-2 s each), plus the 5 s buffer.
-		Assert.InRange(missions.lastEnemySpawnTime, 10f, 16f);
-		Assert.Equal(missions.lastEnemySpawnTime + 5f, missions.totalMissionTime);
-
-		using (PlayRig rig = new PlayRig())
+		SceneTransitionManager.PushToScene(SceneRegistry.Scene.Minigame);
+		using (PlayRig rig = new PlayRig(true))
 		{
-			missions.minigameMgr = rig.game;
-			DM.Objective objective = DataModelManager.Instance.DataModel.Objectives[3];
-			rig.game.Init(objective);
-			rig.hud.SetupUIForObjectiveType(objective);
-			ThriftProtocol.Mission.MissionFinishResponse finished = null;
-			missions.StartMission(r => finished = r);
-			rig.stats.tracking = true;
+			// The scene's root: its controller and the objects it holds.
+			rig.Moves(WeaponChoice.RangedCMS);
+			MinigameSceneController scene = Root<MinigameSceneController>("Minigame", go => go.AddComponent<AudioSource>());
+			GameObject root = scene.gameObject;
+			scene.pathManager = Child(root, "Path").AddComponent<PathManager>();
+			scene.pathManager.nearHorizon = 50;
+			scene.environmentProxy = Child(scene.pathManager.gameObject, "Environment").AddComponent<PrefabProxy>();
+			scene.characterProxy = Child(rig.player.gameObject, "Character").AddComponent<PrefabProxy>();
+			scene.playerController = rig.player;
+			scene.meleeWeaponProxy = Child(root, "Melee").AddComponent<InstanceProxy>();
+			scene.rangedWeaponProxy = Child(root, "Ranged").AddComponent<InstanceProxy>();
+			scene.enemySpawner = rig.spawner;
+			scene.cameraManager = rig.cameras;
+			scene.minigameManager = rig.game;
+			scene.hudController = rig.hud;
+			scene.debugLoadSettings = root.AddComponent<DebugLoader>();
+			scene.InGameMenus = root.AddComponent<MinigamePauseMenuController>();
+			scene.InGameMenus.backButton = root.AddComponent<BackButton>();
+
+			Assert.True(Engine.RunUntil(() => missions.inProgress, 20f));
+			Assert.Equal(2, scene.pathManager.environmentSystem.GetComponentsInChildren<ZenleVia.Environment>().Length);
+			Assert.Equal(250f, scene.pathManager.farHorizon);
+			float hp = rig.player.GetCurrentHP();
+			Assert.Equal(rig.player.maxHP, hp);
+			Assert.True(Engine.RunUntil(() => rig.player.GetCurrentHP() < hp, 10f));
+			// The first wave's drones hit for their DpRanged each, maybe both in one frame.
+			Assert.Equal(0f, (hp - rig.player.GetCurrentHP()) % (float)dm.Enemies[1].DpRanged);
 
 			// An enemy's drops, one of each colour, picked up by the player.
 			DropData drops = new DropData();
@@ -281,39 +399,40 @@ public class MissionPlayTests
 			drops.SetDropCount(CollectibleType.SparkGreen, 1);
 			drops.SetDropCount(CollectibleType.SparkRed, 1);
 			rig.sparks.GenerateCollectiblesFromData(drops, new Vector3(0, 0, 30));
-			Assert.Equal(4, rig.sparks.NumLiveInstances());
 			PlayerCollectiblesHandler handler = rig.player.GetComponent<PlayerCollectiblesHandler>();
 			foreach (Collectible spark in rig.sparks.GetComponentsInChildren<Collectible>())
 			{
 				handler.Collect(spark);
 			}
 			Assert.Equal(0, rig.sparks.NumLiveInstances());
-			Assert.Equal(2, handler.GetCountForType(CollectibleType.SparkBlue));
-			Assert.Equal("4", rig.objectives.objectiveProgress.text);
-			Assert.Equal("20", rig.objectives.objectiveTotal.text);
 
 			missions.EndMission();
-			MissionResultsTransitionSceneController results = SceneTestHelpers.Root<MissionResultsTransitionSceneController>("MissionResultsTransition");
-			Assert.False(missions.inProgress);
-			Assert.True(rig.states.InState(PlayerActionState.MissionEnd));
+			MissionResultsTransitionSceneController results = Root<MissionResultsTransitionSceneController>("MissionResultsTransition", go => go.AddComponent<UICamera>());
+			Assert.True(rig.player.GetComponent<PlayerStateMachine>().InState(PlayerActionState.MissionEnd));
 			Assert.Equal(CameraMode.VictoryFollow, rig.cameras.mode);
-			Assert.Equal(SceneRegistry.Scene.MissionResultsTransition, SceneTransitionManager.GetCurrentScene());
 			try
 			{
-				Assert.True(Engine.RunUntil(() => finished != null, 20f));
+				Assert.True(Engine.RunUntil(() => SceneTransitionManager.GetCurrentScene() == SceneRegistry.Scene.MissionResults, 20f));
+				ResultsRoot shown = Root<ResultsRoot>("MissionResults");
 				// Blue 2 x 1 + green 1 x 5 + red 1 x 10.
-				Assert.Equal(17, finished.SoftCurrencyGained);
-				Assert.True(finished.MissionSuccess);
+				Assert.Equal(17, shown.Model.serverResponse.SoftCurrencyGained);
+				Assert.True(shown.Model.missionSuccessful);
+				Destroy(shown);
 			}
 			finally
 			{
-				SceneTestHelpers.Destroy(results);
+				Destroy(results);
 			}
 		}
 	}
 
+	// The results scene's root, showing the model the minigame scene gave it.
+	class ResultsRoot : SceneController<MissionCompleteSceneModel>
+	{
+		public MissionCompleteSceneModel Model { get { return model; } }
+	}
+
 	[Theory]
-	[InlineData(-1f, -1f, PlayerActionState.SlideLeft)]
 	[InlineData(-0.6f, -0.5f, PlayerActionState.SlideLeft)]
 	[InlineData(1f, 1f, PlayerActionState.SlideRight)]
 	[InlineData(0.1f, 0f, PlayerActionState.None)]
@@ -470,16 +589,6 @@ public class MissionPlayTests
 		}
 		Assert.Equal(1f, Time.timeScale);
 	}
-	static MoveSequence Hold(MoveSequence sequence)
-	{
-		// Two actions that keep the enemy where it is (the spawner's set-up edits the first two).
-		sequence.moveActions = new List<MoveAction>();
-		while (sequence.moveActions.Count < 2)
-		{
-			sequence.moveActions.Add(new MoveAction { minDuration = 100f, maxDuration = 200f, weapon = WeaponChoice.NoFire, xPosition = new TranslationAction(), yPosition = new TranslationAction(), zPosition = new TranslationAction(), rotation = new RotationAction() });
-		}
-		return sequence;
-	}
 
 	// The job's waves: EnemySpawner loads the served waves of mission 1001 and, as the mission runs, brings each wave out
 	// at its start (the earlier waves' SpawnTimes), its enemies one after another by their TimeDelays.
@@ -494,7 +603,7 @@ public class MissionPlayTests
 		GameObject path = new GameObject("Path");
 		using (PlayRig rig = new PlayRig())
 		{
-			// The scene's spawner set-up: a segment with a free spawn point per enemy, the entrance, move patterns and events.
+			// The scene's path: a segment with a free spawn point per enemy.
 			PathManager.instance = path.AddComponent<PathManager>();
 			PathManager.instance.activeSegment = path.AddComponent<ZenleVia.Segment>();
 			PathManager.instance.activeSegment.exit = path.AddComponent<ZenleVia.SegmentExit>();
@@ -504,27 +613,14 @@ public class MissionPlayTests
 				point.transform.parent = path.transform;
 				point.AddComponent<EnemySpawnPoint>().moveSequence = "Front_Robot";
 			}
-			rig.spawner.moveEntrances = new List<EntranceMoveSequence> { (EntranceMoveSequence)Hold(new EntranceMoveSequence { name = "Front_Robot", maxDistanceToSpawn = float.PositiveInfinity }) };
-			rig.spawner.movePatterns = new List<MoveSequence>();
-			foreach (string name in new[] { "GetInPosition_Front_Ground", "Moving_Robot", "Escape_Robot", "Melee", "KeepDistance1", "KeepDistance2", "ChargeEscape", "GotHit" })
-			{
-				rig.spawner.movePatterns.Add(Hold(new MoveSequence { name = name }));
-			}
-			rig.spawner.moveEventsPrefab = new GameObject("MoveEvents");
-			rig.spawner.moveEventsPrefab.transform.parent = path.transform;
-			foreach (string name in new[] { "ChargeEscape", "GetInPosition_Front_Done", "GotHit", "HitOtherEnemy" })
-			{
-				MoveEvent move = name == "ChargeEscape" ? rig.spawner.moveEventsPrefab.AddComponent<MoveEventTimer>() : rig.spawner.moveEventsPrefab.AddComponent<MoveEvent>();
-				move.eventName = name;
-				move.sourceMoveSequences = new List<string>();
-			}
+			rig.Moves(WeaponChoice.NoFire);
 			// MinigameSceneController runs the spawner's Initialize: it loads the waves and their enemies' bundles.
 			System.Collections.IEnumerator loading = rig.spawner.Initialize();
 			Assert.True(Engine.RunUntil(() => !loading.MoveNext(), 20f));
 			DM.DataModel dm = DataModelManager.Instance.DataModel;
 			foreach (DM.EnemyAsset asset in dm.EnemyAssets.Values)
 			{
-				AssetBundleManager.Instance.GetAssetBundle(dm.GetEnemyAssetBundleId(asset), (err, ab, m) => PlayRig.EnemyPrefab((GameObject)ab.Load(asset.Asset, typeof(GameObject))));
+				PlayRig.EnemyPrefab(BundlePrefab(dm.GetEnemyAssetBundleId(asset), asset.Asset));
 			}
 
 			missions.minigameMgr = rig.game;

@@ -10,19 +10,12 @@ using Object = UnityEngine.Object;
 [Collection("Game")]
 public class WorldCameraTests
 {
-	static GameObject Part(GameObject parent, string name, float z)
-	{
-		GameObject go = PlayRig.Prefab(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = new Vector3(0, 0, z);
-		return go;
-	}
-
 	/// <summary>
 	/// An environment prefab of the bundle: one 100-unit segment whose design and obstacle hook (at 50) come in through
-	/// NestedPrefab callbacks, one ground obstacle group, and its render settings.
+	/// NestedPrefab callbacks and whose spawn point (at 90) takes front entrances, one ground obstacle group, and its render
+	/// settings.
 	/// </summary>
-	static Environment EnvironmentPrefab(string name, float horizon)
+	public static Environment EnvironmentPrefab(string name, float horizon)
 	{
 		GameObject env = PlayRig.Prefab(name);
 		if (env.GetComponent<Environment>() != null)
@@ -31,14 +24,15 @@ public class WorldCameraTests
 		}
 		GameObject segment = PlayRig.Prefab(name + "Segment");
 		segment.AddComponent<Segment>();
+		PlayRig.Part(segment, name + "SpawnPoint", 90).AddComponent<EnemySpawnPoint>().moveSequence = "Front_Robot";
 		GameObject design = PlayRig.Prefab(name + "Design");
-		Part(design, name + "Start", 0).AddComponent<SegmentStart>();
-		Part(design, name + "Exit", 100).AddComponent<SegmentExit>();
+		PlayRig.Part(design, name + "Start", 0).AddComponent<SegmentStart>();
+		PlayRig.Part(design, name + "Exit", 100).AddComponent<SegmentExit>();
 		GameObject hooks = PlayRig.Prefab(name + "Hooks");
-		Part(hooks, name + "Hook", 50).AddComponent<ObstacleHook>().tags = new List<ObstacleTag> { ObstacleTag.GroundGroup };
+		PlayRig.Part(hooks, name + "Hook", 50).AddComponent<ObstacleHook>().tags = new List<ObstacleTag> { ObstacleTag.GroundGroup };
 		foreach (GameObject nested in new[] { design, hooks })
 		{
-			NestedPrefab holder = Part(segment, name + nested.name + "Holder", 0).AddComponent<NestedPrefab>();
+			NestedPrefab holder = PlayRig.Part(segment, name + nested.name + "Holder", 0).AddComponent<NestedPrefab>();
 			holder.prefab = nested.transform;
 			holder.callbackTarget = segment;
 			holder.callbackFunction = nested == design ? "SegmentDesignReady" : "ObstacleHooksReady";

@@ -234,9 +234,9 @@ namespace UnityEngine
 		}
 
 		// Copies the fields the engine would keep (public or [SerializeField]; all of the engine's own components); the copy's initialisers keep the rest.
-		static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
+		static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
-			for (Type type = from.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(Object); type = type.BaseType)
+			for (Type type = from.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(Object) && type != typeof(object); type = type.BaseType)
 			{
 				bool engine = type.Namespace == "UnityEngine";
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -278,6 +278,13 @@ namespace UnityEngine
 				{
 					copy.Add(Remap(item, map));
 				}
+				return copy;
+			}
+			// An object of a [Serializable] plain class of the game is copied with the clone, its fields remapped, as the engine serializes it.
+			if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && !(value is Object) && !(value is Delegate) && value.GetType().Assembly != typeof(object).Assembly)
+			{
+				object copy = Activator.CreateInstance(value.GetType(), true);
+				CopyFields(value, copy, map);
 				return copy;
 			}
 			return value;
