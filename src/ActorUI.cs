@@ -66,6 +66,8 @@ public class ActorUI : MonoBehaviour {
             Vector3 myWorld = hudCamera.ViewportToWorldPoint(healthScreenPosition);
 
             theBar.position = myWorld;
+            if (panel) panel.alpha = 1;
+            if (widget) widget.alpha = 1;
 
             // The bar keeps full size up to 20 units away and shrinks beyond that; at 40 units it
             // is drawn at half size.
@@ -74,8 +76,7 @@ public class ActorUI : MonoBehaviour {
         } else {
             //hide the health bar
             if (panel) panel.alpha = 0;
-            // Alpha is set to 0 when off screen but never set back here, so something else must
-            // restore it.
+            // Alpha is set to 0 when off screen and set back to 1 when the point is on screen again.
             if (widget) widget.alpha = 0;
         }
     }
