@@ -409,7 +409,10 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 								DownloadAssetBundle(request, (error, cbRequest, m, assetPath) => {
 									if (error != null)
 									{
-										cb(error, null, null);
+										foreach (GetAssetBundleCallback waitingCb in cbRequest.callbacks)
+										{
+											waitingCb(error, null, null);
+										}
 									}
 									else
 									{

@@ -110,6 +110,30 @@ public class AssetBundleTests
 		Assert.Equal("AssetBundle not found, id: 987654", error);
 	}
 
+	// A download that fails answers every caller waiting for that bundle, not only the first.
+	[Fact]
+	public void EveryCallerWaitingForAFailedDownloadHearsTheError()
+	{
+		int id = ItemBundle(101);
+		Forget(id);
+		AssetBundleManager manager = AssetBundleManager.Instance;
+		string url = manager.dataModelAssetUrl;
+		System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+		manager.dataModelAssetUrl = GameFixture.Server.Url + "/Missing";
+		try
+		{
+			manager.GetAssetBundle(id, (err, ab, dm) => errors.Add(err));
+			manager.GetAssetBundle(id, (err, ab, dm) => errors.Add(err));
+			Assert.True(Engine.RunUntil(() => errors.Count == 2, 10f), "callers answered: " + errors.Count);
+		}
+		finally
+		{
+			manager.dataModelAssetUrl = url;
+		}
+		Assert.All(errors, e => Assert.StartsWith("Download of ", e));
+		Assert.False(AssetBundleManager.Instance.IsAssetBundleDownloaded(id));
+	}
+
 	[Fact]
 	public void ACachedFileWhoseHashIsStaleIsRemovedAndTheBundleFetchedUnderTheNewHash()
 	{
