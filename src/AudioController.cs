@@ -52,8 +52,9 @@ public class UISceneAudioController  : MonoBehaviour {
     {		
         if (clip != null) 
         {
-            // Clears looping so a one-shot does not inherit loop state from PlayLoop.
-            GeneralAudio.loop = false;
+            // Clears looping only when nothing is playing, so a clip started by PlayLoop keeps looping.
+            if (!GeneralAudio.isPlaying)
+                GeneralAudio.loop = false;
             GeneralAudio.PlayOneShot (clip);
         }
     }
