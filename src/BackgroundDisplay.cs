@@ -7,7 +7,9 @@ public static class BackgroundDisplay {
     private static GameObject content = null;
 
     public static void Show() {
-        Make();
+        if(Make() == null) {
+            return;
+        }
         // Fades in over 0.3 seconds; does nothing when no background can be made.
         TweenAlpha.Begin(content, 0.3f, 1);
     }
