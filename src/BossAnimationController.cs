@@ -39,6 +39,14 @@ public class BossAnimationController : EnemyAnimationController
 	{
 		IKTargetWeight2 = 0f;
 		IKTargetTimer2 = 0f;
+		if (botFabrikIK2 != null)
+		{
+			botFabrikIK2.GetIKSolver().SetIKPositionWeight(IKTargetWeight2);
+		}
+		if (botAimIK2 != null)
+		{
+			botAimIK2.GetIKSolver().SetIKPositionWeight(IKTargetWeight2);
+		}
 		
 		base.InitIK();
 		
@@ -53,14 +61,12 @@ public class BossAnimationController : EnemyAnimationController
 		
 		if (botFabrikIK2 != null)
 		{
-			botFabrikIK2.GetIKSolver().SetIKPositionWeight(IKTargetWeight2);
 			// Disabled so the solvers run only through the manual Update calls in UpdateIK.
 			botFabrikIK2.Disable();
 		}
 		
 		if (botAimIK2 != null)
 		{
-			botAimIK2.GetIKSolver().SetIKPositionWeight(IKTargetWeight2);
 			botAimIK2.Disable();
 		}
 
@@ -271,9 +277,9 @@ public class BossAnimationController : EnemyAnimationController
 					
 			movementAudioState = MovementAudioState.RunningForward;
 		}
-		else if (!movementAudio.isPlaying)
+		else if (!movementAudio.isPlaying && enemyAudio.runClips.Length > 0)
 		{
-			// This branch assumes runClips is non-empty.
+			// This branch runs only when runClips is non-empty.
 			movementAudio.clip = enemyAudio.runClips[UnityEngine.Random.Range(0, enemyAudio.runClips.Length - 1)];
 			movementAudio.Play();
 		}
