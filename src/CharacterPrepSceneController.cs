@@ -697,7 +697,7 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
 		// A CharacterReqId of -1 means the mission allows any character.
 		if (characterReqId2 != -1 && characterReqId != characterReqId2)
 		{
-			string arg = Singleton<DataModelManager>.Instance.DataModel.Characters[characterReqId2].CharacterName;
+			string arg = Singleton<DataModelManager>.Instance.DataModel.CharacterSets[characterReqId2].SetName;
 			ShowErrorDialog("이 미션은 다음 캐릭터가 필요합니다: " + arg);
 			return;
 		}
