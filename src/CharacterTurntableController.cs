@@ -806,7 +806,11 @@ public class CharacterTurntableController : MonoBehaviour {
 			AddGearDetailCamera(holoProxy.Prefab.GetComponent<CharacterTurntableInstance>());
 		}
 		
-        // Runs even after a failed load is logged, so a null Prefab throws here.
+        // A load that produced no prefab stops here after the error is logged.
+        if (holoProxy.Prefab == null)
+		{
+			return;
+		}
         holoProxy.Prefab.SetChildrenActiveRecursively(true);
 		SaveMaterials(holoProxy, false, holoProxy.IsCurrentlyShowing);
 
