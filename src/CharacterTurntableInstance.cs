@@ -28,6 +28,7 @@ public class CharacterTurntableInstance : MonoBehaviour {
 	public List<TurntableCameraLocation> cameraLocations;
 	private SkinnedMeshRenderer[] renderers;
 	private Vector2[] robotUVs, carUVs;
+	private Vector2[][] meshUVs;
 	private SkinnedMeshRenderer carMeshRenderer, robotMeshRenderer;
 	// Use this for initialization
 	void Start()
@@ -48,6 +49,7 @@ public class CharacterTurntableInstance : MonoBehaviour {
 	private void StoreMeshUVs()
 	{
 		renderers = GetComponentsInChildren<SkinnedMeshRenderer>(true);
+		meshUVs = new Vector2[renderers.Length][];
 		
 		for (int i = 0; i<renderers.Length; i++)
 		{
@@ -69,6 +71,7 @@ public class CharacterTurntableInstance : MonoBehaviour {
 			
 			// Copies the UVs so later writes to the shared mesh cannot change the stored values.
 			System.Array.Copy(renderer.sharedMesh.uv, UVs, UVs.Length);
+			meshUVs[i] = UVs;
 		}
 	}
 
@@ -83,14 +86,7 @@ public class CharacterTurntableInstance : MonoBehaviour {
 
 				SkinnedMeshRenderer renderer = renderers[i];
 			
-				if (renderer == carMeshRenderer)
-				{
-					UVs = carUVs;
-				}
-				else
-				{
-					UVs = robotUVs;
-				}
+				UVs = meshUVs[i];
 				
 				renderer.sharedMesh.uv = UVs;
 				// The secondary UV set is overwritten with the main UVs as well.
