@@ -44,6 +44,8 @@ public class ComboController : MonoBehaviour {
 				{
 					currKillCount = 0;
 				}
+
+				currCombo = 1 + Mathf.Min(currKillCount, maxKillStreak) * (maxCombo - 1) / maxKillStreak;
 		}
 	}
 

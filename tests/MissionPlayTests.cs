@@ -558,6 +558,9 @@ public class MissionPlayTests
 		Assert.True(Engine.RunUntil(() => combo.currKillCount < 26, 2f));
 		combo.ResetComboCount();
 		Assert.Equal(1, combo.currCombo);
+		// The multiplier follows the kills down: 6 give 3, then 4 give 1 + 4 * 4 / 10 = 2.
+		combo.IncreaseKillCount(6);
+		Assert.True(Engine.RunUntil(() => combo.currCombo == 2, 2f));
 		Object.DestroyImmediate(go);
 	}
 
