@@ -53,7 +53,7 @@ public class DebrisLaunch : MonoBehaviour {
             }
             int upAngle = UnityEngine.Random.Range(upAngleMin, upAngleMax);
             // A pitch is added after the yaw, tilting the direction out of the horizontal plane.
-            vel = Quaternion.Euler(upAngle, 0, 0) * vel;
+            vel = Quaternion.Euler(-upAngle, 0, 0) * vel;
             
             vel *= velocityMagnitude;
 
