@@ -94,30 +94,39 @@ public class EnemyAnimationController : MonoBehaviour
 		if(botCCDIK == null)
 		{
 			botCCDIK = botAnimator.GetComponentInChildren<CCDIK>();
+			if(botCCDIK != null)
+			{
+				botCCDIK.GetIKSolver().SetIKPositionWeight(IKTargetWeight);
+			}
 		}
 		if(botCCDIK != null)
 		{
-			botCCDIK.GetIKSolver().SetIKPositionWeight(IKTargetWeight);
 			botCCDIK.Disable();
 		}
 
 		if (botFabrikIK == null)
 		{
 			botFabrikIK = botAnimator.GetComponentInChildren<FABRIK>();
+			if (botFabrikIK != null)
+			{
+				botFabrikIK.GetIKSolver().SetIKPositionWeight(IKTargetWeight);
+			}
 		}
 		if (botFabrikIK != null)
 		{
-			botFabrikIK.GetIKSolver().SetIKPositionWeight(IKTargetWeight);
 			botFabrikIK.Disable();
 		}
 
 		if(botAimIK == null)
 		{
 			botAimIK = botAnimator.GetComponentInChildren<AimIK>();
+			if(botAimIK != null)
+			{
+				botAimIK.GetIKSolver().SetIKPositionWeight(IKTargetWeight);
+			}
 		}
 		if(botAimIK != null)
 		{
-			botAimIK.GetIKSolver().SetIKPositionWeight(IKTargetWeight);
 			botAimIK.Disable();
 		}
 	}
@@ -242,10 +251,9 @@ public class EnemyAnimationController : MonoBehaviour
 				}
 				movementAudioState = MovementAudioState.RunningForward;
 			}
-			else if(!movementAudio.isPlaying)
+			else if(!movementAudio.isPlaying && enemyAudio.runClips.Length > 0)
 			{
-				// Reached only after the state is already RunningForward, which can also happen
-				// with an empty runClips array; indexing then fails.
+				// Reached only after the state is already RunningForward and when run clips exist.
 				movementAudio.clip = enemyAudio.runClips[Random.Range(0, enemyAudio.runClips.Length)];
 				movementAudio.Play();
 			}
@@ -369,8 +377,8 @@ public class EnemyAnimationController : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Non-looping clips also set currentLoopingAudioType, so firing a looping type after it
-	/// restarts the loop.
+	/// Only looping clips set currentLoopingAudioType, so a one-shot leaves the playing loop's
+	/// type recorded.
 	/// </summary>
 	public virtual void TriggerFireRangedWeapon(EnemyWeaponSlot slot, EnemyAudio.RangedWeaponClip.AudioType audioType = EnemyAudio.RangedWeaponClip.AudioType.None)
 	{
@@ -389,12 +397,12 @@ public class EnemyAnimationController : MonoBehaviour
 							loopingRangedAudio.clip = weaponClip.clip;
 							loopingRangedAudio.Play();
 						}
+						currentLoopingAudioType = audioType;
 					}
 					else
 					{
 						generalAudio.PlayOneShot(weaponClip.clip);
 					}
-					currentLoopingAudioType = audioType;
 					break;
 				}
 			}
@@ -406,8 +414,8 @@ public class EnemyAnimationController : MonoBehaviour
 	}
 	public virtual void TriggerStopFiringRangedWeapon(EnemyWeaponSlot slot, EnemyAudio.RangedWeaponClip.AudioType audioType = EnemyAudio.RangedWeaponClip.AudioType.None)
 	{
-		// Stops only if the requested type is the last one fired. currentLoopingAudioType is not
-		// cleared, so firing the same type again does not restart the loop.
+		// Stops only if the requested type is the last looping one fired. currentLoopingAudioType is
+		// cleared, so firing the same type again restarts the loop.
 		foreach(var weaponClip in enemyAudio.rangedWeaponClips)
 		{
 			if(audioType == weaponClip.audioType)
@@ -418,6 +426,7 @@ public class EnemyAnimationController : MonoBehaviour
 					{
 						loopingRangedAudio.Stop();
 						loopingRangedAudio.clip = null;
+						currentLoopingAudioType = EnemyAudio.RangedWeaponClip.AudioType.None;
 					}
 				}
 				break;
