@@ -12,7 +12,7 @@ public class EnemyFlyer : Enemy
 	public override void TakeDamage(AttackInfo damage, GameObject sourceObject, Collision collision)
 	{
 		// Damage applies normally when no shot-down sequence is set or while it is playing.
-		if (shotDownMoveSequence == null || mover.GetCurrentMoveSequenceName () == shotDownMoveSequence)
+		if (string.IsNullOrEmpty(shotDownMoveSequence) || mover.GetCurrentMoveSequenceName () == shotDownMoveSequence)
 		{
 			base.TakeDamage(damage, sourceObject, collision);
 		}
