@@ -146,12 +146,14 @@ public class EnemySpawner : MonoBehaviour {
     }
 
     /// <summary>
-    /// Waits for the asset bundle callback; on a load error the prefab added to the group is null.
+    /// Waits for the asset bundle callback; on a load error the enemy is left out of the group.
     /// </summary>
     IEnumerator AddEnemyToSpawnGroup(ThriftProtocol.Mission.Enemy enemy, SpawnGroup group) {
         bool complete = false;
         GetEnemyPrefabFromAssetBundle(enemy.EnemyId, delegate(GameObject go) {
-            group.Add(enemy.EnemyId, go, enemy.TimeDelay, enemy);
+            if(go != null) {
+                group.Add(enemy.EnemyId, go, enemy.TimeDelay, enemy);
+            }
             complete = true;
         });
 
@@ -173,6 +175,7 @@ public class EnemySpawner : MonoBehaviour {
                 }
             }
             else {
+                Debug.LogError("Could not load asset bundle for enemy " + enemyId + ": " + err);
                 if(onComplete != null) {
                     onComplete(null);
                 }
