@@ -12,6 +12,7 @@ public class EnemyWeaponContinuous : EnemyWeaponRanged {
     
     protected override GameObject TriggerMuzzleFlash(Transform weaponHookTransform) {
         GameObject obj = base.TriggerMuzzleFlash(weaponHookTransform);
+        if(obj == null) return null;
         
         CachedParticleSystem system = obj.GetComponent<CachedParticleSystem>();
         
