@@ -54,6 +54,7 @@ public class EnemyWeaponRanged : EnemyWeapon {
                 // fires here and the RotateTowards(0) below then overrides it.
                 Initialize();
 				attacking = false;
+				raiseWeapon = false;
 				enemy.TriggerLowerRangedWeapon(this);
 				if (turnWhenNotFiring)
 				{
