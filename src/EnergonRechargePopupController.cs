@@ -76,6 +76,9 @@ public class EnergonRechargePopupController : PopupController
 		else
 		{
 			UpdateUI();
+			if (model != null) {
+				ResetEnergonTimer ();
+			}
 		}
 	}
 	
