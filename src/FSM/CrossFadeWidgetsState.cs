@@ -43,6 +43,7 @@ namespace FSM {
 			{
 				//start the fade from alpha 1
 				widget.gameObject.SetActive(true);
+				widget.enabled = true;
 				Color color = widget.color;
 				color.a = 1;
 				widget.color = color;
@@ -58,6 +59,7 @@ namespace FSM {
 			{
 				//start the fade from alpha 0
 				widget.gameObject.SetActive(true);
+				widget.enabled = true;
 				Color color = widget.color;
 				color.a = 0;
 				widget.color = color;
