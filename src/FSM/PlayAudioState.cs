@@ -40,6 +40,11 @@ namespace FSM
 			}
         }
 
+		void OnDisable()
+		{
+			started = false;
+		}
+
         /// <summary>
         /// Paused audio also reads as not playing, so it counts as done.
         /// </summary>
