@@ -27,11 +27,11 @@ namespace FSM{
 		
 		void CheckAccelerometer(){
 			float accelValue = Input.acceleration.x;
-			// Because x is divided by 0.2 and the result is compared with 0.2, tilts are ignored
-			// below |x| = 0.04. For example, x = 0.05 gives 0.25, which counts.
+			// Because x is divided by 0.2 and the result is compared with 1, tilts are ignored
+			// below |x| = 0.2. For example, x = 0.05 gives 0.25, which does not count.
 			float accelTriggerValueTest = accelValue / accelTriggerValue;
 			
-			if(Mathf.Abs(accelTriggerValueTest) < accelTriggerValue){
+			if(Mathf.Abs(accelTriggerValueTest) < 1f){
 				return;
 			}
 			
