@@ -91,9 +91,10 @@ public class FriendInviteSceneController : SceneController<FriendInviteSceneMode
 			}
 			int itemId = campaignGift.ProductId;
 			GameObject item = NGUITools.AddChild(ScrollView, ItemPrefab);
-			// Throws if the product id is not in Items, even when the product is gear or a
-			// character.
-			item.GetComponent<RewardItemController>().Initialize(items[itemId].DisplayName, campaignGift);
+			// Products not in Items, such as gear or a character, are shown with an empty name.
+			Item displayItem;
+			string displayName = items.TryGetValue(itemId, out displayItem) ? displayItem.DisplayName : string.Empty;
+			item.GetComponent<RewardItemController>().Initialize(displayName, campaignGift);
 			item.transform.localPosition = localPos;
 			localPos.y -= itemHeight;
 			
