@@ -187,6 +187,8 @@ public class GachaConfirmationPopupSceneController : ConfirmationPopupSceneContr
     private void UserProfileUpdatedHandler (UserProfile newUserProfile)
     {
         //update balance depending on which item we're using
+        if (model.ItemId == 0)
+            return;
         string currency = Singleton<DataModelManager>.Instance.DataModel.Items[model.ItemId].Name;
         model.Balance = newUserProfile.GetCurrencyCount (currency);
         UpdateUI ();
