@@ -32,8 +32,8 @@ public class GachaRevealObject : MonoBehaviour,IComparable
 			return 1;
 		}
 		GachaRevealObject gearObj = obj as GachaRevealObject;
-		// Equal rarities return 1 rather than 0, so the order among them is not stable; a
-		// non-GachaRevealObject argument throws NullReferenceException.
-		return this.rarity < gearObj.rarity ? -1 : 1;
+		// Equal rarities compare as 0; a non-GachaRevealObject argument throws
+		// NullReferenceException.
+		return this.rarity.CompareTo(gearObj.rarity);
 	}
 }
