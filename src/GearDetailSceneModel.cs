@@ -109,7 +109,7 @@ public class GearDetailSceneModel : SceneModel
 		button.Enable(true);
 		// Both buttons route by method name, so functionName must match a handler that exists on
 		// the receiving object.
-		buttonText.text = "EQUIP_TEXT";
+		buttonText.text = "장착";
 		button.functionName = "OnEquipButtonPressed";
 	}
 
