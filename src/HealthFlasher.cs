@@ -48,7 +48,7 @@ public class HealthFlasher : MonoBehaviour {
             var mat = meshToOverride.material;
             if (mat != null)
             {
-                mat.color = originalColor;
+                mat.SetColor("_Damage_Color", originalColor);
 
             }
         }
