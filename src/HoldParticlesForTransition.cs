@@ -25,7 +25,8 @@ public class HoldParticlesForTransition : MonoBehaviour
 
 	void OnBeginTransitionIn()
 	{
-		// If the transition begins before the coroutine has run, there is nothing to re-enable.
+		// If the transition begins before the coroutine has run, it is cancelled and there is nothing to re-enable.
+		StopAllCoroutines();
 		if (systems == null)
 			return;
 
