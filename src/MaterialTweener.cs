@@ -75,7 +75,7 @@ public abstract class MaterialTweener : MonoBehaviour
 			}
 			
 			// Tween if not finished
-			if(timeElapsed < Duration)
+			if(curTime - startTime < Duration)
 			{
 				// Tween progressing
 				Process(timeElapsed, percent);
