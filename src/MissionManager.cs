@@ -97,6 +97,7 @@ public class MissionManager : Singleton<MissionManager>
 				{
 					Debug.LogError (err.ErrorString);
 					errorOnLoad = true;
+					enemyWavesLoading = false;
 					// Stops WaitForEnemyWavesToLoad; its callback is then never called.
 					StopAllCoroutines();
 				}

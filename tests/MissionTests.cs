@@ -54,6 +54,31 @@ public class MissionTests
 		Assert.Equal(last + manager.missionDef.BufferTime, manager.totalMissionTime);
 	}
 
+	// A start the server refuses (no energon) leaves no waves: a caller asking for them gets none at once.
+	[Fact]
+	public void ARefusedStartAnswersTheWavesWithNone()
+	{
+		Settle();
+		ClientInventory inventory = SessionManager.Inventory;
+		bool given = false;
+		ThriftProtocol.Debug.ChangeCurrencyRequest request = new ThriftProtocol.Debug.ChangeCurrencyRequest();
+		request.CurrencyName = "energon";
+		request.Amount = -UserProfileManager.Instance.UserProfile.GetCurrencyCount("energon");
+		SessionManager.Instance.DebugGiveCurrency(request, (err, response) => given = true);
+		Assert.True(Engine.RunUntil(() => given, 20f));
+		MissionManager.Instance.InitMission(MissionId);
+		StandardPopupController popup = ServerTest.ShowPopup();
+		Assert.True(MissionManager.Instance.errorOnLoad);
+
+		List<ThriftProtocol.Mission.EnemyWave> waves = null;
+		MissionManager.Instance.GetEnemyWaves(w => waves = w);
+		Assert.True(Engine.RunUntil(() => waves != null, 2f), "no answer");
+		Assert.Empty(waves);
+		ServerTest.Press(popup);
+		Assert.True(Engine.RunUntil(() => SessionManager.Inventory != inventory, 20f));
+		ServerTest.AssertUsable();
+	}
+
 	// The play scene's objects the end of a mission reads: the stat tracker with its HUD, the state
 	// machine of an inert player, input and camera.
 	class Play
