@@ -10,6 +10,7 @@ public class MoveActionCBBossEntry : MoveActionCallback {
 	private BossAnimationController animationController;
 	
 	private BossIntroState state;
+	private bool faceGunEquipSeen;
 	
 	public Vector3 cameraOffset;
 	public float cameraLookatAbove;
@@ -18,6 +19,7 @@ public class MoveActionCBBossEntry : MoveActionCallback {
     public override void Init() {
 		boss = GetComponent<EnemyBoss>();
 		state = BossIntroState.WaitForEntry;
+		faceGunEquipSeen = false;
 		cameraHighlight = CameraManager.instance.GetComponent<CameraHighlight>();
 		
 		if (cameraHighlight != null) {
@@ -70,9 +72,11 @@ public class MoveActionCBBossEntry : MoveActionCallback {
 			
 			// Wait for getting defense items in
 			case BossIntroState.FaceGunOut:
-				// Leaves this step once "faceGunEquip" is neither current nor next.
-				if (!curState.IsName("faceGunEquip") &&
-						!nextState.IsName("faceGunEquip")) {
+				// Leaves this step once "faceGunEquip" has started and is neither current nor next.
+				if (curState.IsName("faceGunEquip") ||
+						nextState.IsName("faceGunEquip")) {
+					faceGunEquipSeen = true;
+				} else if (faceGunEquipSeen) {
 					state = BossIntroState.FaceGunIn;
 					boss.LogBehavior("FaceGunIn");
 				}
