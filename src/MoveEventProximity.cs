@@ -10,6 +10,7 @@ public class MoveEventProximity : MoveEvent {
 	
 	public virtual void CopyFrom(MoveEventProximity src) {
 		base.CopyFrom(src);
+		proximitySense = src.proximitySense;
 		side = src.side;
 		front = src.front;
 		behind = src.behind;
