@@ -151,10 +151,14 @@ public class Mover : MonoBehaviour {
 							randomSequences.Add(seq.name);
 						}
 					}
-					// If no other sequence shares the prefix, the list is empty and indexing it
-					// throws.
-					nextMoveSequenceIndex = randomMove.Next(0, randomSequences.Count);
-					nextMoveSequenceIndex = GetMoveSequenceIndex(randomSequences[nextMoveSequenceIndex]);
+					// If no other sequence shares the prefix, the list is empty and the current
+					// sequence runs again.
+					if (randomSequences.Count == 0) {
+						nextMoveSequenceIndex = GetMoveSequenceIndex(curMoveSequence.name);
+					} else {
+						nextMoveSequenceIndex = randomMove.Next(0, randomSequences.Count);
+						nextMoveSequenceIndex = GetMoveSequenceIndex(randomSequences[nextMoveSequenceIndex]);
+					}
 					break;
 				case BoundryBehavior.Reset:
 					nextMoveSequenceIndex = 0;
