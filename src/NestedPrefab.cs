@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Also runs in the editor, so every Awake there adds another child copy.
+/// Also runs in the editor, but only adds its child copy in play mode.
 /// </summary>
 [ExecuteInEditMode]
 public class NestedPrefab : MonoBehaviour
@@ -14,8 +14,8 @@ public class NestedPrefab : MonoBehaviour
     // Do all prefab instantiation in Awake() as this will run before Start()
     void Awake()
     {
-        // Bail out if no prefab has been supplied
-        if ( prefab == null )
+        // Bail out if no prefab has been supplied or we are not playing
+        if ( prefab == null || !Application.isPlaying )
         {
             return;
         }
