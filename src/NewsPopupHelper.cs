@@ -11,14 +11,14 @@ public class NewsPopupHelper
 	/// </summary>
 	public static void ShowNewsPopup ()
 	{
-        if (Singleton<DataModelManager>.Instance.DataModel.News == null)
+        if (Singleton<DataModelManager>.Instance.DataModel.News == null || Singleton<DataModelManager>.Instance.DataModel.News.Count == 0)
         {
             Debug.LogWarning(" News Data Loading Failed.");
             return;
         }
 
         int version = 0;
-        // An empty News list throws here, because only null is checked above.
+        // The News list is known to be non-empty here, as checked above.
         News news = Singleton<DataModelManager>.Instance.DataModel.News[0];
         
         if (PlayerPrefs.HasKey(Constants.PlayerPrefKeys.NewsVersion))

@@ -218,6 +218,7 @@ public class OpeningMenuTests
 		ThriftDataModel.DataModel dm = DataModelManager.Instance.DataModel;
 		Dictionary<int, MissionState> progress = UserProfileManager.Instance.UserProfile.MissionProgress;
 		List<ThriftDataModel.PromoButton> promos = dm.PromoButtons;
+		List<ThriftDataModel.News> news = dm.News;
 		int version = dm.News[0].Version;
 		PlayerPrefs.DeleteKey(Constants.PlayerPrefKeys.NewsVersion);
 		progress[9999] = new MissionState { Stars = 1 };
@@ -244,10 +245,15 @@ public class OpeningMenuTests
 			NewsPopupHelper.ShowNewsPopup();
 			Close(ShownPopup());
 			Assert.Equal(version + 1, PlayerPrefs.GetInt(Constants.PlayerPrefKeys.NewsVersion));
+			// No news served: nothing to show.
+			dm.News = new List<ThriftDataModel.News>();
+			NewsPopupHelper.ShowNewsPopup();
+			Assert.False(PopupManager.Acting);
 			menu.Leave();
 		}
 		finally
 		{
+			dm.News = news;
 			dm.News[0].Version = version;
 			dm.PromoButtons = promos;
 			progress.Remove(9999);
