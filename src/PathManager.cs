@@ -42,8 +42,9 @@ public class PathManager : MonoBehaviour
 		}
 		runDistance = 0;
 		if (activeSegment != null) {
-			// Destroy on a Segment removes only the component, not its GameObject.
-			Destroy(activeSegment);
+			// Destroying the segment's GameObject also removes the segments parented beneath it.
+			Destroy(activeSegment.gameObject);
+			activeSegment = null;
 		}
 		Run( 0 );
 	}
