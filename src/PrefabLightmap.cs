@@ -67,7 +67,7 @@ public class PrefabLightmap : MonoBehaviour
 		foreach (MeshRenderer renderer in renderers){
 			// Each renderer's index must be below lightmaps.Length to be remapped. A negative
 			// index means the renderer is not lightmapped.
-			if (renderer.lightmapIndex >= 0){
+			if (renderer.lightmapIndex >= 0 && renderer.lightmapIndex < lightmapSlots.Length){
 				renderer.lightmapIndex = lightmapSlots[renderer.lightmapIndex];
 			}
 		}		
