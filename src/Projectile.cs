@@ -71,6 +71,7 @@ public class Projectile : MonoBehaviour, ICacheable
 		prefab = prefabIn;
 		age = 0;
 		damage.targetVector = Vector3.zero;
+		damage.damageAmount = prefabIn.GetComponent<Projectile>().damage.damageAmount;
 		
 		ParticleSystem[] ss = GetComponentsInChildren<ParticleSystem>();
 		

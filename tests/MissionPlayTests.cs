@@ -540,6 +540,29 @@ public class MissionPlayTests
 		}
 	}
 
+	// A pooled instant-hit shot that takes its damage from its prefab deals it each time it is fired.
+	[Fact]
+	public void APooledInstantHitShotDealsItsDamageEachTimeItIsFired()
+	{
+		using (PlayRig rig = new PlayRig())
+		{
+			GameObject shot = PlayRig.Prefab("HeavyShot");
+			shot.AddComponent<Rigidbody>();
+			Projectile prefab = shot.AddComponent<Projectile>();
+			prefab.damage = new AttackInfo { damageAmount = 5f };
+			prefab.instantHitChance = 1;
+			prefab.speedRelativeToShooter = false;
+			float hp = rig.player.GetCurrentHP();
+			for (int i = 0; i < 2; i++)
+			{
+				Projectile fired = ProjectileGenerator.Instance.GetProjectile(shot).GetComponent<Projectile>();
+				fired.Fire(rig.spawner.transform, rig.player, false);
+				fired.Release();
+			}
+			Assert.Equal(hp - 10f, rig.player.GetCurrentHP());
+		}
+	}
+
 	// Combo: 1 + min(kills, streak) * (max - 1) / streak, falling by one kill per quiet degradeTime.
 	[Fact]
 	public void ComboRisesWithKillsAndDecaysWhenQuiet()
