@@ -629,6 +629,7 @@ public class SceneTransitionManager : MonoBehaviour {
     {
         foreach (SceneControllerBase o in allOldSceneRoots)
         {
+            if (o == null) continue;
             o.gameObject.BroadcastMessage(kEndTransitionOut, SendMessageOptions.DontRequireReceiver);
         }
 
