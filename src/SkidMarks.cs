@@ -117,9 +117,9 @@ public class SkidMarks : MonoBehaviour
 						TrailRenderer trailRenderer = skidSource.GetComponentInChildren<TrailRenderer>();
 						if(trailRenderer != null)
 						{
-							// Trails are moved to this object's parent so they stay on the road,
+							// Trails are moved to the rigidbody's parent so they stay on the road,
 							// then removed by their own timers.
-							trailRenderer.transform.parent = transform.parent;
+							trailRenderer.transform.parent = rb.transform.parent;
 							
 							SelfDestruct sd = trailRenderer.GetComponent<SelfDestruct>();
 							if(sd)
