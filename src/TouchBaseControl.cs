@@ -23,6 +23,7 @@ public class TouchBaseControl : MonoBehaviour
     private Vector2 touchStartPosition;
     private PlayerController playerController;
     private int buttonTouchId = -1;
+    private int buttonFingerId = -1;
     private int previousTouchId = -1;
 
     [HideInInspector]
@@ -47,12 +48,13 @@ public class TouchBaseControl : MonoBehaviour
     {
 
         // Handle the touch that pressed the move button
-        if (Input.touchCount > 0 && buttonTouchId >= Input.touchCount - 1)
+        int touchIndex = buttonTouchId >= 0 ? FindTouchIndex(buttonFingerId) : -1;
+        if (touchIndex >= 0)
         {
 
-            // Touch indices can shift when other fingers lift, so this may read a different
-            // finger.
-            Touch touch = Input.GetTouch(buttonTouchId);
+            // Touch indices can shift when other fingers lift, so the finger is found by its id.
+            buttonTouchId = touchIndex;
+            Touch touch = Input.GetTouch(touchIndex);
             currentTouchPhase = touch.phase;
 
             Vector3 worldPos = uiCamera.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 0.0f));
@@ -133,6 +135,7 @@ public class TouchBaseControl : MonoBehaviour
         previousTouchId = buttonTouchId;
         // Assumes the pressing finger is the newest touch.
         buttonTouchId = Input.touchCount - 1;
+        buttonFingerId = Input.touchCount > 0 ? Input.GetTouch(Input.touchCount - 1).fingerId : -1;
         buttonHold = true;
 
         dpad.Touch();
@@ -140,6 +143,16 @@ public class TouchBaseControl : MonoBehaviour
 
     public void OnButtonRelase()
     {
+    }
+
+    private int FindTouchIndex(int fingerId)
+    {
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            if (Input.GetTouch(i).fingerId == fingerId)
+                return i;
+        }
+        return -1;
     }
 
     /// <summary>

@@ -20,6 +20,7 @@ namespace UnityEngine
 	{
 		public Vector2 position;
 		public TouchPhase phase;
+		public int fingerId;
 	}
 
 	public static class Input
