@@ -137,7 +137,10 @@ namespace UI
 			/// </summary>
 			public void Reset()
 			{
-				_backgroundTexture.enabled = false;
+				if (_backgroundTexture != null)
+				{
+					_backgroundTexture.enabled = false;
+				}
 				_index = -1;
 				CinematicPanel[] panels = _panels;
 				foreach (CinematicPanel panel in panels)
@@ -158,7 +161,10 @@ namespace UI
 			{
 				OnCompleteCallback = onComplete;
 				IsPlaying = play;
-				_backgroundTexture.enabled = IsPlaying;
+				if (_backgroundTexture != null)
+				{
+					_backgroundTexture.enabled = IsPlaying;
+				}
 				if (IsPlaying)
 				{
 					StartMusic();
