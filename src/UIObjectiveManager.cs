@@ -37,6 +37,7 @@ public class UIObjectiveManager : MonoBehaviour {
                 objectiveText.text = "KILLS";
                 break;
             case ThriftProtocol.ObjectiveType.LevelScore:
+                objectiveText.maxLineCount = 0;
                 objectiveText.text = "TARGET SCORE";
                 break;
             case ThriftProtocol.ObjectiveType.SparksCollected:
