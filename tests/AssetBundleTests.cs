@@ -5,7 +5,7 @@ using ThriftDataModel;
 using UnityEngine;
 using Xunit;
 
-// Job 19: asset bundles fetched from the server stand-in, cached on disk, reused, stale files removed,
+// Asset bundles fetched from the server stand-in, cached on disk, reused, stale files removed,
 // owned content preloaded, proxies and icons filled from a bundle.
 [Collection("Game")]
 public class AssetBundleTests

@@ -5,7 +5,7 @@ using Xunit;
 using static SceneTestHelpers;
 using Result = IxdalorPurchaseManager.Result;
 
-// Job 12: the bank (premium balance, pack purchase) through the Ixdalor billing stand-in.
+// The bank (premium balance, pack purchase) through the Ixdalor billing stand-in.
 [Collection("Game")]
 public class BankTests
 {

@@ -1,4 +1,4 @@
-// Job 4 of shared/GUIDE.md: characters selected (kept on the device), unlocked and evolved.
+// Characters selected (kept on the device), unlocked and evolved.
 using System.Collections.Generic;
 using System.Linq;
 using ThriftDataModel;

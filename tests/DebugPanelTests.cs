@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static SceneTestHelpers;
 
-// Job 11: the debug panel's server commands and the Thrift round trip.
+// The debug panel's server commands and the Thrift round trip.
 [Collection("Game")]
 public class DebugPanelTests
 {

@@ -1,4 +1,4 @@
-// Job 6 of shared/GUIDE.md: an energon item used, a recharge and a continue bought (premium currency from the bank).
+// An energon item used, a recharge and a continue bought (premium currency from the bank).
 using System.Linq;
 using ThriftDataModel;
 using UnityEngine;

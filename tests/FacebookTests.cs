@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static SceneTestHelpers;
 
-// Job 9: connecting the account sends the token (/FB/Connect) and brings the reward to the inbox; inviting sends the
+// Connecting the account sends the token (/FB/Connect) and brings the reward to the inbox; inviting sends the
 // chosen friends (/FB/Invite).
 [Collection("Game")]
 public class FacebookTests

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static SceneTestHelpers;
 
-// Job 23: FSM states and transitions; UI helpers.
+// FSM states and transitions; UI helpers.
 public class FsmAndUiHelperTests
 {
 	/// <summary>

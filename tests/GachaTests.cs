@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static SceneTestHelpers;
 
-// Job 7: the offers shown follow their time windows, step-ups and claim limits; a spin (/Gacha/2/Spin) adds the won
+// The offers shown follow their time windows, step-ups and claim limits; a spin (/Gacha/2/Spin) adds the won
 // gear to the profile, the reveal finds it there, and the bonus items are shown.
 [Collection("Game")]
 public class GachaTests

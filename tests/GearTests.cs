@@ -1,4 +1,4 @@
-// Job 5 of shared/GUIDE.md: gear equip on leaving the gear screen, upgrade and sell; with the helpers of jobs 4 to 6.
+// Gear equip on leaving the gear screen, upgrade and sell; with the helpers the character, gear and energon tests share.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +11,7 @@ using Xunit;
 using static Widgets;
 
 /// <summary>
-/// What the jobs 4 to 6 tests share: server round trips and the roots a scene or popup scene would hold.
+/// What the character, gear and energon tests share: server round trips and the roots a scene or popup scene would hold.
 /// </summary>
 static class Widgets
 {
@@ -233,7 +233,7 @@ public class GearTests
 		Destroy(button);
 	}
 
-	// Issue 15: the confirmation's "yes, sell" sold nothing and its "no" sold.
+	// The confirmation's "yes, sell" sells and its "no" sells nothing.
 	[Fact]
 	public void SellConfirmationSellsOnYesOnly()
 	{

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static SceneTestHelpers;
 
-// Job 10: a gift added with /Debug/AddGift is listed by the inbox and, claimed, leaves it and reaches the wallet.
+// A gift added with /Debug/AddGift is listed by the inbox and, claimed, leaves it and reaches the wallet.
 [Collection("Game")]
 public class InboxTests
 {

@@ -1,4 +1,4 @@
-// Job 20 of shared/GUIDE.md: mission play rules (player states and forms, damage, death and revive, sparks, stats and
+// Mission play rules (player states and forms, damage, death and revive, sparks, stats and
 // objectives, combo, time scale and pause, HUD values, the mission's end and its finish request).
 using System;
 using System.Collections.Generic;
@@ -690,7 +690,7 @@ public class MissionPlayTests
 		}
 	}
 
-	// Issue 11: every state the code sets (SetHorizontalSpeed, the input buttons, dash, crash, death, mission end, forms,
+	// Every state the code sets (SetHorizontalSpeed, the input buttons, dash, crash, death, mission end, forms,
 	// InputController.exitCarFormAction's road rage and alt-to-melee; the enemy's forms, transforms and jumps) has its
 	// entry in the machine's table, as PlayerController and Enemy initialise it.
 	public static IEnumerable<object[]> StatesTheCodeSets()

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static SceneTestHelpers;
 
-// Job 8: mission start (/Mission/Start: waves and times), end, finish (/Mission/Finish with the stats) and results.
+// Mission start (/Mission/Start: waves and times), end, finish (/Mission/Finish with the stats) and results.
 [Collection("Game")]
 public class MissionTests
 {

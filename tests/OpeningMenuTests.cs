@@ -7,7 +7,7 @@ using Xunit;
 using static SceneTestHelpers;
 using Scene = SceneRegistry.Scene;
 
-// Job 22: the opening scenes moving on, the main menu's tutorial offer, news and promos, mission
+// The opening scenes moving on, the main menu's tutorial offer, news and promos, mission
 // select's maps, unlocks and mission detail. Each test plays the scene's part: its root and widgets.
 [Collection("Game")]
 public class OpeningMenuTests

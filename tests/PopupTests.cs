@@ -4,7 +4,7 @@ using Xunit;
 using static SceneTestHelpers;
 using Scene = SceneRegistry.Scene;
 
-// Job 15: popups and the loading overlay.
+// Popups and the loading overlay.
 public class PopupTests
 {
 	static UILabel Label(GameObject parent, string name)

@@ -1,4 +1,4 @@
-// Job 13 of shared/GUIDE.md: profile and stat rules (PlayerInventory, UserProfile and DataModel helpers).
+// Profile and stat rules (PlayerInventory, UserProfile and DataModel helpers).
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;

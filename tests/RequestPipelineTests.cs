@@ -4,7 +4,7 @@ using ThriftProtocol.Debug;
 using UnityEngine;
 using Xunit;
 
-// Job 3: the request pipeline and the server's error codes, as GameRequest handles them.
+// The request pipeline and the server's error codes, as GameRequest handles them.
 [Collection("Game")]
 public class RequestPipelineTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 using static SceneTestHelpers;
 using Scene = SceneRegistry.Scene;
 
-// Job 14: scene navigation with history and transitions; navigation analytics.
+// Scene navigation with history and transitions; navigation analytics.
 public class SceneNavigationTests
 {
 	// A scene's typed root, showing the model it was given.

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Job 2: connect retry after a failed login.
+// Connect retry after a failed login.
 [Collection("Game")]
 public class SessionTests
 {

@@ -1,4 +1,4 @@
-// Job 21 of shared/GUIDE.md: world and camera (path segments and obstacles, environment changes, camera modes, move
+// World and camera (path segments and obstacles, environment changes, camera modes, move
 // scripts driving an enemy).
 using System.Collections.Generic;
 using UnityEngine;
