@@ -56,15 +56,15 @@ public class ArmorGearDetailSceneModel : GearDetailSceneModel
 		Sort(0, armorList.Length, new ArmorSortByRarity(armorData));
 		for (int i = 0; i < RARITY.Length; i++)
 		{
-			int num = IndexOfRarity(RARITY[i], armorData);
+			int startIndex = IndexOfRarity(RARITY[i], armorData);
 			// Rarity sorting makes each tier contiguous, so first and last index bound its block;
 			// e.g. first 2, last 5 gives length 4.
-			int num2 = LastIndexOfRarity(RARITY[i], armorData) - num + 1;
+			int length = LastIndexOfRarity(RARITY[i], armorData) - startIndex + 1;
 			// A tier not in the list gives -1 and is skipped; its computed length is then
 			// meaningless.
-			if (num >= 0)
+			if (startIndex >= 0)
 			{
-				Sort(num, num2, new ArmorSortByLevel());
+				Sort(startIndex, length, new ArmorSortByLevel());
 			}
 		}
 	}
@@ -113,10 +113,10 @@ public class ArmorGearDetailSceneModel : GearDetailSceneModel
 	public override void SetButtonDetails(GearScrollButtonController button, int index)
 	{
 		Armor armor = armorList[index];
-		ThriftDataModel.Armor armor2 = Singleton<DataModelManager>.Instance.DataModel.Armor[armor.DefinitionId];
+		ThriftDataModel.Armor armorDefinition = Singleton<DataModelManager>.Instance.DataModel.Armor[armor.DefinitionId];
 		button.gearInstanceId = armor.InstanceId;
-		button.rarity.SetRarity(armor2.Rarity);
-		button.ShowGearImage(armor2.ThumbnailAsset, Singleton<DataModelManager>.Instance.DataModel.GetArmorBundleId(armor2));
+		button.rarity.SetRarity(armorDefinition.Rarity);
+		button.ShowGearImage(armorDefinition.ThumbnailAsset, Singleton<DataModelManager>.Instance.DataModel.GetArmorBundleId(armorDefinition));
 		button.ShowGearLevel(armor.Level);
 	}
 
@@ -147,8 +147,8 @@ public class ArmorGearDetailSceneModel : GearDetailSceneModel
 	public override void UpdateSceneUIWithData(GearScrollButtonController button, GearDetailStatsContainer gearStats, ButtonController equipButton, UILabel equipButtonText, CharacterTurntableController turntable, GameObject characterSpecificHolder, UILabel characterSpecificText)
 	{
 		Armor armor = Singleton<UserProfileManager>.Instance.UserProfile.Inventory.ArmorMap[button.gearInstanceId];
-		ThriftDataModel.Armor armor2 = Singleton<DataModelManager>.Instance.DataModel.Armor[armor.DefinitionId];
-		UpdateCommonUIStats(armor, armor2, gearStats, turntable);
+		ThriftDataModel.Armor armorDefinition = Singleton<DataModelManager>.Instance.DataModel.Armor[armor.DefinitionId];
+		UpdateCommonUIStats(armor, armorDefinition, gearStats, turntable);
 		characterSpecificHolder.SetActive(false);
 		// Gear already equipped locally only offers unequip, so the character-specific check is
 		// skipped.
@@ -160,9 +160,9 @@ public class ArmorGearDetailSceneModel : GearDetailSceneModel
 		MakeEquipButtonState(equipButton, equipButtonText);
 		// Armour tied to another character is labelled with that set's name and cannot be
 		// equipped.
-		if (PlayerInventory.IsCharacterSpecificArmor(armor2) && armor2.CharacterReqId != PlayerInventory.GetDataModelCharacter(Singleton<UserProfileManager>.Instance.UserProfile.CurrentCharacter).CharacterReqId)
+		if (PlayerInventory.IsCharacterSpecificArmor(armorDefinition) && armorDefinition.CharacterReqId != PlayerInventory.GetDataModelCharacter(Singleton<UserProfileManager>.Instance.UserProfile.CurrentCharacter).CharacterReqId)
 		{
-			EnableCharacterSpecificText(characterSpecificHolder, characterSpecificText, Singleton<DataModelManager>.Instance.DataModel.CharacterSets[armor2.CharacterReqId].SetName);
+			EnableCharacterSpecificText(characterSpecificHolder, characterSpecificText, Singleton<DataModelManager>.Instance.DataModel.CharacterSets[armorDefinition.CharacterReqId].SetName);
 			equipButton.Enable(false);
 		}
 	}
@@ -186,8 +186,8 @@ public class ArmorGearDetailSceneModel : GearDetailSceneModel
 	public override void OnUpgradeSuccessful(CharacterTurntableController turntable, string instanceId)
 	{
 		Armor armor = Singleton<UserProfileManager>.Instance.UserProfile.Inventory.ArmorMap[instanceId];
-		ThriftDataModel.Armor armor2 = Singleton<DataModelManager>.Instance.DataModel.Armor[armor.DefinitionId];
-		turntable.PlayGearUpgradeAnimation(armor2.Rarity, ItemType.Armor);
+		ThriftDataModel.Armor armorDefinition = Singleton<DataModelManager>.Instance.DataModel.Armor[armor.DefinitionId];
+		turntable.PlayGearUpgradeAnimation(armorDefinition.Rarity, ItemType.Armor);
 	}
 
 	public override float SellCost(GearScrollButtonController button)
@@ -217,11 +217,11 @@ public class ArmorGearDetailSceneModel : GearDetailSceneModel
 
 	private int LastIndexOfRarity(int rarity, Dictionary<int, ThriftDataModel.Armor> gearData)
 	{
-		for (int num = armorList.Length - 1; num >= 0; num--)
+		for (int i = armorList.Length - 1; i >= 0; i--)
 		{
-			if (gearData[armorList[num].DefinitionId].Rarity == rarity)
+			if (gearData[armorList[i].DefinitionId].Rarity == rarity)
 			{
-				return num;
+				return i;
 			}
 		}
 		return -1;

@@ -56,13 +56,13 @@ public class MeleeGearDetailSceneModel : GearDetailSceneModel
 		Sort(0, meleeList.Length, new MeleeSortByRarity(meleeData));
 		for (int i = 0; i < RARITY.Length; i++)
 		{
-			int num = IndexOfRarity(RARITY[i], meleeData);
+			int startIndex = IndexOfRarity(RARITY[i], meleeData);
 			// Inclusive range: first 0 and last 3 give a length of 4.
-			int num2 = LastIndexOfRarity(RARITY[i], meleeData) - num + 1;
+			int length = LastIndexOfRarity(RARITY[i], meleeData) - startIndex + 1;
 			// A missing tier yields -1 and is skipped.
-			if (num >= 0)
+			if (startIndex >= 0)
 			{
-				Sort(num, num2, new MeleeSortByLevel());
+				Sort(startIndex, length, new MeleeSortByLevel());
 			}
 		}
 	}
@@ -219,11 +219,11 @@ public class MeleeGearDetailSceneModel : GearDetailSceneModel
 
 	private int LastIndexOfRarity(int rarity, Dictionary<int, WeaponMelee> gearData)
 	{
-		for (int num = meleeList.Length - 1; num >= 0; num--)
+		for (int i = meleeList.Length - 1; i >= 0; i--)
 		{
-			if (gearData[meleeList[num].DefinitionId].Rarity == rarity)
+			if (gearData[meleeList[i].DefinitionId].Rarity == rarity)
 			{
-				return num;
+				return i;
 			}
 		}
 		return -1;
