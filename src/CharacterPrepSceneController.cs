@@ -184,22 +184,22 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
 			PopupManager.Show(popupModel);
 			return;
 		}
-        PersistentSceneObjects component = GetComponent<PersistentSceneObjects>();
-        TopHUDController persistentObjectComponent = component.GetPersistentObjectComponent<TopHUDController>();
+        PersistentSceneObjects persistentObjects = GetComponent<PersistentSceneObjects>();
+        TopHUDController topHud = persistentObjects.GetPersistentObjectComponent<TopHUDController>();
         List<int> list = new List<int>();
-        turntableController = component.GetPersistentObjectComponent<CharacterTurntableController>();
-        persistentObjectComponent.heading.text = "출격준비";
-        persistentObjectComponent.subHeading.text = string.Empty;
+        turntableController = persistentObjects.GetPersistentObjectComponent<CharacterTurntableController>();
+        topHud.heading.text = "출격준비";
+        topHud.subHeading.text = string.Empty;
         // With no mission chosen (no model, or a negative missionId), this is a browsing screen.
         // The Go button is hidden and every non-hidden character can be selected.
         if (model == null || model.missionId < 0)
         {
             goButton.SetActive(false);
-            foreach (ThriftDataModel.Character value in Singleton<DataModelManager>.Instance.DataModel.Characters.Values)
+            foreach (ThriftDataModel.Character character in Singleton<DataModelManager>.Instance.DataModel.Characters.Values)
             {
-                if (!PlayerInventory.IsCharacterHidden(value.CharacterId))
+                if (!PlayerInventory.IsCharacterHidden(character.CharacterId))
                 {
-                    list.Add(value.CharacterId);
+                    list.Add(character.CharacterId);
                 }
             }
             characterSelectionList = list.ToArray();
@@ -207,31 +207,30 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
         else
         {
             ThriftDataModel.Mission mission = Singleton<DataModelManager>.Instance.DataModel.Missions[model.missionId];
-            foreach (ThriftDataModel.Character value2 in Singleton<DataModelManager>.Instance.DataModel.Characters.Values)
+            foreach (ThriftDataModel.Character character in Singleton<DataModelManager>.Instance.DataModel.Characters.Values)
             {
                 // For a character-specific mission, only characters with the mission's
                 // CharacterReqId are listed. For any other mission, every non-hidden character is
                 // listed.
-                if (!PlayerInventory.IsCharacterHidden(value2.CharacterId) && (value2.CharacterReqId == mission.CharacterReqId || !PlayerInventory.IsCharacterSpecificMission(mission)))
+                if (!PlayerInventory.IsCharacterHidden(character.CharacterId) && (character.CharacterReqId == mission.CharacterReqId || !PlayerInventory.IsCharacterSpecificMission(mission)))
                 {
-                    list.Add(value2.CharacterId);
+                    list.Add(character.CharacterId);
                 }
             }
             characterSelectionList = list.ToArray();
             if (PlayerInventory.IsCharacterSpecificMission(mission))
             {
-                persistentObjectComponent.heading.text = Singleton<DataModelManager>.Instance.DataModel.CharacterSets[mission.CharacterReqId].SetName + " " + persistentObjectComponent.heading.text;
+                topHud.heading.text = Singleton<DataModelManager>.Instance.DataModel.CharacterSets[mission.CharacterReqId].SetName + " " + topHud.heading.text;
                 // This indexes element 0, so it assumes the mission's character set has at least
                 // one non-hidden character. With an empty list it would throw.
                 displayedDefId = characterSelectionList[0];
-                int[] array = characterSelectionList;
                 // The loop does not break, so the last unlocked character in the list wins. If
                 // none are unlocked, the first one stays.
-                foreach (int num in array)
+                foreach (int definitionId in characterSelectionList)
                 {
-                    if (!PlayerInventory.IsCharacterLocked(Singleton<DataModelManager>.Instance.DataModel.Characters[num]))
+                    if (!PlayerInventory.IsCharacterLocked(Singleton<DataModelManager>.Instance.DataModel.Characters[definitionId]))
                     {
-                        displayedDefId = num;
+                        displayedDefId = definitionId;
                     }
                 }
             }
@@ -378,20 +377,17 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
     private void EnableLockedCharacterUI(ThriftDataModel.Character character)
     {
         goButton.SetActive(false);
-        GameObject[] array = lockedCharacterUI;
-        foreach (GameObject gameObject in array)
+        foreach (GameObject lockedUI in lockedCharacterUI)
         {
-            gameObject.SetActive(true);
+            lockedUI.SetActive(true);
         }
-        GameObject[] array2 = unlockedCharacterUI;
-        foreach (GameObject gameObject2 in array2)
+        foreach (GameObject unlockedUI in unlockedCharacterUI)
         {
-            gameObject2.SetActive(false);
+            unlockedUI.SetActive(false);
         }
-        Collider[] array3 = gearButtons;
-        foreach (Collider obj in array3)
+        foreach (Collider gearButton in gearButtons)
         {
-            obj.enabled = false;
+            gearButton.enabled = false;
         }
         ValidateUnlocking(character);
     }
@@ -461,20 +457,17 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
 		{
 			goButton.SetActive(true);
 		}
-		GameObject[] array = lockedCharacterUI;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject lockedUI in lockedCharacterUI)
 		{
-			gameObject.SetActive(false);
+			lockedUI.SetActive(false);
 		}
-		GameObject[] array2 = unlockedCharacterUI;
-		foreach (GameObject gameObject2 in array2)
+		foreach (GameObject unlockedUI in unlockedCharacterUI)
 		{
-			gameObject2.SetActive(true);
+			unlockedUI.SetActive(true);
 		}
-		Collider[] array3 = gearButtons;
-		foreach (Collider obj in array3)
+		foreach (Collider gearButton in gearButtons)
 		{
-			obj.enabled = true;
+			gearButton.enabled = true;
 		}
 	}
 
@@ -609,10 +602,10 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
     {
         // FindIndex returns -1 when displayedDefId is not in the list, so the step starts from -1
         // rather than the current slot.
-        int num = Array.FindIndex(characterSelectionList, (int x) => x == displayedDefId);
+        int index = Array.FindIndex(characterSelectionList, (int x) => x == displayedDefId);
         // The index wraps around the list. For a list of length 4, stepping back from index 0 is
         // expected to reach 3.
-        int offset = Utilities.NextCircularIndex(num, -1, characterSelectionList.Length);
+        int offset = Utilities.NextCircularIndex(index, -1, characterSelectionList.Length);
         displayedDefId = characterSelectionList[offset];
         turntableController.LoadNextModel(displayedDefId);
         UpdateUIBasedOnCurrentCharacter();
@@ -620,8 +613,8 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
 
     public void OnTurntableRight()
     {
-        int num = Array.FindIndex(characterSelectionList, (int x) => x == displayedDefId);
-        int offset = Utilities.NextCircularIndex(num, 1, characterSelectionList.Length);
+        int index = Array.FindIndex(characterSelectionList, (int x) => x == displayedDefId);
+        int offset = Utilities.NextCircularIndex(index, 1, characterSelectionList.Length);
         displayedDefId = characterSelectionList[offset];
         turntableController.LoadNextModel(displayedDefId);
         UpdateUIBasedOnCurrentCharacter();
@@ -693,18 +686,18 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
 			ShowErrorDialog("이 미션 수행에 필요한 캐릭터가 아직 없습니다!");
 			return;
 		}
-		int characterReqId2 = mission.CharacterReqId;
+		int missionCharacterReqId = mission.CharacterReqId;
 		// A CharacterReqId of -1 means the mission allows any character.
-		if (characterReqId2 != -1 && characterReqId != characterReqId2)
+		if (missionCharacterReqId != SharedConstants.NoCharacterSpecificRequirement && characterReqId != missionCharacterReqId)
 		{
-			string arg = Singleton<DataModelManager>.Instance.DataModel.CharacterSets[characterReqId2].SetName;
-			ShowErrorDialog("이 미션은 다음 캐릭터가 필요합니다: " + arg);
+			string setName = Singleton<DataModelManager>.Instance.DataModel.CharacterSets[missionCharacterReqId].SetName;
+			ShowErrorDialog("이 미션은 다음 캐릭터가 필요합니다: " + setName);
 			return;
 		}
 		int energonReq = mission.EnergonReq;
-		int num = Singleton<UserProfileManager>.Instance.UserProfile.CurrentEnergon();
+		int energon = Singleton<UserProfileManager>.Instance.UserProfile.CurrentEnergon();
 		// A requirement of 0 or less never opens the recharge popup.
-		if (energonReq > 0 && num < energonReq)
+		if (energonReq > 0 && energon < energonReq)
 		{
 			PopupManager.Show(new EnergonRechargePopupModel(energonReq)
 			{
@@ -713,29 +706,28 @@ public class CharacterPrepSceneController : GameSceneController<CharacterPrepSce
 		}
 		else
 		{
-			PersistentSceneObjects component = GetComponent<PersistentSceneObjects>();
-			MinigameLoadingScreenController persistentObjectComponent = component.GetPersistentObjectComponent<MinigameLoadingScreenController>();
-			persistentObjectComponent.ShowLoadingScreen();
-			persistentObjectComponent.DisplayRandomTipOnSessionReady();
+			PersistentSceneObjects persistentObjects = GetComponent<PersistentSceneObjects>();
+			MinigameLoadingScreenController loadingScreen = persistentObjects.GetPersistentObjectComponent<MinigameLoadingScreenController>();
+			loadingScreen.ShowLoadingScreen();
+			loadingScreen.DisplayRandomTipOnSessionReady();
 			// The mission is initialized before the scene is pushed, so the minigame scene starts
 			// with it already set.
 			if (model != null)
 			{
 				Singleton<MissionManager>.Instance.InitMission(model.missionId);
 			}
-			MinigameSceneModel model2 = new MinigameSceneModel();
-			SceneTransitionManager.PushToScene(SceneRegistry.Scene.Minigame, model2);
+			SceneTransitionManager.PushToScene(SceneRegistry.Scene.Minigame, new MinigameSceneModel());
 		}
 	}
 
 	private int CharacterForCurrentObjective(ThriftDataModel.Mission missionDef)
 	{
-		int num = Singleton<UserProfileManager>.Instance.UserProfile.CurrentObjectiveForMission(missionDef);
-		if (num == -1)
+		int objectiveId = Singleton<UserProfileManager>.Instance.UserProfile.CurrentObjectiveForMission(missionDef);
+		if (objectiveId == -1)
 		{
 			return -1;
 		}
-		ThriftDataModel.Objective objective = Singleton<DataModelManager>.Instance.DataModel.Objectives[num];
+		ThriftDataModel.Objective objective = Singleton<DataModelManager>.Instance.DataModel.Objectives[objectiveId];
 		return objective.UseCharacter;
 	}
 
