@@ -15,22 +15,22 @@ public class ForceQualitySettingButtonController : MonoBehaviour
 	private void Start()
 	{
 		string[] currentSettingNames = Singleton<QualitySettingsManager>.Instance.GetCurrentSettingNames();
-		string[] array = new string[currentSettingNames.Length + 2];
-		int num = 0;
-		for (num = 0; num < currentSettingNames.Length; num++)
+		string[] settingNames = new string[currentSettingNames.Length + 2];
+		int index = 0;
+		for (index = 0; index < currentSettingNames.Length; index++)
 		{
-			array[num] = currentSettingNames[num];
+			settingNames[index] = currentSettingNames[index];
 		}
-		array[num] = "Off";
-		num++;
-		array[num] = "PingPong";
-		for (int i = 0; i < array.Length; i++)
+		settingNames[index] = "Off";
+		index++;
+		settingNames[index] = "PingPong";
+		for (int i = 0; i < settingNames.Length; i++)
 		{
-			settingNameToIndex[array[i]] = i;
+			settingNameToIndex[settingNames[i]] = i;
 		}
 		qualitySettingSelector.items = LanguageExtensions.ToList<string, int>(settingNameToIndex.Keys);
 		// forceSetting is used as an index into the same array, so it must lie in 0..levels+1.
-		qualitySettingSelector.value = array[Singleton<QualitySettingsManager>.Instance.forceSetting];
+		qualitySettingSelector.value = settingNames[Singleton<QualitySettingsManager>.Instance.forceSetting];
 	}
 
 	public int getQualityLevel()

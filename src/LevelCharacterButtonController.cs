@@ -25,12 +25,12 @@ public class LevelCharacterButtonController : MonoBehaviour
 		displayNameToId = new Dictionary<string, string>();
 		ThriftProtocol.UserProfile userProfile = Singleton<UserProfileManager>.Instance.UserProfile;
 		ThriftDataModel.DataModel dataModel = Singleton<DataModelManager>.Instance.DataModel;
-		foreach (ThriftProtocol.Character value2 in userProfile.Inventory.CharacterMap.Values)
+		foreach (ThriftProtocol.Character owned in userProfile.Inventory.CharacterMap.Values)
 		{
 			// Throws if an owned character has no definition in the data model.
-			ThriftDataModel.Character character = dataModel.Characters[value2.DefinitionId];
+			ThriftDataModel.Character character = dataModel.Characters[owned.DefinitionId];
 			// Two owned characters with the same name collapse to one entry; the last wins.
-			displayNameToId[character.CharacterName] = value2.InstanceId;
+			displayNameToId[character.CharacterName] = owned.InstanceId;
 		}
 		characterSelector.items = LanguageExtensions.ToList<string, string>(displayNameToId.Keys);
 		characterSelector.value = dataModel.Characters[userProfile.CurrentCharacter.DefinitionId].CharacterName;

@@ -80,8 +80,8 @@ namespace UI
 			{
 				get
 				{
-					int num = Mathf.Clamp(_index + 1, 0, int.MaxValue);
-					return (_panels == null || _panels.Length <= 0 || num >= _panels.Length) ? (-1) : num;
+					int next = Mathf.Clamp(_index + 1, 0, int.MaxValue);
+					return (_panels == null || _panels.Length <= 0 || next >= _panels.Length) ? (-1) : next;
 				}
 			}
 
@@ -142,8 +142,7 @@ namespace UI
 					_backgroundTexture.enabled = false;
 				}
 				_index = -1;
-				CinematicPanel[] panels = _panels;
-				foreach (CinematicPanel panel in panels)
+				foreach (CinematicPanel panel in _panels)
 				{
 					panel.Disable();
 				}
@@ -188,8 +187,7 @@ namespace UI
 				else
 				{
 					StopMusic();
-					CinematicPanel[] panels = _panels;
-					foreach (CinematicPanel panel in panels)
+					foreach (CinematicPanel panel in _panels)
 					{
 						panel.Stop();
 					}
@@ -237,42 +235,41 @@ namespace UI
 			{
 				if (_background != null)
 				{
-					Transform transform = base.transform.FindChild("Background");
-					if (transform == null)
+					Transform background = base.transform.FindChild("Background");
+					if (background == null)
 					{
-						transform = new GameObject("Background").transform;
-						transform.parent = base.transform;
-						transform.localPosition = Vector3.one;
-						transform.localScale = Vector3.one;
-						transform.localRotation = Quaternion.identity;
-						transform.gameObject.layer = base.gameObject.layer;
+						background = new GameObject("Background").transform;
+						background.parent = base.transform;
+						background.localPosition = Vector3.one;
+						background.localScale = Vector3.one;
+						background.localRotation = Quaternion.identity;
+						background.gameObject.layer = base.gameObject.layer;
 					}
-					UIPanel uIPanel = transform.GetComponent<UIPanel>();
-					if (uIPanel == null)
+					UIPanel backgroundPanel = background.GetComponent<UIPanel>();
+					if (backgroundPanel == null)
 					{
-						uIPanel = transform.gameObject.AddComponent<UIPanel>();
+						backgroundPanel = background.gameObject.AddComponent<UIPanel>();
 					}
 					// The background sits one depth below the lowest panel so it is always drawn
 					// behind every panel, e.g. depths 5 and 8 give 4.
-					int num = int.MaxValue;
-					CinematicPanel[] panels = _panels;
-					foreach (CinematicPanel cinematicPanel in panels)
+					int lowestDepth = int.MaxValue;
+					foreach (CinematicPanel cinematicPanel in _panels)
 					{
-						if (cinematicPanel.UIPanel.depth < num)
+						if (cinematicPanel.UIPanel.depth < lowestDepth)
 						{
-							num = cinematicPanel.UIPanel.depth;
+							lowestDepth = cinematicPanel.UIPanel.depth;
 						}
 					}
-					uIPanel.depth = num - 1;
-					_backgroundTexture = transform.GetComponent<UITexture>();
+					backgroundPanel.depth = lowestDepth - 1;
+					_backgroundTexture = background.GetComponent<UITexture>();
 					if (_backgroundTexture == null)
 					{
-						_backgroundTexture = transform.gameObject.AddComponent<UITexture>();
-						UIStretch uIStretch = transform.gameObject.AddComponent<UIStretch>();
-						uIStretch.style = UIStretch.Style.Both;
+						_backgroundTexture = background.gameObject.AddComponent<UITexture>();
+						UIStretch stretch = background.gameObject.AddComponent<UIStretch>();
+						stretch.style = UIStretch.Style.Both;
 						// Stretched slightly beyond the screen, 1.1 times each axis, so no edge
 						// shows.
-						uIStretch.relativeSize = Vector2.one * 1.1f;
+						stretch.relativeSize = Vector2.one * 1.1f;
 					}
 					_backgroundTexture.mainTexture = _background;
 				}
