@@ -61,7 +61,7 @@ public class MainMenuSceneController : GameSceneController<MainMenuSceneModel>
         // The star check below needs the user profile, so this waits until it is loaded.
         yield return StartCoroutine(Singleton<UserProfileManager>.Instance.WaitForUserProfile());
 
-        if(Singleton<UserProfileManager>.Instance.UserProfile.StarsEarnedForMission(9999) == 0)
+        if(Singleton<UserProfileManager>.Instance.UserProfile.StarsEarnedForMission(Constants.tutMissionId) == 0)
         {
             CrossPromotionHelper.SetFirstRun();
             // The flag is static, so it stays set when the menu scene is created again.
@@ -92,7 +92,7 @@ public class MainMenuSceneController : GameSceneController<MainMenuSceneModel>
                     // The mission is set up only when this scene has a model, but the move to the
                     // minigame scene happens either way.
                     if (model != null)
-                        Singleton<MissionManager>.Instance.InitMission(9999);
+                        Singleton<MissionManager>.Instance.InitMission(Constants.tutMissionId);
                     var minigameSceneModel = new MinigameSceneModel();
                     SceneTransitionManager.PushToScene(SceneRegistry.Scene.Minigame, minigameSceneModel);
                 });

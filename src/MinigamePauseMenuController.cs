@@ -114,7 +114,7 @@ public class MinigamePauseMenuController : MonoBehaviour
         }
 
         // The quit button is hidden for mission id 9999 and refreshed on every menu change.
-        QuitButton.SetActive(Singleton<MissionManager>.Instance.missionId != 9999);
+        QuitButton.SetActive(Singleton<MissionManager>.Instance.missionId != Constants.tutMissionId);
 
         if (menusDisplaying.Count > 0)
         {

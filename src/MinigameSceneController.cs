@@ -234,7 +234,7 @@ public class MinigameSceneController : GameSceneController<SceneModel>
 		if(this.tutorialFSM != null )
 		{
             // The tutorial overlay is shown only for the tutorial mission, id 9999.
-            var fsmMessage = Singleton<MissionManager>.Instance.missionId == 9999 ? "SHOW" : "HIDE";
+            var fsmMessage = Singleton<MissionManager>.Instance.missionId == Constants.tutMissionId ? "SHOW" : "HIDE";
 			tutorialFSM.SendFSMMessage(fsmMessage);
 		}
         StartCoroutine(StartMiniGameCoroutine());
@@ -361,7 +361,7 @@ public class MinigameSceneController : GameSceneController<SceneModel>
     {
         // A background pause goes to the pause menu only if the game is not already paused, this
         // is not the tutorial mission, and the minigame has started.
-        if (!this.paused && paused && Singleton<MissionManager>.Instance.missionId != 9999 && minigameManager.MiniGameStarted())
+        if (!this.paused && paused && Singleton<MissionManager>.Instance.missionId != Constants.tutMissionId && minigameManager.MiniGameStarted())
         {
             OnPause();
         }

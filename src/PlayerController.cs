@@ -422,7 +422,7 @@ public class PlayerController : Actor
 		// transforming.
 		if(damage.damageType == DamageSourceType.Continuous || !stateMachine.InState ((PlayerActionState.Dashing | PlayerActionState.Transforming))) {
 			
-			if(!stateMachine.InState((PlayerActionState)PlayerActionState.GotHit)) {
+			if(!stateMachine.InState(PlayerActionState.GotHit)) {
 				CameraManager.instance.SetCameraEffect(CameraEffect.Shake, 0.012f);
 			}
 			

@@ -200,7 +200,7 @@ public class TF2AssetBundlePreLoader : Singleton<TF2AssetBundlePreLoader>
 				
 				if(dataModel.Missions != null)
 				{
-					Mission tutorialMission = dataModel.Missions[9999];
+					Mission tutorialMission = dataModel.Missions[Constants.tutMissionId];
 					if(tutorialMission != null)
 					{
 						EnvironmentAssetDataModel tutorialEnv = dataModel.EnvironmentAssetDMs.Find(delegate(EnvironmentAssetDataModel dm) { return dm.EnvironmentName.Equals(tutorialMission.EnvironmentName); });
