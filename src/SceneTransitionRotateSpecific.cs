@@ -10,7 +10,8 @@ public class SceneTransitionRotateSpecific : SceneTransitionRotate {
 	{
 		skip = false;
 
-		// Runs only when the scene being transitioned from matches destinationScene.
+		// Runs only when the other scene of the move matches destinationScene: the scene pushed to,
+		// or on a pop the scene being left, so one setting covers going there and coming back.
 		if(destinationScene != SceneTransitionManagerHelper.otherScene)
 		{
 			skip = true; 
