@@ -444,11 +444,8 @@ public class MinigameSceneController : GameSceneController<SceneModel>
 
         Singleton<TimeScaler>.Instance.Unpause();
 
-        if (screenTimeoutDisableID != -1)
-        {
-            Singleton<ScreenTimeout>.Instance.EnableTimeout(screenTimeoutDisableID);
-            screenTimeoutDisableID = -1;
-        }
+        Singleton<ScreenTimeout>.Instance.EnableTimeout(screenTimeoutDisableID);
+        screenTimeoutDisableID = -1;
         Singleton<TF2AssetBundlePreLoader>.Instance.lockBackgroundDownloadsLazy = false;
 
         SceneTransitionManager.PopToScene(SceneRegistry.Scene.MissionSelect);

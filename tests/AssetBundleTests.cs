@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ThriftDataModel;
@@ -118,7 +119,7 @@ public class AssetBundleTests
 		Forget(id);
 		AssetBundleManager manager = AssetBundleManager.Instance;
 		string url = manager.dataModelAssetUrl;
-		System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+		List<string> errors = new List<string>();
 		manager.dataModelAssetUrl = GameFixture.Server.Url + "/Missing";
 		try
 		{
