@@ -12,9 +12,10 @@ public class MoveEventCollision : MoveEventTransform {
 	public void Awake() {
 	}
 	
-	public virtual void CopyFrom(MoveEventPlayerForm src) {
+	public virtual void CopyFrom(MoveEventCollision src) {
 		base.CopyFrom(src);
 		triggerForm = src.triggerForm;
+		layerName = src.layerName;
 	}
 	
 	public override bool Triggered() {
