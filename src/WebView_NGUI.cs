@@ -26,10 +26,14 @@ public class WebView_NGUI : UIWidget
 
 			this.viewVisible = value;
 
-			// While visible, Unity's frame rate drops to slowFramerate (15 by default). Hiding
-			// restores the rate saved at creation.
+			// While visible, Unity's frame rate drops to slowFramerate (15 by default). Showing
+			// saves the rate it lowers, and hiding restores it.
 			if (slowDownUnity)
+			{
+				if (value)
+					savedFramerate = Application.targetFrameRate;
 				Application.targetFrameRate = value ? slowFramerate : savedFramerate;
+			}
 			
 			// Visibility and frame rate are tracked even before the native view exists.
 			if (this.webView == null)
@@ -58,10 +62,9 @@ public class WebView_NGUI : UIWidget
 		if (!Application.isPlaying)
 			return;
 
-			// The rate is saved before the setter below lowers it.
-			savedFramerate = Application.targetFrameRate;
 			this.webView = WVOFactory.getWebViewObject();
-			this.webView.SetVisibility(false);
+			// A view already marked visible (e.g. by a transition-in) is shown at once.
+			this.webView.SetVisibility(this.viewVisible);
 			this.webView.transform.parent = transform;
 			this.ViewVisible = true;
 
