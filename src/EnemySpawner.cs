@@ -197,8 +197,8 @@ public class EnemySpawner : MonoBehaviour {
         }
         timeToNextGroupSpawn -= Time.deltaTime;
         // spawnedNextEnemyGroup keeps the timer path and the all-dead path from both advancing the
-        // group index in the same frame.
-        if(!spawnedNextEnemyGroup && timeToNextGroupSpawn <= 0f) {
+        // group index in the same frame. With waitSpawnNextGroup on, only the all-dead path runs.
+        if(!waitSpawnNextGroup && !spawnedNextEnemyGroup && timeToNextGroupSpawn <= 0f) {
             spawnedNextEnemyGroup = true;
             SpawnNextEnemyGroup();    //spawn the next spawn grouup
         }
@@ -221,8 +221,9 @@ public class EnemySpawner : MonoBehaviour {
             }
             
             // With waitSpawnNextGroup off, the next group starts as soon as nothing is alive or
-            // queued, without waiting for the timer.
-            if(!waitSpawnNextGroup && !spawnedNextEnemyGroup && numEnemiesAlive == 0) {
+            // queued, without waiting for the timer; with it on, once the timer is out and nothing
+            // is alive or queued.
+            if((!waitSpawnNextGroup || timeToNextGroupSpawn <= 0f) && !spawnedNextEnemyGroup && numEnemiesAlive == 0) {
                 spawnedNextEnemyGroup = true;
                 SpawnNextEnemyGroup();        //spawn the next spawn grouup
             }
