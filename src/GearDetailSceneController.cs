@@ -134,9 +134,9 @@ public class GearDetailSceneController : GameSceneController<GearDetailSceneMode
 	{
 		List<int> rarityFilter = new List<int>();
 
-		// When the sort panel is unchanged the list is kept as is and only the panel closes
-		// without saving.
-		if(!sortPanel.StateChanged)
+		// When the sort panel is open and unchanged the list is kept as is and only the panel
+		// closes without saving; entering, resuming and leaving sell mode always rebuild it.
+		if(sortPanel.sortPanelDisplay.activeSelf && !sortPanel.StateChanged)
 		{
 			HideFilterPanel(false);
 			return;

@@ -233,6 +233,25 @@ public class GearTests
 		Destroy(button);
 	}
 
+	// Entering builds the list even after the filter panel was opened and closed unchanged.
+	[Fact]
+	public void EnteringAfterTheFilterPanelClosedUnchangedBuildsTheList()
+	{
+		Settle();
+		SceneTransitionManagerHelper.PushToScene(SceneRegistry.Scene.GearDetail, new MeleeGearDetailSceneModel());
+		GearDetailSceneController screen = Build<GearDetailSceneController>(c =>
+		{
+			c.upgradeCloseButton.gameObject.AddComponent<TweenScale>();
+			c.gameObject.AddComponent<SceneTurntableController>();
+			c.gameObject.AddComponent<PersistentSceneObjects>().persistentObjects = new List<PersistentSceneObject>();
+		});
+		screen.sortPanel.ShowPanel();
+		screen.OnSortClosePressed();
+		Settle();
+		Assert.False(screen.initialLoadingSpiner.activeSelf);
+		Destroy(screen);
+	}
+
 	// The confirmation's "yes, sell" sells and its "no" sells nothing.
 	[Fact]
 	public void SellConfirmationSellsOnYesOnly()
@@ -246,9 +265,11 @@ public class GearTests
 			c.gameObject.AddComponent<SceneTurntableController>();
 			c.gameObject.AddComponent<PersistentSceneObjects>().persistentObjects = new List<PersistentSceneObject>();
 		});
-		// The filter panel was opened once, so entering the screen keeps the list as it is.
+		// The filter panel is open and unchanged, so entering the screen and leaving sell mode keep
+		// the list as it is (entering closes the panel, so it is opened again).
 		screen.sortPanel.ShowPanel();
 		Settle();
+		screen.sortPanel.ShowPanel();
 
 		string gear = NewGear(ItemType.MeleeWeapon);
 		int price = Profile.MeleeWeaponForId(gear).SellPrice;
