@@ -160,9 +160,10 @@ public class PopupManager
 		UICamera.StopBlockingInput();
 		UICamera.PauseBlockingInput();
 		
-		// Sorted by camera depth so the last entry is the topmost popup.
+		// Sorted by camera depth so the last entry is the topmost popup. A popup without a camera
+		// takes the depth PopupController would have given its camera.
 		popups.Sort((x, y) =>
-			(int)(((Camera)x.pc.camera).depth - ((Camera)y.pc.camera).depth));
+			(int)((x.pc.camera != null ? x.pc.camera.depth : x.m.id + 10) - (y.pc.camera != null ? y.pc.camera.depth : y.m.id + 10)));
 
 		acting = false;
 
