@@ -630,19 +630,21 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 	public System.Collections.IEnumerator PreloadAssetBundles(int[] ids, bool isBlocking)
 	{
 		// loadingCounter is static and reset on every call, so overlapping preloads share and
-		// corrupt the count. In blocking mode, the loop below waits until every id has reported
-		// success. Any error keeps the loop waiting.
+		// corrupt the count. In blocking mode, the loop below waits until every id has answered
+		// once, with its bundle or an error; a retried download's later answer is not counted again.
 		loadingCounter = 0;
 		for (int i = 0; i < ids.Length; i++)
 		{
+			bool answered = false;
 			yield return StartCoroutine(GetAssetBundleCoroutine(ids[i], isBlocking, delegate(string err, AssetBundle ab, AssetBundleDataModel m) {
-				if (err == null)
-				{
-					loadingCounter++;
-				}
-				else
+				if (err != null)
 				{
 					Debug.LogWarning("Callback returned with an error: " + err);
+				}
+				if (!answered)
+				{
+					answered = true;
+					loadingCounter++;
 				}
 			}));
 		}
