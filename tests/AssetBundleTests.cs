@@ -211,6 +211,11 @@ public class AssetBundleTests
 		}
 		Idle();
 		Assert.False(File.Exists(CacheFile(icon)));
+
+		// A blocking preload with an id the data model lacks still ends. The preloads share one
+		// count, so the bundles the last one loads from disk answer first.
+		Engine.RunUntil(() => false, 1f);
+		Run(AssetBundleManager.Instance.PreloadAssetBundles(new[] { 987654 }, true), 5f);
 	}
 
 	[Fact]

@@ -616,10 +616,31 @@ public class MissionPlayTests
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	// The job's waves: EnemySpawner loads the served waves of mission 1001 and, as the mission runs, brings each wave out
-	// at its start (the earlier waves' SpawnTimes), its enemies one after another by their TimeDelays.
+	// A collision event copied from another takes its form and layer along with its sequences.
 	[Fact]
-	public void EnemyWavesComeOutOnTime()
+	public void ACollisionMoveEventCopiesItsFormAndLayer()
+	{
+		MoveEventCollision from = new GameObject("From").AddComponent<MoveEventCollision>();
+		MoveEventCollision to = new GameObject("To").AddComponent<MoveEventCollision>();
+		from.sourceMoveSequences = new List<string> { "Front_Robot" };
+		to.sourceMoveSequences = new List<string>();
+		from.nextMoveSequence = "Dodge";
+		from.triggerForm = CharacterForm.Alt;
+		from.layerName = "Obstacle";
+		to.CopyFrom(from);
+		Assert.Equal(new[] { "Front_Robot" }, to.sourceMoveSequences);
+		Assert.Equal(("Dodge", CharacterForm.Alt, "Obstacle"), (to.nextMoveSequence, to.triggerForm, to.layerName));
+		Object.DestroyImmediate(from.gameObject);
+		Object.DestroyImmediate(to.gameObject);
+	}
+
+	// The job's waves: EnemySpawner loads the served waves of mission 1001 and, as the mission runs, brings each wave out
+	// at its start (the earlier waves' SpawnTimes), its enemies one after another by their TimeDelays. Held until all
+	// are killed (none is here), only the first wave comes out.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void EnemyWavesComeOutOnTime(bool holdUntilKilled)
 	{
 		MissionManager missions = Singleton<MissionManager>.Instance;
 		missions.InitMission(1001);
@@ -651,6 +672,7 @@ public class MissionPlayTests
 
 			missions.minigameMgr = rig.game;
 			missions.StartMission(r => { });
+			rig.spawner.waitSpawnNextGroup = holdUntilKilled;
 			rig.spawner.started = true;
 			float start = Time.time;
 			Dictionary<Enemy, float> outAt = new Dictionary<Enemy, float>();
@@ -677,7 +699,7 @@ public class MissionPlayTests
 			times.Sort();
 			float waveStart = 0f;
 			int first = 0;
-			foreach (TP.Mission.EnemyWave wave in waves)
+			foreach (TP.Mission.EnemyWave wave in waves.Take(holdUntilKilled ? 1 : waves.Count))
 			{
 				float delays = 0f;
 				wave.Enemies.ForEach(e => delays += e.TimeDelay);

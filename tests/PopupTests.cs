@@ -122,6 +122,32 @@ public class PopupTests
 		Engine.Frame();
 		Assert.Equal(0, PopupManager.PopupCount);
 		Assert.True(pb == null && pc == null && pd == null);
+
+		// A popup whose root holds no camera registers above the one open.
+		PopupController.Model e = new PopupController.Model { scene = Scene.RateUs };
+		PopupController.Model f = new PopupController.Model { scene = Scene.RateUs };
+		PopupManager.Show(e);
+		Popup<PopupController>();
+		PopupManager.Show(f);
+		new GameObject("NoCamera").AddComponent<PopupController>();
+		Assert.False(PopupManager.Acting);
+		Assert.Same(f, PopupManager.CurrentPopupDM);
+	}
+
+	// A web view shown before its native view exists appears once made, and hiding it gives back the frame rate it had.
+	[Fact]
+	public void AWebViewShownBeforeItIsMadeAppearsAndHidingRestoresTheFrameRate()
+	{
+		Application.targetFrameRate = 60;
+		WebView_NGUI view = new GameObject("WebView").AddComponent<WebView_NGUI>();
+		view.BroadcastMessage(SceneTransitionManager.kEndTransitionIn, SendMessageOptions.DontRequireReceiver);
+		Engine.Frame();
+		Assert.True(view.WebView.visibility);
+		Assert.Equal(view.slowFramerate, Application.targetFrameRate);
+		view.BroadcastMessage(SceneTransitionManager.kBeginTransitionOut, SendMessageOptions.DontRequireReceiver);
+		Assert.False(view.WebView.visibility);
+		Assert.Equal(60, Application.targetFrameRate);
+		Destroy(view);
 	}
 
 	[Theory]
